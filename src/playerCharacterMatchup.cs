@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class playerCharacterMatchup : MonoBehaviour
+{
+	public string playerName;
+}

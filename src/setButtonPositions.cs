@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class setButtonPositions : MonoBehaviour
+{
+
+	public virtual void initializeButtons()
+	{
+	}
+
+	public virtual void updatePositions()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the AdMob plug-in: records the banner calls; no ad is shown.
+using System.Collections.Generic;
+
+public enum AdMobAndroidAd { phone320x50, tablet300x250, tablet728x90, smartBanner }
+public enum AdMobAdPlacement { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
+
+public static class AdMobAndroid
+{
+	public static List<string> calls = new List<string>();
+	public static void init(string publisherId) { calls.Add("init"); }
+	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement) { calls.Add("createBanner " + type + " " + placement); }
+	public static void hideBanner(bool hide) { calls.Add("hideBanner " + hide.ToString().ToLower()); }
+	public static void refreshAd() { calls.Add("refreshAd"); }
+}

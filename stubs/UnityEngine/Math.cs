@@ -1,0 +1,206 @@
+// Stand-in for Unity's maths types (Vector2, Vector3, Quaternion, Mathf, Color, Random): the real maths, as Unity does it.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; this.z = 0; }
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
+		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
+		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
+		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
+		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		public float this[int i]
+		{
+			get { return i == 0 ? x : i == 1 ? y : z; }
+			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
+		}
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-9f; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
+		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { Vector3 v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
+		public static float Angle(Vector3 a, Vector3 b)
+		{
+			float d = (float)Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
+			return d < 1e-15f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * 180 / Math.PI);
+		}
+		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+	}
+
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			axis = axis.normalized;
+			double h = angle * Math.PI / 360;
+			float s = (float)Math.Sin(h);
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
+		}
+		// Unity's order: z first, then x, then y.
+		public static Quaternion Euler(float x, float y, float z) { return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward); }
+		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
+				float ex = (float)(Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * 180 / Math.PI);
+				float ey, ez;
+				if (Math.Abs(f.y) < 0.9999f)
+				{
+					ey = (float)(Math.Atan2(f.x, f.z) * 180 / Math.PI);
+					ez = (float)(Math.Atan2(r.y, u.y) * 180 / Math.PI);
+				}
+				else
+				{
+					ey = (float)(Math.Atan2(-r.z, r.x) * 180 / Math.PI);
+					ez = 0;
+				}
+				return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
+			}
+			set { this = Euler(value); }
+		}
+		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			Vector3 u = new Vector3(q.x, q.y, q.z);
+			Vector3 t = 2 * Vector3.Cross(u, v);
+			return v + q.w * t + Vector3.Cross(u, t);
+		}
+		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+		{
+			forward = forward.normalized;
+			float yaw = (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI);
+			float pitch = (float)(-Math.Asin(Mathf.Clamp(forward.y, -1, 1)) * 180 / Math.PI);
+			return Euler(pitch, yaw, 0);
+		}
+		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+		public static float Angle(Quaternion a, Quaternion b) { return (float)(Math.Acos(Math.Min(Math.Abs(Dot(a, b)), 1)) * 2 * 180 / Math.PI); }
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			float d = Dot(a, b);
+			if (d < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
+			if (d > 0.9995f) return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
+			double th = Math.Acos(d), s = Math.Sin(th);
+			float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
+			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+		}
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
+		static Quaternion Normalize(Quaternion q)
+		{
+			float m = (float)Math.Sqrt(Dot(q, q));
+			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+		}
+		public override string ToString() { return eulerAngles.ToString(); }
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
+		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
+		public static float Abs(float v) { return Math.Abs(v); }
+		public static int Abs(int v) { return Math.Abs(v); }
+		public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
+		public static float Pow(float a, float b) { return (float)Math.Pow(a, b); }
+		public static float Sin(float v) { return (float)Math.Sin(v); }
+		public static float Cos(float v) { return (float)Math.Cos(v); }
+		public static float Tan(float v) { return (float)Math.Tan(v); }
+		public static float Atan(float v) { return (float)Math.Atan(v); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Asin(float v) { return (float)Math.Asin(v); }
+		public static float Acos(float v) { return (float)Math.Acos(v); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static float Sign(float v) { return v >= 0 ? 1 : -1; }
+		// Unity rounds halves to even, as .NET's default does.
+		public static float Round(float v) { return (float)Math.Round(v); }
+		public static int RoundToInt(float v) { return (int)Math.Round(v); }
+		public static int FloorToInt(float v) { return (int)Math.Floor(v); }
+		public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
+		public static float Floor(float v) { return (float)Math.Floor(v); }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float MoveTowards(float a, float b, float d) { return Math.Abs(b - a) <= d ? b : a + Math.Sign(b - a) * d; }
+		public static float Repeat(float t, float len) { return Clamp(t - Floor(t / len) * len, 0, len); }
+		public static float SmoothDamp(float cur, float target, ref float vel, float smoothTime)
+		{
+			smoothTime = Math.Max(0.0001f, smoothTime);
+			float o = 2 / smoothTime, x = o * Time.deltaTime, e = 1 / (1 + x + 0.48f * x * x + 0.235f * x * x * x);
+			float c = cur - target, tmp = (vel + o * c) * Time.deltaTime;
+			vel = (vel - o * tmp) * e;
+			return target + (c + tmp) * e;
+		}
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1) { }
+		public static Color white { get { return new Color(1, 1, 1); } }
+		public static Color black { get { return new Color(0, 0, 0); } }
+		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	// Seedable, so that runs repeat.
+	public static class Random
+	{
+		static System.Random rng = new System.Random(1);
+		public static void InitState(int seed) { rng = new System.Random(seed); }
+		public static float value { get { return (float)rng.NextDouble(); } }
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+	}
+}
