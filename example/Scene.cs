@@ -13,6 +13,9 @@ public static class Scene
 		Resources.prefabs.Clear();
 		Resources.loaded.Clear();
 		HutongGames.PlayMaker.Fsm.all.Clear();
+		AdMobAndroid.calls.Clear();
+		Store.calls.Clear();
+		Store.paid = false;
 		UnityEngine.Random.InitState(1);
 		if (prefsPath != null) PlayerPrefs.path = prefsPath;
 		PlayerPrefs.DeleteAll();

@@ -47,6 +47,7 @@ namespace UnityEngine
 			Time.time = Time.realtimeSinceStartup = 0; Time.frameCount = 0; Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f; Time.deltaTime = frameStep;
 			fixedAccumulator = 0;
+			loading = false;
 			Input.Reset();
 			Physics.Reset();
 			Debug.log.Clear();
@@ -95,6 +96,22 @@ namespace UnityEngine
 		}
 
 		internal static bool Message(MonoBehaviour c, string name, object arg) { return !c.destroyed && Call(c, name, arg); }
+
+		// While a scene loads, Awake and OnEnable wait until Loaded(), as Unity's scene load does.
+		public static bool loading;
+		public static void Loaded()
+		{
+			loading = false;
+			foreach (GameObject g in objects.ToList())
+				if (g.activeInHierarchy) foreach (Component c in g.components.ToList()) Enable(c);
+		}
+
+		internal static void Enable(Component c)
+		{
+			if (c.awoken) return;
+			Awake(c);
+			if (c is Behaviour b && b.enabled) Call(c, "OnEnable");
+		}
 
 		internal static void Awake(Component c)
 		{

@@ -45,7 +45,7 @@ namespace UnityEngine
 			foreach (Transform t in src.transform.Hierarchy())
 			{
 				GameObject g = t.gameObject, cg = (GameObject)g.MemberwiseClone();
-				cg.destroyed = false;
+				cg.destroyed = cg.prefab = false;
 				cg.components = new List<Component>();
 				map[g] = cg;
 				foreach (Component c in g.components)
@@ -81,6 +81,8 @@ namespace UnityEngine
 			var clone = (GameObject)map[src];
 			clone.name = src.name + "(Clone)";
 			foreach (var v in map.Values) if (v is GameObject g) Engine.Register(g);
+			foreach (var v in map.Values)
+				if (v is Component c && c.gameObject.activeInHierarchy && !Engine.loading) Engine.Enable(c);
 			if (original is Component) return (Object)map[original];
 			return clone;
 		}
@@ -126,7 +128,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		internal bool active = true;
+		internal bool active = true, prefab;
 		internal List<Component> components = new List<Component>();
 
 		public GameObject() : this("New Game Object") { }
@@ -143,7 +145,15 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return (Transform)components[0]; } }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && !destroyed && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return active && !destroyed && !prefab && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); } }
+
+		// Takes the object out of the scene as an asset that Instantiate copies (Resources.Load returns it).
+		public GameObject MakePrefab()
+		{
+			prefab = true;
+			foreach (Transform t in transform.Hierarchy()) Engine.objects.Remove(t.gameObject);
+			return this;
+		}
 
 		public void SetActive(bool value)
 		{
@@ -157,7 +167,8 @@ namespace UnityEngine
 				foreach (Component c in t.gameObject.components.ToList())
 				{
 					var b = c as Behaviour;
-					if (value) { Engine.Awake(c); if (b != null && b.enabled) Engine.Call(c, "OnEnable"); }
+					if (Engine.loading) continue;
+					if (value) Engine.Enable(c);
 					else if (b != null && b.enabled && c.awoken) Engine.Call(c, "OnDisable");
 				}
 			}
@@ -169,7 +180,7 @@ namespace UnityEngine
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);
-			if (activeInHierarchy) { Engine.Awake(c); if (c is Behaviour b && b.enabled) Engine.Call(c, "OnEnable"); }
+			if (activeInHierarchy && !Engine.loading) Engine.Enable(c);
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
