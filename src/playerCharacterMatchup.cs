@@ -4,4 +4,10 @@ using UnityEngine;
 public class playerCharacterMatchup : MonoBehaviour
 {
 	public string playerName;
+
+	void Start()
+	{
+		// The name the player creator saved.
+		playerName = PlayerPrefs.GetString("player1name");
+	}
 }
