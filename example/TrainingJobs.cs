@@ -1,0 +1,196 @@
+// Training drills and the tutorial: the match scene with the parts their state machines did — the ball machine's
+// timer ("startBallMachine" feeds every ballTiming seconds, "singleShot" once, "stopBallMachine" stops), the
+// training set-up's resets, the drill's start and verdict, and the tutorial's steps — and a returner in the
+// example's hands that plays the player's returns.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+public class Training
+{
+	public Match m;
+	public ballMachineScript machine;
+	public Returner returner;
+	public List<string> labels = new List<string>();
+	public HashSet<int> resets = new HashSet<int>();
+	public int eventsFrom;
+	public List<Vector3> aims = new List<Vector3>();
+}
+
+// The player's returns, as the example plays them: the player runs (at most 6 m/s) to about 2 m behind where a fed
+// ball will come down, then follows its line, and meets it when it is within reach (1 m aside, under 2.6 m) and
+// sends it back deep; a ball whose feed number is on the miss list is let go.
+public class Returner : MonoBehaviour
+{
+	public matchControlScript mc;
+	public Transform player;
+	public HashSet<int> misses = new HashSet<int>(), returned = new HashSet<int>();
+
+	public void Update()
+	{
+		GameObject ball = mc.tennisBall;
+		if (ball == null || !mc.isPlayerTurn || misses.Contains(mc.ballMachineCount) || ball.rigidbody.velocity.z >= 0) return;
+		Vector3 b = ball.transform.position, v = ball.rigidbody.velocity, p = player.position;
+		Vector3 spot = new Vector3(b.x, 0, p.z);
+		if (mc.bounceCount == 0)
+		{
+			float t = (v.y + Mathf.Sqrt(v.y * v.y + 2 * 9.81f * b.y)) / 9.81f;
+			spot = new Vector3(b.x + v.x * t, 0, b.z + v.z * t - 2);
+		}
+		Vector3 run = spot - p;
+		player.position = p + (run.magnitude > 6 * Time.deltaTime ? run.normalized * 6 * Time.deltaTime : run);
+		if (b.z > 0 || new Vector2(b.x - p.x, b.z - p.z).magnitude > 1 || b.y > 2.6f) return;
+		returned.Add(mc.ballMachineCount);
+		mc.playerHitBall();
+		Vector3 aim = new Vector3(-0.3f * b.x, 0, 9);
+		float f = (aim.z - b.z) / 16;
+		ball.GetComponent<ConstantForce>().force = new Vector3(0, -4 * 0.06f, 0);
+		ball.rigidbody.velocity = new Vector3((aim.x - b.x) / f, (-b.y + (9.81f + 4) * f * f / 2) / f, (aim.z - b.z) / f);
+	}
+}
+
+// Where each fed ball first came down on the player's side, by feed number (on the ball prefab; the example's record).
+public class LandingLog : MonoBehaviour
+{
+	public static Dictionary<int, Vector3> landings = new Dictionary<int, Vector3>();
+	int feed;
+	public void Start() { feed = ((matchControlScript)GameObject.FindWithTag("matchController").GetComponent(typeof(matchControlScript))).ballMachineCount; }
+	public void OnCollisionEnter(Collision c)
+	{
+		if (c.collider.gameObject.name == "ground" && c.contacts[0].point.z < 0 && !landings.ContainsKey(feed)) landings[feed] = c.contacts[0].point;
+	}
+}
+
+public static class TrainingScene
+{
+	// The drill set-up that each matchIndex's state machine calls (drills without their own share the one before).
+	public static int Setup(int matchIndex)
+	{
+		switch (matchIndex)
+		{
+			case 1002: case 1003: return 1001;
+			case 1005: case 1006: return 1004;
+			case 1008: return 1007;
+			case 1010: return 1009;
+			case 1012: case 1013: return 1011;
+			case 1020: return 1017;
+			default: return matchIndex;
+		}
+	}
+
+	// The ball machine's state machine: the interval read on "getBallInterval", a feed now and every interval on
+	// "startBallMachine", one feed on "singleShot", none after "stopBallMachine".
+	public static void MachineFsm(ballMachineScript machine)
+	{
+		PlayMakerFSM fsm = machine.GetComponent<PlayMakerFSM>();
+		float interval = 0;
+		IEnumerator Feed()
+		{
+			while (true) { machine.shootBall(); yield return new WaitForSeconds(interval); }
+		}
+		fsm.Fsm.On("getBallInterval", () => interval = machine.ballTiming);
+		fsm.Fsm.On("startBallMachine", () => { fsm.StopAllCoroutines(); fsm.StartCoroutine(Feed()); });
+		fsm.Fsm.On("singleShot", () => machine.shootBall());
+		fsm.Fsm.On("stopBallMachine", () => fsm.StopAllCoroutines());
+	}
+
+	// The training set-up's state machine: after a reset it puts the player back (trainingPosIndex 0 behind the
+	// baseline, 1 at the net) and re-feeds the single-shot drills, or sets up the next serve; "cancel" drops a wait.
+	public static void SetupFsm(Match m)
+	{
+		matchControlScript mc = m.mc;
+		PlayMakerFSM fsm = mc.setupTrainingFSM;
+		IEnumerator NextServe()
+		{
+			yield return new WaitForSeconds(1.5f);
+			mc.resetting = false;
+			GameObject.FindWithTag("Player").transform.position = mc.servePositionDeuce0;
+			m.Get<GameObject>(mc, "serveContainerDeuce0").SetActive(true);
+			m.serve.setServeStance();
+		}
+		fsm.Fsm.On("resetPlayerOnlyRally", () =>
+		{
+			Transform p = GameObject.FindWithTag("Player").transform;
+			p.position = new Vector3(0, 0, mc.trainingPosIndex == 0 ? -15 : -6);
+			mc.StartCoroutine(mc.resetDropshotTraining());
+			mc.StartCoroutine(mc.resetOverheadTraining());
+		});
+		fsm.Fsm.On("resetPlayerOnlyServe", () => fsm.StartCoroutine(NextServe()));
+		fsm.Fsm.On("cancel", () => fsm.StopAllCoroutines());
+	}
+
+	// The match scene at matchIndex (1000 and up) with the training parts attached; nothing started yet.
+	public static Training Build(string[] prefs)
+	{
+		Match m = MatchScene.Start(prefs);
+		((GameObject)Resources.prefabs["Tennis_Ball"]).AddComponent<LandingLog>();
+		((GameObject)Resources.prefabs["Tennis_Ball_Bigger"]).AddComponent<LandingLog>();
+		LandingLog.landings.Clear();
+		var t = new Training { m = m, machine = (ballMachineScript)GameObject.FindWithTag("ballMachine").GetComponent(typeof(ballMachineScript)) };
+		MachineFsm(t.machine);
+		SetupFsm(m);
+		t.returner = Scene.Make("returner").AddComponent<Returner>();
+		t.returner.mc = m.mc;
+		t.returner.player = m.player.transform;
+		return t;
+	}
+
+	// The drill's state machine: startTraining, then the drill's own set-up.
+	public static Training StartDrill(string[] prefs)
+	{
+		Training t = Build(prefs);
+		t.eventsFrom = Fsm.all.Count;
+		t.m.mc.startTraining();
+		t.m.mc.SendMessage("startTraining" + Setup(PlayerPrefs.GetInt("matchIndex")));
+		return t;
+	}
+
+	// Runs the drill for the seconds given, noting each fed ball's aim and landing and each label change.
+	public static void Run(Training t, float seconds)
+	{
+		int fed = 0;
+		bool resetting = false;
+		string label = t.m.mc.duringPointLabel.text;
+		for (float s = 0; s < seconds; s += Engine.frameStep)
+		{
+			Engine.Step();
+			if (t.m.mc.ballMachineCount > fed)
+			{
+				fed = t.m.mc.ballMachineCount;
+				t.aims.Add(t.m.Get<Vector3>(t.machine, "ballTarget"));
+			}
+			if (t.m.mc.resetting && !resetting) t.resets.Add(fed);
+			resetting = t.m.mc.resetting;
+			if (t.m.mc.duringPointLabel.text != label) t.labels.Add(label = t.m.mc.duringPointLabel.text);
+		}
+	}
+
+	[Job("training", "matchIndex=N [seconds=S] [miss=a,b] [goal=G]  run drill N for S seconds (default 30), the example returning every fed ball but those numbered in miss; then passed if G returns were made (default 4), else failed")]
+	public static void RunJob(string[] args)
+	{
+		Training t = StartDrill(args);
+		matchControlScript mc = t.m.mc;
+		ballMachineScript b = t.machine;
+		foreach (string n in Scene.Arg(args, "miss", "").Split(',', StringSplitOptions.RemoveEmptyEntries)) t.returner.misses.Add(int.Parse(n));
+		int goal = int.Parse(Scene.Arg(args, "goal", "4"));
+		Console.WriteLine("drill " + PlayerPrefs.GetInt("matchIndex") + " (set-up startTraining" + Setup(PlayerPrefs.GetInt("matchIndex")) + "), player at " + Scene.F(t.m.player.transform.position));
+		Console.WriteLine("machine: every " + b.ballTiming + " s, sideline " + b.ballSidelineAimMin + " to " + b.ballSidelineAimMax + ", depth " + b.ballDepthAimMin + " to " + b.ballDepthAimMax +
+			", speed " + b.ballSpeedIndex + ", shot " + b.ballShotIndex + ", alternate " + b.alternateSides + ", forehand " + b.forceForehand + ", backhand " + b.forceBackhand +
+			", aggressive " + b.forceAggressive + " (" + b.aggressiveIndex + "), random " + b.randomShots);
+		Run(t, float.Parse(Scene.Arg(args, "seconds", "30"), System.Globalization.CultureInfo.InvariantCulture));
+		for (int i = 0; i < t.aims.Count; i++)
+			Console.WriteLine("ball " + (i + 1) + ": aimed " + Scene.F(t.aims[i]) + ", came down " + (LandingLog.landings.ContainsKey(i + 1) ? Scene.F(LandingLog.landings[i + 1]) : "-") +
+				(t.returner.misses.Contains(i + 1) ? ", missed" : t.returner.returned.Contains(i + 1) ? ", returned" : t.resets.Contains(i + 1) ? ", not reached" : ", in play") + (t.resets.Contains(i + 1) ? ", drill reset" : ""));
+		int returns = t.returner.returned.Count;
+		Console.WriteLine("returns: " + returns + ", hits counted (numHits): " + mc.numHits + ", label: '" + mc.duringPointLabel.text + "'" + (t.labels.Count > 0 ? " (shown: " + string.Join(" | ", t.labels.Select(l => "'" + l + "'")) + ")" : ""));
+		if (returns >= goal) mc.trainingPassed(); else mc.trainingFailed();
+		Engine.Run(0.5f);
+		Console.WriteLine("result: " + (returns >= goal ? "passed" : "failed") + " (goal " + goal + " returns)");
+		Console.WriteLine("events:");
+		foreach (var g in Fsm.all.Skip(t.eventsFrom).GroupBy(e => e.Substring(0, e.IndexOf(':'))))
+			Console.WriteLine("  " + g.Key + ": " + string.Join(" ", g.Select(e => e.Substring(e.IndexOf(':') + 1))));
+	}
+}
