@@ -14,7 +14,8 @@ public class Training
 	public Match m;
 	public ballMachineScript machine;
 	public Returner returner;
-	public List<string> labels = new List<string>();
+	public ServeAnimation serving;
+	public List<string> labels = new List<string>(), speeds = new List<string>();
 	public HashSet<int> resets = new HashSet<int>();
 	public int eventsFrom;
 	public List<Vector3> aims = new List<Vector3>();
@@ -52,15 +53,47 @@ public class Returner : MonoBehaviour
 	}
 }
 
-// Where each fed ball first came down on the player's side, by feed number (on the ball prefab; the example's record).
+// The player's serve as the animation controller moves it (the stance, the toss, the kick serve and its serve
+// curve), and the example's thumb holding the topspin button whenever the serve stance is ready.
+public class ServeAnimation : MonoBehaviour
+{
+	public Animator anim;
+	public strokeControl strokes;
+	public bool serveWhenReady;
+	public string phase = "";
+	float clock;
+
+	void Go(string transition) { anim.currentTransition = new AnimatorTransitionInfo { nameHash = Animator.StringToHash(transition) }; anim.inTransition = true; }
+
+	public void LateUpdate()
+	{
+		int stroke = anim.GetInteger("strokeIndex");
+		clock += Time.deltaTime;
+		if (stroke == 1 && phase != "stance") { Go("AnyState -> Serves.serveIdle"); phase = "stance"; }
+		else if (phase == "stance") { anim.Enter("Serves.serveIdle"); phase = "idle"; }
+		else if (phase == "idle" && stroke == 801) { Go("Serves.serveIdle -> Serves.ballToss"); phase = "toss"; clock = 0; }
+		else if (phase == "toss" && clock >= 0.6f) { Go("Serves.ballToss -> Serves.ballTossHold"); phase = "hold"; }
+		else if (phase == "hold") { anim.Enter("Serves.ballTossHold"); phase = "held"; }
+		else if (phase == "held" && stroke == 802) { Go("AnyState -> Serves.kickServe"); phase = "kick"; }
+		else if (phase == "kick") { anim.Enter("Serves.kickServe"); phase = "swing"; clock = 0; }
+		else if (phase == "swing") { anim.SetFloat("serveCurve", clock / 0.3f); if (clock >= 0.3f) { anim.Enter("Base Layer.Idle"); phase = ""; } }
+		strokes.topspinButtonPressed = serveWhenReady && (phase == "idle" || phase == "toss" || phase == "held");
+	}
+}
+
+// Where each ball (numbered as it comes into play) first came down on the far side from where it set off (the
+// example's record, on the ball prefabs).
 public class LandingLog : MonoBehaviour
 {
 	public static Dictionary<int, Vector3> landings = new Dictionary<int, Vector3>();
-	int feed;
-	public void Start() { feed = ((matchControlScript)GameObject.FindWithTag("matchController").GetComponent(typeof(matchControlScript))).ballMachineCount; }
+	public static int balls;
+	int n;
+	float from;
+	public void Start() { n = ++balls; from = transform.position.z; }
 	public void OnCollisionEnter(Collision c)
 	{
-		if (c.collider.gameObject.name == "ground" && c.contacts[0].point.z < 0 && !landings.ContainsKey(feed)) landings[feed] = c.contacts[0].point;
+		Vector3 p = c.contacts[0].point;
+		if (c.collider.gameObject.name == "ground" && p.z * from < 0 && !landings.ContainsKey(n)) landings[n] = p;
 	}
 }
 
@@ -129,12 +162,18 @@ public static class TrainingScene
 		((GameObject)Resources.prefabs["Tennis_Ball"]).AddComponent<LandingLog>();
 		((GameObject)Resources.prefabs["Tennis_Ball_Bigger"]).AddComponent<LandingLog>();
 		LandingLog.landings.Clear();
+		LandingLog.balls = 0;
 		var t = new Training { m = m, machine = (ballMachineScript)GameObject.FindWithTag("ballMachine").GetComponent(typeof(ballMachineScript)) };
 		MachineFsm(t.machine);
 		SetupFsm(m);
+		GameObject speed = GameObject.FindWithTag("serveSpeed");
+		speed.GetComponent<PlayMakerFSM>().Fsm.On("showSpeed", () => t.speeds.Add(speed.GetComponent<passVariable>().stringInfo));
 		t.returner = Scene.Make("returner").AddComponent<Returner>();
 		t.returner.mc = m.mc;
 		t.returner.player = m.player.transform;
+		t.serving = m.player.AddComponent<ServeAnimation>();
+		t.serving.anim = m.player.GetComponent<Animator>();
+		t.serving.strokes = m.strokes;
 		return t;
 	}
 
@@ -157,10 +196,10 @@ public static class TrainingScene
 		for (float s = 0; s < seconds; s += Engine.frameStep)
 		{
 			Engine.Step();
-			if (t.m.mc.ballMachineCount > fed)
+			if (t.m.mc.ballMachineCount + t.m.mc.serveCount > fed)
 			{
-				fed = t.m.mc.ballMachineCount;
-				t.aims.Add(t.m.Get<Vector3>(t.machine, "ballTarget"));
+				fed = t.m.mc.ballMachineCount + t.m.mc.serveCount;
+				t.aims.Add(t.m.mc.serveCount > 0 ? GameObject.FindWithTag("playerHitTarget").transform.position : t.m.Get<Vector3>(t.machine, "ballTarget"));
 			}
 			if (t.m.mc.resetting && !resetting) t.resets.Add(fed);
 			resetting = t.m.mc.resetting;
@@ -168,29 +207,51 @@ public static class TrainingScene
 		}
 	}
 
-	[Job("training", "matchIndex=N [seconds=S] [miss=a,b] [goal=G]  run drill N for S seconds (default 30), the example returning every fed ball but those numbered in miss; then passed if G returns were made (default 4), else failed")]
+	// Prints the state machines' events since the drill or tutorial started, by state machine.
+	public static void Events(Training t)
+	{
+		foreach (var g in Fsm.all.Skip(t.eventsFrom).GroupBy(e => e.Substring(0, e.IndexOf(':'))))
+		{
+			var runs = new List<(string e, int n)>();
+			foreach (string e in g.Select(e => e.Substring(e.IndexOf(':') + 1)))
+				if (runs.Count > 0 && runs[^1].e == e) runs[^1] = (e, runs[^1].n + 1); else runs.Add((e, 1));
+			Console.WriteLine("  " + g.Key + ": " + string.Join(" ", runs.Select(r => r.n > 1 ? r.e + " x" + r.n : r.e)));
+		}
+		t.eventsFrom = Fsm.all.Count;
+	}
+
+	[Job("training", "matchIndex=N [seconds=S] [miss=a,b] [goal=G]  run drill N for S seconds (default 30), the example returning every fed ball but those numbered in miss (serving, in the serve drills); then passed if G returns (serves in the box) were made (default 4), else failed")]
 	public static void RunJob(string[] args)
 	{
 		Training t = StartDrill(args);
 		matchControlScript mc = t.m.mc;
 		ballMachineScript b = t.machine;
+		bool serves = Setup(PlayerPrefs.GetInt("matchIndex")) == 1007;
+		t.serving.serveWhenReady = serves;
 		foreach (string n in Scene.Arg(args, "miss", "").Split(',', StringSplitOptions.RemoveEmptyEntries)) t.returner.misses.Add(int.Parse(n));
 		int goal = int.Parse(Scene.Arg(args, "goal", "4"));
 		Console.WriteLine("drill " + PlayerPrefs.GetInt("matchIndex") + " (set-up startTraining" + Setup(PlayerPrefs.GetInt("matchIndex")) + "), player at " + Scene.F(t.m.player.transform.position));
-		Console.WriteLine("machine: every " + b.ballTiming + " s, sideline " + b.ballSidelineAimMin + " to " + b.ballSidelineAimMax + ", depth " + b.ballDepthAimMin + " to " + b.ballDepthAimMax +
-			", speed " + b.ballSpeedIndex + ", shot " + b.ballShotIndex + ", alternate " + b.alternateSides + ", forehand " + b.forceForehand + ", backhand " + b.forceBackhand +
-			", aggressive " + b.forceAggressive + " (" + b.aggressiveIndex + "), random " + b.randomShots);
+		if (!serves)
+			Console.WriteLine("machine: every " + b.ballTiming + " s, sideline " + b.ballSidelineAimMin + " to " + b.ballSidelineAimMax + ", depth " + b.ballDepthAimMin + " to " + b.ballDepthAimMax +
+				", speed " + b.ballSpeedIndex + ", shot " + b.ballShotIndex + ", alternate " + b.alternateSides + ", forehand " + b.forceForehand + ", backhand " + b.forceBackhand +
+				", aggressive " + b.forceAggressive + " (" + b.aggressiveIndex + "), random " + b.randomShots);
 		Run(t, float.Parse(Scene.Arg(args, "seconds", "30"), System.Globalization.CultureInfo.InvariantCulture));
-		for (int i = 0; i < t.aims.Count; i++)
-			Console.WriteLine("ball " + (i + 1) + ": aimed " + Scene.F(t.aims[i]) + ", came down " + (LandingLog.landings.ContainsKey(i + 1) ? Scene.F(LandingLog.landings[i + 1]) : "-") +
-				(t.returner.misses.Contains(i + 1) ? ", missed" : t.returner.returned.Contains(i + 1) ? ", returned" : t.resets.Contains(i + 1) ? ", not reached" : ", in play") + (t.resets.Contains(i + 1) ? ", drill reset" : ""));
-		int returns = t.returner.returned.Count;
-		Console.WriteLine("returns: " + returns + ", hits counted (numHits): " + mc.numHits + ", label: '" + mc.duringPointLabel.text + "'" + (t.labels.Count > 0 ? " (shown: " + string.Join(" | ", t.labels.Select(l => "'" + l + "'")) + ")" : ""));
-		if (returns >= goal) mc.trainingPassed(); else mc.trainingFailed();
+		int made = 0;
+		for (int i = 1; i <= t.aims.Count; i++)
+		{
+			bool landed = LandingLog.landings.TryGetValue(i, out Vector3 l);
+			bool inBox = landed && l.x <= 0 && l.x >= -MatchScene.sideline && l.z <= MatchScene.serviceLine;
+			if (serves ? inBox : t.returner.returned.Contains(i)) made++;
+			Console.WriteLine((serves ? "serve " : "ball ") + i + ": aimed " + Scene.F(t.aims[i - 1]) + ", came down " + (landed ? Scene.F(l) : "-") +
+				(serves ? (i <= t.speeds.Count ? " at " + t.speeds[i - 1] : "") + (!landed ? ", in play" : inBox ? ", in" : ", out") : t.returner.misses.Contains(i) ? ", missed" : t.returner.returned.Contains(i) ? ", returned" : t.resets.Contains(i) ? ", not reached" : ", in play") +
+				(t.resets.Contains(i) ? ", drill reset" : ""));
+		}
+		Console.WriteLine((serves ? "serves counted (serveCount): " + mc.serveCount : "returns: " + made + ", hits counted (numHits): " + mc.numHits) + ", label: '" + mc.duringPointLabel.text + "'" +
+			(t.labels.Count > 0 ? " (shown: " + string.Join(" | ", t.labels.Select(l => "'" + l + "'")) + ")" : ""));
+		if (made >= goal) mc.trainingPassed(); else mc.trainingFailed();
 		Engine.Run(0.5f);
-		Console.WriteLine("result: " + (returns >= goal ? "passed" : "failed") + " (goal " + goal + " returns)");
+		Console.WriteLine("result: " + (made >= goal ? "passed" : "failed") + " (goal " + goal + (serves ? " serves in)" : " returns)"));
 		Console.WriteLine("events:");
-		foreach (var g in Fsm.all.Skip(t.eventsFrom).GroupBy(e => e.Substring(0, e.IndexOf(':'))))
-			Console.WriteLine("  " + g.Key + ": " + string.Join(" ", g.Select(e => e.Substring(e.IndexOf(':') + 1))));
+		Events(t);
 	}
 }
