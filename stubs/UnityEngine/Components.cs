@@ -23,16 +23,22 @@ namespace UnityEngine
 		public void SetTextureOffset(string prop, Vector2 v) { offsets[prop] = v; }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		internal Renderer owner;
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		Material shared = new Material();
+		// Reading material gives the renderer its own copy ("name (Instance)") of one it doesn't own yet, as Unity does.
+		public Material material
+		{
+			get { if (shared != null && shared.owner != this) shared = new Material(shared) { name = shared.name + " (Instance)", owner = this }; return shared; }
+			set { shared = value; }
+		}
+		public Material sharedMaterial { get { return shared; } set { shared = value; } }
 		public Material[] materials { get { return new[] { material }; } set { material = value[0]; } }
 		public bool castShadows, receiveShadows;
-		protected internal override void Cloned() { material = new Material(material); }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
