@@ -135,7 +135,7 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			var t = new Transform();
+			var t = new Transform { name = name };
 			t.gameObject = this;
 			components.Add(t);
 			Engine.Register(this);
