@@ -147,10 +147,13 @@ public static class MatchScene
 		speed.AddComponent<passVariable>();
 		Fsm(speed, "serveSpeed");
 		Tagged("sizeSlider", null, ui.transform).AddComponent<UISlider>();
-		Tagged("resizeButtons", null, ui.transform).AddComponent<setButtonPositions>();
+		var resize = Tagged("resizeButtons", null, ui.transform).AddComponent<setButtonPositions>();
 		Tagged("pauseScale", new Vector3(0, 300, 0), ui.transform).AddComponent<makeAdSpace>();
 		Tagged("scoreWaypoint", new Vector3(-400, 280, 0), ui.transform).AddComponent<makeAdSpace>();
-		Tagged("actualControl", null, ui.transform);
+		GameObject controls = Tagged("actualControl", null, ui.transform);
+		// The on-screen stick and stroke buttons that setButtonPositions lays out.
+		resize.buttons = new[] { Scene.Make("stick", null, controls.transform, new Vector3(-370, -210, 0)).transform,
+			Scene.Make("topspinButton", null, controls.transform, new Vector3(390, -210, 0)).transform, Scene.Make("sliceButton", null, controls.transform, new Vector3(280, -250, 0)).transform };
 		Tagged("dummyControl", null, ui.transform);
 
 		// Lighting, camera and the level-of-detail parents.
