@@ -249,9 +249,12 @@ public static class MatchScene
 		return m;
 	}
 
+	// An "abortPlayerPositions" sent while it waits (a challenge starting) leaves the point unset.
 	static IEnumerator SetupPoint(matchControlScript mc)
 	{
+		int sent = mc.setupPointFSM.Fsm.events.Count;
 		yield return new WaitForSeconds(mc.delayResetPoint);
+		if (mc.setupPointFSM.Fsm.events.LastIndexOf("abortPlayerPositions") >= sent) yield break;
 		mc.displayScore();
 		mc.resetting = false;
 		mc.setupReturner();
