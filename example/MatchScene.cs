@@ -227,9 +227,9 @@ public static class MatchScene
 		GameObject matchGo = new GameObject("matchController") { tag = "matchController" };
 		m.mc = matchGo.AddComponent<matchControlScript>();
 		m.mc.playerLevelArray = Enumerable.Range(0, 60).Select(i => 1000 - 10 * i).ToArray();
-		m.mc.beforeBouncePosArray = new Vector3[50];
-		m.mc.afterBouncePosArray = new Vector3[50];
-		m.mc.arrangedBeforePosArray = new Vector3[50];
+		m.mc.beforeBouncePosArray = new Vector3[30];
+		m.mc.afterBouncePosArray = new Vector3[30];
+		m.mc.arrangedBeforePosArray = new Vector3[30];
 		m.mc.layerMaskNet = 1 << 8;
 		m.mc.servePositionDeuce0 = new Vector3(1, 0, -12.25f);
 		m.mc.servePositionAd0 = new Vector3(-1, 0, -12.25f);
