@@ -97,6 +97,16 @@ public class LandingLog : MonoBehaviour
 	}
 }
 
+// The tutorial's serve target (a prop at the T of the deuce box): its state machine tells the match controller when
+// a ball goes through it.
+public class PropFsm : MonoBehaviour
+{
+	public void OnTriggerEnter(Collider c)
+	{
+		if (c.gameObject.tag == "tennisBall") ((matchControlScript)GameObject.FindWithTag("matchController").GetComponent(typeof(matchControlScript))).propCollision();
+	}
+}
+
 public static class TrainingScene
 {
 	// The drill set-up that each matchIndex's state machine calls (drills without their own share the one before).
@@ -253,5 +263,100 @@ public static class TrainingScene
 		Console.WriteLine("result: " + (made >= goal ? "passed" : "failed") + " (goal " + goal + (serves ? " serves in)" : " returns)"));
 		Console.WriteLine("events:");
 		Events(t);
+	}
+
+	// The tutorial: the training scene at matchIndex 1000 with its serve target, the reset of both players for the
+	// rally, and the tutorial state machine's own part (its first aim reminder marks serveReminderDone).
+	public static Training Tutorial(string[] prefs)
+	{
+		Training t = Build(prefs.Append("matchIndex=1000").ToArray());
+		matchControlScript mc = t.m.mc;
+		GameObject prop = Scene.Make("target", "prop", null, new Vector3(-0.6f, 0.3f, 6));
+		var box = prop.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(1.2f, 0.6f, 1);
+		prop.AddComponent<PropFsm>();
+		IEnumerator ResetBoth()
+		{
+			yield return new WaitForSeconds(mc.delayResetPoint);
+			mc.resetting = false;
+			t.m.player.transform.position = new Vector3(0, 0, -12.2f);
+			t.m.ai.transform.position = new Vector3(0, 0, 12.2f);
+		}
+		mc.setupTrainingFSM.Fsm.On("resetBothRally", () => mc.setupTrainingFSM.StartCoroutine(ResetBoth()));
+		mc.tutorialControlFSM.Fsm.On("aimReminder", () => mc.serveReminderDone = true);
+		t.eventsFrom = Fsm.all.Count;
+		return t;
+	}
+
+	// Serves once (the example holding the topspin button, and pushing the stick toward the T once the ball is
+	// tossed when aimAtTarget), then waits until the next serve stance is ready.
+	public static void Serve(Training t, bool aimAtTarget)
+	{
+		var stick = t.m.loco.joystickControl.GetComponent<VCAnalogJoystickPlaymakerUpdater>();
+		int served = t.m.mc.serveCount;
+		t.serving.serveWhenReady = true;
+		Engine.RunUntil(() => t.serving.phase == "held", 5);
+		if (aimAtTarget) stick.axis = new Vector2(1, 1);
+		Engine.RunUntil(() => t.serving.phase == "", 3);
+		stick.axis = new Vector2(0, 0);
+		t.serving.serveWhenReady = false;
+		Engine.RunUntil(() => t.serving.phase == "idle" && t.m.serve.preventServe == false && !t.m.mc.resetting, 8);
+	}
+
+	[Job("tutorial", "[Language=...]  step through the tutorial as its state machine calls the steps, printing each step's state and events")]
+	public static void TutorialJob(string[] args)
+	{
+		Training t = Tutorial(args);
+		matchControlScript mc = t.m.mc;
+		Match m = t.m;
+		void Step(string name)
+		{
+			Console.WriteLine(name + ": serving " + m.Get<bool>(mc, "practiceServing") + ", machine " + m.Get<bool>(mc, "practiceBallMachine") + ", rally " + m.Get<bool>(mc, "practiceRally") +
+				", preventServe " + m.serve.preventServe + ", serves " + mc.serveCount + ", target hits " + mc.propHitCount + ", machine balls " + mc.ballMachineCount + ", hits " + mc.numHits +
+				", player at " + Scene.F(m.player.transform.position) + ", slice button " + (m.loco.sliceButtonHighLOD.activeSelf ? "shown" : "hidden") + ", label '" + mc.duringPointLabel.text + "'");
+			Events(t);
+		}
+		mc.startTraining();
+		Engine.Run(1);
+		Step("startTraining");
+		mc.tutorialStep2();
+		Step("tutorialStep2");
+		for (int i = 1; i <= 6; i++)
+		{
+			Serve(t, i == 4);
+			Step("serve " + i + (i == 4 ? " (aimed at the target)" : ""));
+		}
+		mc.tutorialStep3();
+		Engine.Run(1);
+		Step("tutorialStep3");
+		mc.tutorialStep4a();
+		mc.tutorialStep4b();
+		Engine.RunUntil(() => mc.tutorialControlFSM.Fsm.events.Contains("nextStep") && mc.numHits == 2, 20);
+		Step("tutorialStep4a, tutorialStep4b, two returns");
+		mc.tutorialStep5();
+		Engine.Run(0.1f);
+		mc.tutorial5b();
+		mc.tutorialStep5c();
+		Engine.RunUntil(() => !mc.resetting, 6);
+		Step("tutorialStep5, tutorial5b, tutorialStep5c");
+		mc.tutorialStep5d();
+		for (int i = 0; i < 10; i++)
+		{
+			if (i % 2 == 0) mc.aiHitBall(); else mc.playerHitBall();
+			Engine.Step();
+		}
+		Engine.Step();
+		Step("tutorialStep5d, a rally of ten hits");
+		mc.bringInSlice();
+		Engine.Run(0.2f);
+		Step("bringInSlice");
+		for (int i = 0; i < 3; i++) mc.lateHit();
+		mc.needAimReminder();
+		mc.propCollision();
+		Step("lateHit x3, needAimReminder, propCollision");
+		mc.tutorial6();
+		Engine.Run(1.2f);
+		Step("tutorial6");
 	}
 }

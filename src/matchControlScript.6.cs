@@ -341,6 +341,7 @@ public partial class matchControlScript: MonoBehaviour
 		// The machine settings must be set before getBallInterval, which reads them. The machine
 		// is started later, in tutorialStep4b.
 		ballMachineControl = (ballMachineScript) GameObject.FindWithTag("ballMachine").GetComponent(typeof(ballMachineScript));
+		ballMachineControl.getPlayerTransform();
 		ballMachineControl.ballTiming = 4.5f;
 		ballMachineControl.ballSidelineAimMin = 0;
 		ballMachineControl.ballSidelineAimMax = 1.5f;

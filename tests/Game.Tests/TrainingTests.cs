@@ -30,4 +30,44 @@ public class TrainingTests
 		Assert.Equal(2, t.m.mc.ballMachineCount);
 		Assert.True(t.m.mc.trainingOn && !t.m.mc.resetting && t.m.mc.isPlayerTurn);
 	}
+
+	[Fact]
+	public void TutorialServingGivesTheAimReminderAfterThreeMissedServesThenAfterTwo()
+	{
+		Training t = TrainingScene.Tutorial(new string[0]);
+		t.m.mc.startTraining();
+		t.m.mc.tutorialStep2();
+		for (int i = 1; i <= 6; i++) TrainingScene.Serve(t, i == 4);
+		Fsm tutorial = t.m.mc.tutorialControlFSM.Fsm;
+		Assert.Equal(new[] { "nextStep", "aimReminder", "aimReminder" }, tutorial.events);
+		Assert.Equal(6, t.m.mc.setupTrainingFSM.Fsm.events.Count(e => e == "resetPlayerOnlyServe"));
+		Assert.True(t.m.mc.serveReminderDone);
+	}
+
+	[Fact]
+	public void TutorialBallMachineStepFeedsThePlayerAndMovesOnAfterTwoReturns()
+	{
+		Training t = TrainingScene.Tutorial(new string[0]);
+		t.m.mc.startTraining();
+		t.m.mc.tutorialStep3();
+		t.m.mc.tutorialStep4a();
+		t.m.mc.tutorialStep4b();
+		Assert.True(t.m.Get<Vector3>(t.machine, "ballTarget").z < -7.9f);
+		Assert.True(Engine.RunUntil(() => t.m.mc.tutorialControlFSM.Fsm.events.Contains("nextStep"), 12));
+		Assert.Equal(2, t.m.mc.numHits);
+	}
+
+	[Fact]
+	public void TenRallyHitsInTheTutorialShowTheCountInTheSavedLanguage()
+	{
+		Training t = TrainingScene.Tutorial(new[] { "Language=French" });
+		t.m.mc.startTraining();
+		t.m.mc.tutorialStep5();
+		t.m.mc.tutorialStep5d();
+		for (int i = 0; i < 10; i++) { if (i % 2 == 0) t.m.mc.aiHitBall(); else t.m.mc.playerHitBall(); Engine.Step(); }
+		Engine.Step();
+		Assert.Equal("10 coups", t.m.mc.duringPointLabel.text);
+		Engine.Run(3);
+		Assert.Equal("", t.m.mc.duringPointLabel.text);
+	}
 }
