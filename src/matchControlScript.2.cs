@@ -224,7 +224,7 @@ public partial class matchControlScript : MonoBehaviour
 					// On serves the flag is recomputed both ways, but only during the AI's turn.
 					// During the player's turn it keeps its last value.
 					if (tennisBallTransform.position.z >= 0){
-						if (bouncePosition.z < serveLineNegZout + challengeThreshhold){
+						if (bouncePosition.z < serveLinePosZout + challengeThreshhold){
 							closeToLine = true;
 						}else if (bouncePosition.x > (alleyLineNegXout - challengeThreshhold)){
 							closeToLine = true;
@@ -930,12 +930,12 @@ public partial class matchControlScript : MonoBehaviour
 					StartCoroutine(destroyBallMarkers());
 					StartCoroutine(destroyPowerMeters());
 					aiStrokeScript.resetStrategy();
-					// Clearing ballIsOut, pointOn and serving here ends line calls for any further
-					// bounces of this ball.
+					// Clearing ballIsOut and pointOn here ends line calls for any further bounces of
+					// this ball. serving stays as it is until the next shot, so the out call made
+					// after this reset is still a fault call for a serve.
 					ballIsOut = false;
 					pointOn = false;
 					trainingOn = false;
-					serving = false;
 					
 					// Shows the scoreboard between points.
 					scoreboardTweenFSM.Fsm.Event(onScreen);

@@ -47,7 +47,7 @@ public partial class matchControlScript : MonoBehaviour {
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
 					pointsString = ("ÉGALITÉ").ToString();
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("PARITŔ").ToString();
+					pointsString = ("PARITÀ").ToString();
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
 					pointsString = ("DEUCE").ToString();
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
