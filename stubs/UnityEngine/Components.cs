@@ -92,12 +92,14 @@ namespace UnityEngine
 		public void Stop() { playing = null; }
 	}
 
-	// Its time runs while it plays (scaled time, as the engine steps) and stands still when paused or stopped.
+	// It starts playing when it wakes if playOnAwake; its time runs while it plays (scaled time, as the engine
+	// steps) and stands still when paused or stopped.
 	public class ParticleSystem : Component
 	{
 		public float time, startSpeed = 5, playbackSpeed = 1;
 		public bool isPlaying, isPaused, isStopped = true, playOnAwake = true, loop = true;
 		public float duration = 1;
+		void Awake() { if (playOnAwake) Play(); }
 		public void Play() { isPlaying = true; isPaused = false; isStopped = false; }
 		public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
 		public void Stop() { isPlaying = false; isPaused = false; isStopped = true; time = 0; }
