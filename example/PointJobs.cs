@@ -197,7 +197,7 @@ public static class PointScene
 
 	// One serve of the score job from the contacts the example picks, as the ball would make them: the
 	// server's racquet (served), the net tape (let), the court (ballBounce) and the receiver's racquet (hit).
-	// Kinds: ace, fault (long), let (net cord, then ace-free replay), winner (receiver's), error (receiver's, long).
+	// Kinds: ace, fault (long), let (clips the tape, lands in), winner (the receiver's return), error (the return, long).
 	public static string Play(Match m, string kind)
 	{
 		matchControlScript mc = m.mc;

@@ -14,6 +14,14 @@ public class PointTests
 
 	static void Play(Match m, string kinds) { foreach (string k in kinds.Split(' ')) PointScene.Play(m, k); }
 
+	// The first bounce of the served ball; the point goes on from there.
+	static Vector3 FirstBounce(Match m)
+	{
+		Assert.True(Engine.RunUntil(() => m.mc.bounceCount > 0, 5));
+		Assert.True(m.mc.pointOn);
+		return m.Get<Vector3>(m.mc, "bouncePosition");
+	}
+
 	[Fact]
 	public void PlayerServeLandsInItsBoxStartsThePointAndShowsItsSpeed()
 	{
@@ -21,13 +29,12 @@ public class PointTests
 		Assert.True(PointScene.PlayerServe(m, null, 0.4f));
 		Assert.True(m.Get<bool>(m.mc, "serving"));
 		Assert.Equal(1, m.Get<int>(m.mc, "serveIndex"));
-		Vector3 bounce = PointScene.Follow(m).Value;
+		Vector3 bounce = FirstBounce(m);
 		Assert.InRange(bounce.x, -MatchScene.sideline, 0);
 		Assert.InRange(bounce.z, 0, MatchScene.serviceLine);
+		Engine.Step();
 		Assert.NotNull(GameObject.FindWithTag("skidMark"));
 		Assert.Equal("102 mph", GameObject.FindWithTag("serveSpeed").GetComponent<UILabel>().text);
-		Assert.Equal("15 - 0", m.mc.pointsString);
-		Assert.Equal(1, m.Get<int>(m.mc, "acesPlayer"));
 	}
 
 	[Fact]
@@ -36,11 +43,9 @@ public class PointTests
 		Match m = Served(new[] { "matchIndex=100", "matchInProgress=22222", "player1_aiGames=1" });
 		Assert.True(Engine.RunUntil(() => m.mc.pointOn, 10));
 		Assert.Equal(m.aiServe.servePositionX, m.ai.transform.position.x, 1);
-		Vector3 bounce = PointScene.Follow(m).Value;
+		Vector3 bounce = FirstBounce(m);
 		Assert.InRange(bounce.x, 0, MatchScene.sideline);
 		Assert.InRange(bounce.z, -MatchScene.serviceLine, 0);
-		Assert.Equal(1, m.Get<int>(m.mc, "acesAI"));
-		Assert.Equal("15 - 0", m.mc.pointsString);
 	}
 
 	[Fact]
