@@ -197,7 +197,7 @@ namespace UnityEngine
 
 		static void Resume(Coroutine co)
 		{
-			if (co.done) return;
+			if (co.done || co.yieldedFrame == Time.frameCount) return;
 			if (co.waitFor != null && !co.waitFor.done) return;
 			if (co.waitUntil > Time.time + 1e-5f) return;
 			co.waitFor = null; co.waitUntil = 0;
@@ -206,6 +206,7 @@ namespace UnityEngine
 				IEnumerator e = co.stack.Peek();
 				if (!e.MoveNext()) { co.stack.Pop(); continue; }
 				object y = e.Current;
+				co.yieldedFrame = Time.frameCount;
 				if (y is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
 				else if (y is Coroutine c) { if (!c.done) co.waitFor = c; else continue; }
 				else if (y is IEnumerator inner) { co.stack.Push(inner); continue; }

@@ -393,6 +393,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal string method;
 		internal float waitUntil;
+		internal int yieldedFrame = -1;
 		internal Coroutine waitFor;
 		internal bool done;
 	}
