@@ -14,8 +14,9 @@ public class Training
 	public Match m;
 	public ballMachineScript machine;
 	public Returner returner;
-	public ServeAnimation serving;
 	public List<string> labels = new List<string>(), speeds = new List<string>();
+	public int fed;
+	public bool resetting;
 	public HashSet<int> resets = new HashSet<int>();
 	public int eventsFrom;
 	public List<Vector3> aims = new List<Vector3>();
@@ -50,34 +51,6 @@ public class Returner : MonoBehaviour
 		float f = (aim.z - b.z) / 16;
 		ball.GetComponent<ConstantForce>().force = new Vector3(0, -4 * 0.06f, 0);
 		ball.rigidbody.velocity = new Vector3((aim.x - b.x) / f, (-b.y + (9.81f + 4) * f * f / 2) / f, (aim.z - b.z) / f);
-	}
-}
-
-// The player's serve as the animation controller moves it (the stance, the toss, the kick serve and its serve
-// curve), and the example's thumb holding the topspin button whenever the serve stance is ready.
-public class ServeAnimation : MonoBehaviour
-{
-	public Animator anim;
-	public strokeControl strokes;
-	public bool serveWhenReady;
-	public string phase = "";
-	float clock;
-
-	void Go(string transition) { anim.currentTransition = new AnimatorTransitionInfo { nameHash = Animator.StringToHash(transition) }; anim.inTransition = true; }
-
-	public void LateUpdate()
-	{
-		int stroke = anim.GetInteger("strokeIndex");
-		clock += Time.deltaTime;
-		if (stroke == 1 && phase != "stance") { Go("AnyState -> Serves.serveIdle"); phase = "stance"; }
-		else if (phase == "stance") { anim.Enter("Serves.serveIdle"); phase = "idle"; }
-		else if (phase == "idle" && stroke == 801) { Go("Serves.serveIdle -> Serves.ballToss"); phase = "toss"; clock = 0; }
-		else if (phase == "toss" && clock >= 0.6f) { Go("Serves.ballToss -> Serves.ballTossHold"); phase = "hold"; }
-		else if (phase == "hold") { anim.Enter("Serves.ballTossHold"); phase = "held"; }
-		else if (phase == "held" && stroke == 802) { Go("AnyState -> Serves.kickServe"); phase = "kick"; }
-		else if (phase == "kick") { anim.Enter("Serves.kickServe"); phase = "swing"; clock = 0; }
-		else if (phase == "swing") { anim.SetFloat("serveCurve", clock / 0.3f); if (clock >= 0.3f) { anim.Enter("Base Layer.Idle"); phase = ""; } }
-		strokes.topspinButtonPressed = serveWhenReady && (phase == "idle" || phase == "toss" || phase == "held");
 	}
 }
 
@@ -176,14 +149,13 @@ public static class TrainingScene
 		var t = new Training { m = m, machine = (ballMachineScript)GameObject.FindWithTag("ballMachine").GetComponent(typeof(ballMachineScript)) };
 		MachineFsm(t.machine);
 		SetupFsm(m);
+		PointScene.Join(m);
 		GameObject speed = GameObject.FindWithTag("serveSpeed");
 		speed.GetComponent<PlayMakerFSM>().Fsm.On("showSpeed", () => t.speeds.Add(speed.GetComponent<passVariable>().stringInfo));
 		t.returner = Scene.Make("returner").AddComponent<Returner>();
 		t.returner.mc = m.mc;
 		t.returner.player = m.player.transform;
-		t.serving = m.player.AddComponent<ServeAnimation>();
-		t.serving.anim = m.player.GetComponent<Animator>();
-		t.serving.strokes = m.strokes;
+		Engine.frameEnd += () => Record(t);
 		return t;
 	}
 
@@ -197,24 +169,26 @@ public static class TrainingScene
 		return t;
 	}
 
-	// Runs the drill for the seconds given, noting each fed ball's aim and landing and each label change.
-	public static void Run(Training t, float seconds)
+	// Notes, each frame, a newly fed or served ball's aim, the drill's resets and the label's changes.
+	static void Record(Training t)
 	{
-		int fed = 0;
-		bool resetting = false;
-		string label = t.m.mc.duringPointLabel.text;
-		for (float s = 0; s < seconds; s += Engine.frameStep)
+		matchControlScript mc = t.m.mc;
+		if (mc.ballMachineCount + mc.serveCount > t.fed)
 		{
-			Engine.Step();
-			if (t.m.mc.ballMachineCount + t.m.mc.serveCount > fed)
-			{
-				fed = t.m.mc.ballMachineCount + t.m.mc.serveCount;
-				t.aims.Add(t.m.mc.serveCount > 0 ? GameObject.FindWithTag("playerHitTarget").transform.position : t.m.Get<Vector3>(t.machine, "ballTarget"));
-			}
-			if (t.m.mc.resetting && !resetting) t.resets.Add(fed);
-			resetting = t.m.mc.resetting;
-			if (t.m.mc.duringPointLabel.text != label) t.labels.Add(label = t.m.mc.duringPointLabel.text);
+			t.fed = mc.ballMachineCount + mc.serveCount;
+			t.aims.Add(mc.serveCount > 0 ? GameObject.FindWithTag("playerHitTarget").transform.position : t.m.Get<Vector3>(t.machine, "ballTarget"));
 		}
+		if (mc.resetting && !t.resetting) t.resets.Add(t.fed);
+		t.resetting = mc.resetting;
+		if (mc.duringPointLabel.text != (t.labels.Count > 0 ? t.labels[^1] : "")) t.labels.Add(mc.duringPointLabel.text);
+	}
+
+	// Serves (power pressed 0.4 s after the meter shows, aimed with the stick when aim is given), then waits for the
+	// next serve stance.
+	public static void Serve(Training t, Vector2? aim)
+	{
+		PointScene.PlayerServe(t.m, aim, 0.4f);
+		Engine.RunUntil(() => !t.m.mc.resetting && t.m.Get<bool>(t.m.serve, "serveMode"), 8);
 	}
 
 	// Prints the state machines' events since the drill or tutorial started, by state machine.
@@ -237,7 +211,6 @@ public static class TrainingScene
 		matchControlScript mc = t.m.mc;
 		ballMachineScript b = t.machine;
 		bool serves = Setup(PlayerPrefs.GetInt("matchIndex")) == 1007;
-		t.serving.serveWhenReady = serves;
 		foreach (string n in Scene.Arg(args, "miss", "").Split(',', StringSplitOptions.RemoveEmptyEntries)) t.returner.misses.Add(int.Parse(n));
 		int goal = int.Parse(Scene.Arg(args, "goal", "4"));
 		Console.WriteLine("drill " + PlayerPrefs.GetInt("matchIndex") + " (set-up startTraining" + Setup(PlayerPrefs.GetInt("matchIndex")) + "), player at " + Scene.F(t.m.player.transform.position));
@@ -245,7 +218,9 @@ public static class TrainingScene
 			Console.WriteLine("machine: every " + b.ballTiming + " s, sideline " + b.ballSidelineAimMin + " to " + b.ballSidelineAimMax + ", depth " + b.ballDepthAimMin + " to " + b.ballDepthAimMax +
 				", speed " + b.ballSpeedIndex + ", shot " + b.ballShotIndex + ", alternate " + b.alternateSides + ", forehand " + b.forceForehand + ", backhand " + b.forceBackhand +
 				", aggressive " + b.forceAggressive + " (" + b.aggressiveIndex + "), random " + b.randomShots);
-		Run(t, float.Parse(Scene.Arg(args, "seconds", "30"), System.Globalization.CultureInfo.InvariantCulture));
+		float end = Time.time + float.Parse(Scene.Arg(args, "seconds", "30"), System.Globalization.CultureInfo.InvariantCulture);
+		while (Time.time < end - 1e-4f)
+			if (serves) Serve(t, null); else Engine.Step();
 		int made = 0;
 		for (int i = 1; i <= t.aims.Count; i++)
 		{
@@ -289,21 +264,6 @@ public static class TrainingScene
 		return t;
 	}
 
-	// Serves once (the example holding the topspin button, and pushing the stick toward the T once the ball is
-	// tossed when aimAtTarget), then waits until the next serve stance is ready.
-	public static void Serve(Training t, bool aimAtTarget)
-	{
-		var stick = t.m.loco.joystickControl.GetComponent<VCAnalogJoystickPlaymakerUpdater>();
-		int served = t.m.mc.serveCount;
-		t.serving.serveWhenReady = true;
-		Engine.RunUntil(() => t.serving.phase == "held", 5);
-		if (aimAtTarget) stick.axis = new Vector2(1, 1);
-		Engine.RunUntil(() => t.serving.phase == "", 3);
-		stick.axis = new Vector2(0, 0);
-		t.serving.serveWhenReady = false;
-		Engine.RunUntil(() => t.serving.phase == "idle" && t.m.serve.preventServe == false && !t.m.mc.resetting, 8);
-	}
-
 	[Job("tutorial", "[Language=...]  step through the tutorial as its state machine calls the steps, printing each step's state and events")]
 	public static void TutorialJob(string[] args)
 	{
@@ -324,7 +284,7 @@ public static class TrainingScene
 		Step("tutorialStep2");
 		for (int i = 1; i <= 6; i++)
 		{
-			Serve(t, i == 4);
+			Serve(t, i == 4 ? new Vector2(-0.6f, 6) : (Vector2?)null);
 			Step("serve " + i + (i == 4 ? " (aimed at the target)" : ""));
 		}
 		mc.tutorialStep3();

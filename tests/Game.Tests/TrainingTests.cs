@@ -10,7 +10,7 @@ public class TrainingTests
 	{
 		Training t = TrainingScene.StartDrill(new[] { "matchIndex=1001" });
 		t.returner.misses.UnionWith(Enumerable.Range(1, 9));
-		TrainingScene.Run(t, 30);
+		Engine.Run(30);
 		Assert.Equal(7, t.aims.Count);
 		Assert.All(t.aims, a => Assert.True(a.x >= 0 && a.x <= 1.5f && a.z >= -10 && a.z <= -8));
 		Assert.All(LandingLog.landings.Values, l => Assert.True(l.x >= 0 && l.z < -7.5f));
@@ -37,7 +37,7 @@ public class TrainingTests
 		Training t = TrainingScene.Tutorial(new string[0]);
 		t.m.mc.startTraining();
 		t.m.mc.tutorialStep2();
-		for (int i = 1; i <= 6; i++) TrainingScene.Serve(t, i == 4);
+		for (int i = 1; i <= 6; i++) TrainingScene.Serve(t, i == 4 ? new Vector2(-0.6f, 6) : (Vector2?)null);
 		Fsm tutorial = t.m.mc.tutorialControlFSM.Fsm;
 		Assert.Equal(new[] { "nextStep", "aimReminder", "aimReminder" }, tutorial.events);
 		Assert.Equal(6, t.m.mc.setupTrainingFSM.Fsm.events.Count(e => e == "resetPlayerOnlyServe"));
