@@ -767,7 +767,7 @@ public partial class matchControlScript : MonoBehaviour
 			
 			// When the ball is rising, time to the peak is computed first, then the fall from the
 			// peak height, and the two are added to give time to the ground. When it is falling,
-			// the quadratic root for y = 0 is used instead.
+			// the positive root of ½ a t² + b t + c = 0 (c the height, b the falling speed) is used.
 			if(yVelocity >= 0)
 			{
 				time = -yVelocity / (-9.81f + acceleration);
@@ -784,7 +784,7 @@ public partial class matchControlScript : MonoBehaviour
 				float b = yVelocity;
 				float c = tennisBallTransform.position.y;
 				
-				time2 = (-b + Mathf.Sqrt(b * b - 4 * a * c)) / (2 * a);
+				time2 = (-b - Mathf.Sqrt(b * b - 2 * a * c)) / a;
 				
 				netCordTime = time2;
 			}

@@ -138,6 +138,9 @@ namespace UnityEngine
 		public AnimatorStateInfo currentState;
 		public AnimatorTransitionInfo currentTransition;
 		public bool inTransition;
+		// The head's look-at goal, as OnAnimatorIK sets it.
+		public float lookAtWeight;
+		public Vector3 lookAtPosition;
 
 		public static int StringToHash(string name)
 		{
@@ -164,6 +167,8 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return currentState; }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return currentTransition; }
 		public bool IsInTransition(int layer) { return inTransition; }
+		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
+		public void SetLookAtPosition(Vector3 p) { lookAtPosition = p; }
 		// Sets the state as the controller would enter it (by its full path, e.g. "Base Layer.Idle").
 		public void Enter(string state) { currentState = new AnimatorStateInfo { nameHash = StringToHash(state) }; inTransition = false; currentTransition = new AnimatorTransitionInfo(); }
 		protected internal override void Cloned() { parameters = new Dictionary<int, object>(parameters); }

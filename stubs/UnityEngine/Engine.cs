@@ -137,6 +137,8 @@ namespace UnityEngine
 						if (g.activeInHierarchy) foreach (Coroutine co in mb.coroutines.ToList()) Resume(co);
 						mb.coroutines.RemoveAll(co => co.done);
 					}
+			// The animators' IK pass: OnAnimatorIK on the behaviours beside each animator.
+			foreach (Component a in LiveComponents()) if (a is Animator) foreach (Component c in a.gameObject.components.ToList()) if (c is MonoBehaviour && c.started && Live(c)) Call(c, "OnAnimatorIK", 0);
 			foreach (Component c in LiveComponents()) if (c is MonoBehaviour && c.started && Live(c)) Call(c, "LateUpdate");
 			foreach (GameObject g in objects.ToList()) if (g.activeInHierarchy && g.particleSystem != null) g.particleSystem.Advance(Time.deltaTime);
 			frameEnd?.Invoke();
