@@ -272,6 +272,8 @@ public static class MatchScene
 		m.aiServe.registerAI();
 		m.loco.registerPlayer();
 		m.aiLoco.registerAI();
+		m.strokes.registerPlayer();
+		m.aiStrokes.registerAI();
 		Engine.Run(0.6f);
 		if (PlayerPrefs.GetInt("matchIndex") < 1000)
 		{

@@ -71,11 +71,11 @@ public class aiStrokeControl : MonoBehaviour
 
 	// the side gap from AI to ball at contact, the reach and the stretch, the height the ball is met at, the
 	// court's bounce
-	private float strokeReach = 0.8f;
-	private float aiReach = 1.2f;
-	private float stretchReach = 1.8f;
+	private float strokeReach = 0.7f;
+	private float aiReach = 1.5f;
+	private float stretchReach = 2.2f;
 	private float hitHeight = 1;
-	private float courtBounce = 0.7f;
+	private float courtBounce = 0.375f;
 
 	public virtual void Awake()
 	{
@@ -172,7 +172,8 @@ public class aiStrokeControl : MonoBehaviour
 
 	// Follows the ball as the physics moves it (gravity and the constant force over its mass; a bounce that keeps
 	// its pace and, as ballBounce does, halves the spin) to where the AI meets it: past the bounce where it falls to
-	// hitting height, or, playing at the net, where it crosses the AI's depth before it lands.
+	// hitting height (or, deep, as it reaches 1.6 past the baseline), or, playing at the net and not returning a
+	// serve, where it crosses the AI's depth before it lands.
 	private void getMeetPoint()
 	{
 		Vector3 position = tennisBallTransform.position;
@@ -210,7 +211,7 @@ public class aiStrokeControl : MonoBehaviour
 					velocity.y = -courtBounce * velocity.y;
 					force = new Vector3(0, 0.5f * force.y, 0.5f * force.z);
 				}
-				else if (bounced && velocity.y <= 0 && position.y <= hitHeight)
+				else if (bounced && ((velocity.y <= 0 && position.y <= hitHeight) || Mathf.Abs(position.z) >= 13.5f))
 				{
 					break;
 				}
@@ -451,8 +452,8 @@ public class aiStrokeControl : MonoBehaviour
 			return;
 		}
 
-		// in the rally: corner to corner, deep, faster and with fewer errors at the harder levels; a short ball
-		// brings the AI in to the net
+		// in the rally: corner to corner, deep, now and then short and wide, faster and with fewer errors at the
+		// harder levels; a short ball brings the AI in to the net
 		shotCount++;
 		float facing = aiTransform.position.z < 0 ? 1 : -1;
 		if (Mathf.Abs(meetPoint.z) < 7)
@@ -463,6 +464,12 @@ public class aiStrokeControl : MonoBehaviour
 		strategyTarget = new Vector3(strategySide * Random.Range(1.5f, 3.5f), 0, facing * Random.Range(8f, 11f));
 		strategySpeed = Random.Range(16f, 20f) + 3 * difficultyIndex;
 		strategySlice = Random.value < 0.2f;
+		if (shotCount > 2 && Random.value < 0.25f)
+		{
+			// the attack: short and wide, away from the player
+			strategyTarget = new Vector3(strategySide * Random.Range(3.3f, 3.9f), 0, facing * Random.Range(5.5f, 7.5f));
+			strategySpeed += 3;
+		}
 		if (Random.value < 0.2f - 0.06f * difficultyIndex)
 		{
 			// the error: long or wide

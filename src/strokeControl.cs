@@ -62,11 +62,11 @@ public class strokeControl : MonoBehaviour
 	// the rig's full running pace, the side gap from player to ball at contact, the swing's lead on the
 	// ball and its length with the follow-through, the height the ball is met at, the court's bounce
 	private float runSpeed = 5.5f;
-	private float strokeReach = 0.8f;
+	private float strokeReach = 0.7f;
 	private float swingLeadTime = 0.3f;
 	private float swingTime = 0.7f;
 	private float hitHeight = 1;
-	private float courtBounce = 0.7f;
+	private float courtBounce = 0.375f;
 
 	public virtual void Awake()
 	{
@@ -122,14 +122,15 @@ public class strokeControl : MonoBehaviour
 
 	// Follows the ball as the physics moves it (gravity and the constant force over its mass; a bounce that keeps
 	// its pace and, as ballBounce does, halves the spin) to where the player meets it: past the bounce where it
-	// falls to hitting height, or, near the net, where it crosses the player's depth before it lands.
+	// falls to hitting height (or, deep, as it reaches 1.6 past the baseline), or, near the net and not returning
+	// a serve, where it crosses the player's depth before it lands.
 	private void getMeetPoint()
 	{
 		Vector3 position = tennisBallTransform.position;
 		Vector3 velocity = tennisBall.rigidbody.velocity;
 		Vector3 force = tennisBall.constantForce.force;
 		bool bounced = matchController.bounceCount > 0;
-		bool volley = !bounced && Mathf.Abs(playerTransform.position.z) < 6.4f;
+		bool volley = !bounced && !isReturning && Mathf.Abs(playerTransform.position.z) < 6.4f;
 		float dt = Time.fixedDeltaTime;
 
 		// after a net cord the ball is run for where the match controller said it lands
@@ -157,7 +158,7 @@ public class strokeControl : MonoBehaviour
 				velocity.y = -courtBounce * velocity.y;
 				force = new Vector3(0, 0.5f * force.y, 0.5f * force.z);
 			}
-			else if (bounced && velocity.y <= 0 && position.y <= hitHeight)
+			else if (bounced && ((velocity.y <= 0 && position.y <= hitHeight) || Mathf.Abs(position.z) >= 13.5f))
 			{
 				break;
 			}
@@ -192,6 +193,7 @@ public class strokeControl : MonoBehaviour
 	private void startSwing()
 	{
 		swinging = true;
+		shotChosen = false;
 		swingTimer = 0;
 		locomotionScript.stopUpdating = true;
 		locomotionScript.preventJerkyTransitions = true;
@@ -208,7 +210,6 @@ public class strokeControl : MonoBehaviour
 	private void endStroke()
 	{
 		swinging = false;
-		shotChosen = false;
 		anim.SetInteger(strokeIndexParameter, 0);
 		locomotionScript.stopUpdating = false;
 		locomotionScript.preventJerkyTransitions = false;
@@ -259,6 +260,7 @@ public class strokeControl : MonoBehaviour
 
 		anim.SetBool(prepBlendParameter, false);
 		isPlayerTurn = false;
+		isReturning = false;
 		hasNetCordPoint = false;
 		matchController.playerHitBall();
 		aiStrokeController.isAIturn = true;
