@@ -70,7 +70,7 @@ public class aiStrokeControl : MonoBehaviour
 	private bool strategySlice;
 
 	// the side gap from AI to ball at contact, the reach and the stretch, the height the ball is met at, the
-	// court's bounce
+	// ball's bounce off the court
 	private float strokeReach = 0.7f;
 	private float aiReach = 1.5f;
 	private float stretchReach = 2.2f;

@@ -60,7 +60,7 @@ public class strokeControl : MonoBehaviour
 	private float swingTimer;
 
 	// the rig's full running pace, the side gap from player to ball at contact, the swing's lead on the
-	// ball and its length with the follow-through, the height the ball is met at, the court's bounce
+	// ball and its length with the follow-through, the height the ball is met at, the ball's bounce off the court
 	private float runSpeed = 5.5f;
 	private float strokeReach = 0.7f;
 	private float swingLeadTime = 0.3f;
