@@ -147,10 +147,13 @@ public static class MatchScene
 		speed.AddComponent<passVariable>();
 		Fsm(speed, "serveSpeed");
 		Tagged("sizeSlider", null, ui.transform).AddComponent<UISlider>();
-		Tagged("resizeButtons", null, ui.transform).AddComponent<setButtonPositions>();
+		var resize = Tagged("resizeButtons", null, ui.transform).AddComponent<setButtonPositions>();
 		Tagged("pauseScale", new Vector3(0, 300, 0), ui.transform).AddComponent<makeAdSpace>();
 		Tagged("scoreWaypoint", new Vector3(-400, 280, 0), ui.transform).AddComponent<makeAdSpace>();
-		Tagged("actualControl", null, ui.transform);
+		GameObject controls = Tagged("actualControl", null, ui.transform);
+		// The on-screen stick and stroke buttons that setButtonPositions lays out.
+		resize.buttons = new[] { Scene.Make("stick", null, controls.transform, new Vector3(-370, -210, 0)).transform,
+			Scene.Make("topspinButton", null, controls.transform, new Vector3(390, -210, 0)).transform, Scene.Make("sliceButton", null, controls.transform, new Vector3(280, -250, 0)).transform };
 		Tagged("dummyControl", null, ui.transform);
 
 		// Lighting, camera and the level-of-detail parents.
@@ -224,9 +227,9 @@ public static class MatchScene
 		GameObject matchGo = new GameObject("matchController") { tag = "matchController" };
 		m.mc = matchGo.AddComponent<matchControlScript>();
 		m.mc.playerLevelArray = Enumerable.Range(0, 60).Select(i => 1000 - 10 * i).ToArray();
-		m.mc.beforeBouncePosArray = new Vector3[50];
-		m.mc.afterBouncePosArray = new Vector3[50];
-		m.mc.arrangedBeforePosArray = new Vector3[50];
+		m.mc.beforeBouncePosArray = new Vector3[30];
+		m.mc.afterBouncePosArray = new Vector3[30];
+		m.mc.arrangedBeforePosArray = new Vector3[30];
 		m.mc.layerMaskNet = 1 << 8;
 		m.mc.servePositionDeuce0 = new Vector3(1, 0, -12.25f);
 		m.mc.servePositionAd0 = new Vector3(-1, 0, -12.25f);
@@ -249,9 +252,12 @@ public static class MatchScene
 		return m;
 	}
 
+	// An "abortPlayerPositions" sent while it waits (a challenge starting) leaves the point unset.
 	static IEnumerator SetupPoint(matchControlScript mc)
 	{
+		int sent = mc.setupPointFSM.Fsm.events.Count;
 		yield return new WaitForSeconds(mc.delayResetPoint);
+		if (mc.setupPointFSM.Fsm.events.LastIndexOf("abortPlayerPositions") >= sent) yield break;
 		mc.displayScore();
 		mc.resetting = false;
 		mc.setupReturner();

@@ -1,61 +1,42 @@
-// The rally: the match scene with what its animation controllers did for the rally (root motion from speed and
-// direction, the serve's states, transitions and curves, the swing bringing the racquet to the ball), the AI
-// serve's state machine, and a player at the controls. The job plays a point from the serve and prints each shot.
+// The rally: the match scene with the point's serve parts and what the rigs' animation controllers did for the
+// rally (root motion from speed and direction, the swing bringing the racquet to the ball), and a player at the
+// controls. The job plays a point from the serve and prints each shot.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// The animation controller of a rig, as far as the rally needs it.
+// The locomotion and stroke part of a rig's animation controller (the serve part is the point's ServeAnimator):
+// in the idle state, root motion from speed and direction; the swing (strokes 2 to 5) brings the racquet to the
+// ball when it is within reach.
 public class RigAnimation : MonoBehaviour
 {
 	public float pace = 6;        // metres a second at full speed
 	public float side = 1;        // world x of a positive direction: +1 for the player, -1 for the AI (as their scripts signed it)
-	public Transform racquet;     // the player's: brought to the ball in a swing
+	public Transform racquet;     // the player's
 	public float reach = 1.7f;    // from the shoulder
 	Animator anim;
 	Vector3 racquetRest;
-	string state = "idle";
-	float stateTime;
+	int idle = Animator.StringToHash("Base Layer.idle");
 
 	void Start()
 	{
 		anim = GetComponent<Animator>();
 		if (racquet != null) racquetRest = racquet.localPosition;
-		if (state == "idle") anim.Enter("Base Layer.idle");
+		anim.Enter("Base Layer.idle");
 	}
-
-	void Transition(string name) { anim.currentTransition = new AnimatorTransitionInfo { nameHash = Animator.StringToHash(name) }; anim.inTransition = true; }
-
-	void To(string next, string enter = null) { state = next; stateTime = 0; if (enter != null) anim.Enter(enter); }
 
 	void LateUpdate()
 	{
 		int stroke = anim.GetInteger("strokeIndex");
-		stateTime += Time.deltaTime;
-
-		// The serve: stance, toss, toss hold, the kick serve with its curve.
-		if (stroke == 1 && state != "stance") { Transition("AnyState -> Serves.serveIdle"); To("stance"); }
-		else if (state == "stance" && stroke != 1) To("serveIdle", "Serves.serveIdle");
-		else if (state == "serveIdle" && stroke == 801) { Transition("Serves.serveIdle -> Serves.ballToss"); To("toss"); }
-		else if (state == "toss" && stateTime > 0.6f) { Transition("Serves.ballToss -> Serves.ballTossHold"); To("tossHold"); }
-		else if (state == "tossHold" && stroke == 0) To("hold", "Serves.ballTossHold");
-		else if (stroke == 802 && state != "kickTransition") { Transition("AnyState -> Serves.kickServe"); To("kickTransition"); }
-		else if (state == "kickTransition" && stroke != 802) To("kick", "Serves.kickServe");
-		else if (state == "kick" && stateTime > 0.6f) To("idle", "Base Layer.idle");
-		if (state == "kick") anim.SetFloat("serveCurve", stateTime / 0.4f);
-
-		// Root motion: speed forward (negative back), direction the share of the pace that goes sideways.
-		if (state == "idle" && anim.enabled && !anim.GetBool("stop") && stroke < 900)
+		if (anim.GetCurrentAnimatorStateInfo(0).nameHash == idle && anim.enabled && !anim.GetBool("stop") && stroke < 900)
 		{
 			float speed = anim.GetFloat("speed"), direction = anim.GetFloat("direction");
 			float angle = Mathf.Abs(direction) * (float)Math.PI / 2;
 			Vector3 move = transform.forward * (speed * Mathf.Cos(angle)) + new Vector3(side * Mathf.Sign(direction) * Mathf.Abs(speed) * Mathf.Sin(angle), 0, 0);
 			transform.position += move * pace * Time.deltaTime;
 		}
-
-		// The swing (strokes 2 to 5) brings the racquet to the ball when it is within reach.
 		if (racquet != null)
 		{
 			GameObject ball = GameObject.FindWithTag("tennisBall");
@@ -137,9 +118,9 @@ public static class RallyScene
 	// Who the last point went to, as the match controller had it when the point ended.
 	public static string pointTo;
 
-	// The match scene, started, with the rally's animation stand-ins, the AI serve's state machine and the player
-	// at the controls (or not: a test may play the player itself).
-	public static Match Build(int seed, string[] prefs, bool player = true)
+	// The match scene, started and joined to the point's serve parts, with the rigs' locomotion and strokes and the
+	// player at the controls.
+	public static Match Build(int seed, string[] prefs)
 	{
 		Match m = MatchScene.Start(prefs);
 		UnityEngine.Random.InitState(seed);
@@ -148,21 +129,11 @@ public static class RallyScene
 			((GameObject)Resources.prefabs[name]).AddComponent<BounceLog>();
 		}
 		BounceLog.contacts.Clear();
-		RigAnimation playerAnimation = m.player.AddComponent<RigAnimation>();
-		playerAnimation.racquet = GameObject.FindWithTag("playerRacquet").transform;
+		PointScene.Join(m);
+		m.player.AddComponent<RigAnimation>().racquet = GameObject.FindWithTag("playerRacquet").transform;
 		m.ai.AddComponent<RigAnimation>().side = -1;
-		// The AI serve's state machine: serve mode, and a second later the toss.
-		m.aiServeFSM.Fsm.On("startServe", () => m.aiServe.StartCoroutine(Toss(m.aiServe)));
-		if (player) Scene.Make("rallyPlayer").AddComponent<RallyPlayer>().m = m;
+		Scene.Make("rallyPlayer").AddComponent<RallyPlayer>().m = m;
 		return m;
-	}
-
-	static IEnumerator Toss(aiServeControl aiServe)
-	{
-		aiServe.serveMode = true;
-		yield return new WaitForSeconds(1);
-		aiServe.startToss = true;
-		aiServe.allowServe = true;
 	}
 
 	// Plays the point from the serve to the call and the next point's set-up; returns its shots.

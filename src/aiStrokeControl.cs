@@ -527,8 +527,9 @@ public class aiStrokeControl : MonoBehaviour
 
 	public virtual void resetStrategy()
 	{
+		// the plan starts over: the first rally ball goes to the +x corner
 		shotCount = 0;
-		strategySide = Random.value < 0.5f ? -1 : 1;
+		strategySide = -1;
 	}
 
 	public virtual IEnumerator returnCoverage()
