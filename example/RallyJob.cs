@@ -2,7 +2,6 @@
 // rally (root motion from speed and direction, the swing bringing the racquet to the ball), and a player at the
 // controls. The job plays a point from the serve and prints each shot.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -124,10 +123,7 @@ public static class RallyScene
 	{
 		Match m = MatchScene.Start(prefs);
 		UnityEngine.Random.InitState(seed);
-		foreach (string name in new[] { "Tennis_Ball", "Tennis_Ball_Bigger" })
-		{
-			((GameObject)Resources.prefabs[name]).AddComponent<BounceLog>();
-		}
+		foreach (string name in new[] { "Tennis_Ball", "Tennis_Ball_Bigger" }) ((GameObject)Resources.prefabs[name]).AddComponent<BounceLog>();
 		BounceLog.contacts.Clear();
 		PointScene.Join(m);
 		m.player.AddComponent<RigAnimation>().racquet = GameObject.FindWithTag("playerRacquet").transform;
