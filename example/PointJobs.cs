@@ -9,7 +9,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 // The serve part of a rig's animation controller. strokeIndex 1 takes any state into Serves.serveIdle, 801
-// tosses (serveIdle -> ballToss -> ballTossHold) and 802 swings (AnyState -> kickServe, then Idle). In serveIdle
+// tosses (serveIdle -> ballToss -> ballTossHold) and 802 swings (AnyState -> kickServe, then Base Layer.idle). In serveIdle
 // ballBounceCurve bounces the ball every 2 s and serveLocoX walks the rig sideways; the ballToss clip raises the
 // tossing hand; in kickServe serveCurve peaks at 1 when the racquet meets the ball.
 public class ServeAnimator : MonoBehaviour
@@ -40,7 +40,7 @@ public class ServeAnimator : MonoBehaviour
 		else if (stroke == 802 && target != "Serves.kickServe" && state != "Serves.kickServe") Transition("AnyState", "Serves.kickServe", 0.1f);
 		else if (stroke == 801 && state == "Serves.serveIdle" && target == null) Transition("Serves.serveIdle", "Serves.ballToss", 0.25f);
 		else if (state == "Serves.ballToss" && target == null && t >= 0.45f) Transition("Serves.ballToss", "Serves.ballTossHold", 0.1f);
-		else if (state == "Serves.kickServe" && t >= 0.8f) Enter("Idle");
+		else if (state == "Serves.kickServe" && t >= 0.8f) Enter("Base Layer.idle");
 
 		float p = t % 2, bounce = 0, swing = 0;
 		if (state == "Serves.serveIdle" && p >= 1 && p < 1.6f) bounce = -Mathf.Sin(Mathf.PI * (p - 1) / 0.6f);
