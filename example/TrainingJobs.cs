@@ -15,42 +15,47 @@ public class Training
 	public ballMachineScript machine;
 	public Returner returner;
 	public List<string> labels = new List<string>(), speeds = new List<string>();
-	public int fed;
-	public bool resetting;
+	public int fed, hits;
+	public bool resetting, settingUp;
 	public HashSet<int> resets = new HashSet<int>();
 	public int eventsFrom;
 	public List<Vector3> aims = new List<Vector3>();
 }
 
-// The player's returns, as the example plays them: the player runs (at most 6 m/s) to about 2 m behind where a fed
-// ball will come down, then follows its line, and meets it when it is within reach (1 m aside, under 2.6 m) and
-// sends it back deep; a ball whose feed number is on the miss list is let go.
+// The player at the controls: presses topspin once each time the ball comes to him (the stroke script runs him to it and
+// swings), but lets go a fed ball whose number is on the miss list; between balls steers back to where the drill
+// put him.
 public class Returner : MonoBehaviour
 {
-	public matchControlScript mc;
-	public Transform player;
+	public Match m;
+	public Vector3? home;
 	public HashSet<int> misses = new HashSet<int>(), returned = new HashSet<int>();
+	bool pressed;
 
 	public void Update()
 	{
-		GameObject ball = mc.tennisBall;
-		if (ball == null || !mc.isPlayerTurn || misses.Contains(mc.ballMachineCount) || ball.rigidbody.velocity.z >= 0) return;
-		Vector3 b = ball.transform.position, v = ball.rigidbody.velocity, p = player.position;
-		Vector3 spot = new Vector3(b.x, 0, p.z);
-		if (mc.bounceCount == 0)
-		{
-			float t = (v.y + Mathf.Sqrt(v.y * v.y + 2 * 9.81f * b.y)) / 9.81f;
-			spot = new Vector3(b.x + v.x * t, 0, b.z + v.z * t - 2);
-		}
-		Vector3 run = spot - p;
-		player.position = p + (run.magnitude > 6 * Time.deltaTime ? run.normalized * 6 * Time.deltaTime : run);
-		if (b.z > 0 || new Vector2(b.x - p.x, b.z - p.z).magnitude > 1 || b.y > 2.6f) return;
-		returned.Add(mc.ballMachineCount);
-		mc.playerHitBall();
-		Vector3 aim = new Vector3(-0.3f * b.x, 0, 9);
-		float f = (aim.z - b.z) / 16;
-		ball.GetComponent<ConstantForce>().force = new Vector3(0, -4 * 0.06f, 0);
-		ball.rigidbody.velocity = new Vector3((aim.x - b.x) / f, (-b.y + (9.81f + 4) * f * f / 2) / f, (aim.z - b.z) / f);
+		GameObject ball = m.mc.tennisBall;
+		var stick = m.loco.joystickControl.GetComponent<VCAnalogJoystickPlaymakerUpdater>();
+		Vector3 back = (home ?? m.player.transform.position) - m.player.transform.position;
+		stick.axis = !m.strokes.isPlayerTurn && back.magnitude > 0.5f ? new Vector2(back.x, back.z) * (1 / back.magnitude) : new Vector2(0, 0);
+		m.strokes.topspinButtonPressed = false;
+		if (!m.strokes.isPlayerTurn) pressed = false;
+		if (ball == null || !m.strokes.isPlayerTurn || pressed || misses.Contains(m.mc.ballMachineCount)) return;
+		m.strokes.topspinButtonPressed = pressed = true;
+	}
+}
+
+// The animation controller's way out of the serve stance: once the serve script has dropped it (stopServe, with no
+// stance being taken), the rig goes back to the idle state.
+public class ServeStanceExit : MonoBehaviour
+{
+	public Match m;
+
+	public void LateUpdate()
+	{
+		Animator anim = m.player.GetComponent<Animator>();
+		if (anim.GetCurrentAnimatorStateInfo(0).IsName("Serves.serveIdle") && !anim.inTransition && !m.Get<bool>(m.serve, "serveMode") && !m.Get<bool>(m.serve, "checkPosition") && !m.Get<bool>(m.serve, "needServePrepAnim"))
+			anim.Enter("Base Layer.idle");
 	}
 }
 
@@ -113,7 +118,7 @@ public static class TrainingScene
 		fsm.Fsm.On("stopBallMachine", () => fsm.StopAllCoroutines());
 	}
 
-	// The training set-up's state machine: after a reset it puts the player back (trainingPosIndex 0 behind the
+	// The training set-up's state machine: after a reset it clears the balls, puts the player back (the AI left out) (trainingPosIndex 0 behind the
 	// baseline, 1 at the net) and re-feeds the single-shot drills, or sets up the next serve; "cancel" drops a wait.
 	public static void SetupFsm(Match m)
 	{
@@ -122,23 +127,28 @@ public static class TrainingScene
 		IEnumerator NextServe()
 		{
 			yield return new WaitForSeconds(1.5f);
+			mc.destroyBalls();
 			mc.resetting = false;
 			GameObject.FindWithTag("Player").transform.position = mc.servePositionDeuce0;
 			m.Get<GameObject>(mc, "serveContainerDeuce0").SetActive(true);
 			m.serve.setServeStance();
 		}
-		fsm.Fsm.On("resetPlayerOnlyRally", () =>
+		IEnumerator PlayerOnly()
 		{
-			Transform p = GameObject.FindWithTag("Player").transform;
-			p.position = new Vector3(0, 0, mc.trainingPosIndex == 0 ? -15 : -6);
-			mc.StartCoroutine(mc.resetDropshotTraining());
-			mc.StartCoroutine(mc.resetOverheadTraining());
-		});
+			yield return null;
+			mc.destroyBalls();
+			m.aiStrokes.aiRegistered = m.aiLoco.aiRegistered = false;
+			m.player.transform.position = new Vector3(0, 0, mc.trainingPosIndex == 0 ? -15 : -6);
+			fsm.StartCoroutine(mc.resetDropshotTraining());
+			fsm.StartCoroutine(mc.resetOverheadTraining());
+		}
+		fsm.Fsm.On("resetPlayerOnlyRally", () => fsm.StartCoroutine(PlayerOnly()));
 		fsm.Fsm.On("resetPlayerOnlyServe", () => fsm.StartCoroutine(NextServe()));
 		fsm.Fsm.On("cancel", () => fsm.StopAllCoroutines());
 	}
 
-	// The match scene at matchIndex (1000 and up) with the training parts attached; nothing started yet.
+	// The match scene at matchIndex (1000 and up) with the training parts attached, the point's serve and the rally's
+	// rig parts, and the fences behind the baselines; nothing started yet.
 	public static Training Build(string[] prefs)
 	{
 		Match m = MatchScene.Start(prefs);
@@ -150,11 +160,18 @@ public static class TrainingScene
 		MachineFsm(t.machine);
 		SetupFsm(m);
 		PointScene.Join(m);
+		foreach (float z in new[] { -20f, 20f })
+		{
+			var fence = Scene.Make("fence", null, null, new Vector3(0, 2, z)).AddComponent<BoxCollider>();
+			fence.size = new Vector3(40, 4, 0.2f);
+		}
 		GameObject speed = GameObject.FindWithTag("serveSpeed");
 		speed.GetComponent<PlayMakerFSM>().Fsm.On("showSpeed", () => t.speeds.Add(speed.GetComponent<passVariable>().stringInfo));
+		m.player.AddComponent<RigAnimation>().racquet = GameObject.FindWithTag("playerRacquet").transform;
+		m.ai.AddComponent<RigAnimation>().side = -1;
+		m.player.AddComponent<ServeStanceExit>().m = m;
 		t.returner = Scene.Make("returner").AddComponent<Returner>();
-		t.returner.mc = m.mc;
-		t.returner.player = m.player.transform;
+		t.returner.m = m;
 		Engine.frameEnd += () => Record(t);
 		return t;
 	}
@@ -166,6 +183,7 @@ public static class TrainingScene
 		t.eventsFrom = Fsm.all.Count;
 		t.m.mc.startTraining();
 		t.m.mc.SendMessage("startTraining" + Setup(PlayerPrefs.GetInt("matchIndex")));
+		if (Setup(PlayerPrefs.GetInt("matchIndex")) != 1007) t.returner.home = t.m.player.transform.position;
 		return t;
 	}
 
@@ -178,6 +196,8 @@ public static class TrainingScene
 			t.fed = mc.ballMachineCount + mc.serveCount;
 			t.aims.Add(mc.serveCount > 0 ? GameObject.FindWithTag("playerHitTarget").transform.position : t.m.Get<Vector3>(t.machine, "ballTarget"));
 		}
+		if (mc.numHits > t.hits && mc.isAIturn) t.returner.returned.Add(t.fed);
+		t.hits = mc.numHits;
 		if (mc.resetting && !t.resetting) t.resets.Add(t.fed);
 		t.resetting = mc.resetting;
 		if (mc.duringPointLabel.text != (t.labels.Count > 0 ? t.labels[^1] : "")) t.labels.Add(mc.duringPointLabel.text);
@@ -241,7 +261,7 @@ public static class TrainingScene
 	}
 
 	// The tutorial: the training scene at matchIndex 1000 with its serve target, the reset of both players for the
-	// rally, and the tutorial state machine's own part (its first aim reminder marks serveReminderDone).
+	// rally (the AI registered again, both out of their reactions), and the tutorial state machine's own part (its first aim reminder marks serveReminderDone).
 	public static Training Tutorial(string[] prefs)
 	{
 		Training t = Build(prefs.Append("matchIndex=1000").ToArray());
@@ -253,15 +273,45 @@ public static class TrainingScene
 		prop.AddComponent<PropFsm>();
 		IEnumerator ResetBoth()
 		{
+			t.settingUp = true;
 			yield return new WaitForSeconds(mc.delayResetPoint);
+			mc.destroyBalls();
 			mc.resetting = false;
 			t.m.player.transform.position = new Vector3(0, 0, -12.2f);
 			t.m.ai.transform.position = new Vector3(0, 0, 12.2f);
+			t.m.aiStrokes.registerAI();
+			t.m.aiLoco.registerAI();
+			t.m.loco.needReactionIdle = t.m.aiLoco.needReactionIdle = false;
+			t.settingUp = false;
 		}
-		mc.setupTrainingFSM.Fsm.On("resetBothRally", () => mc.setupTrainingFSM.StartCoroutine(ResetBoth()));
+		mc.setupTrainingFSM.Fsm.On("resetBothRally", () => { mc.setupTrainingFSM.StopAllCoroutines(); mc.setupTrainingFSM.StartCoroutine(ResetBoth()); });
 		mc.tutorialControlFSM.Fsm.On("aimReminder", () => mc.serveReminderDone = true);
 		t.eventsFrom = Fsm.all.Count;
 		return t;
+	}
+
+	// The tutorial's rally stage: tutorialStep5d begins a rally with the AI; after each rally's reset the tutorial
+	// begins another (tutorialStep5c, tutorialStep5d), until a rally reaches the hits given (or ten rallies have
+	// been played). The hits of each rally.
+	public static List<int> Rallies(Training t, int hits)
+	{
+		matchControlScript mc = t.m.mc;
+		var rallies = new List<int> { 0 };
+		mc.tutorialStep5d();
+		for (float s = 0; s < 300 && rallies.Count <= 10 && rallies[^1] < hits; s += Engine.frameStep)
+		{
+			bool settingUp = t.settingUp;
+			Engine.Step();
+			rallies[^1] = Math.Max(rallies[^1], mc.numHits);
+			if (settingUp && !t.settingUp)
+			{
+				rallies.Add(0);
+				mc.tutorialStep5c();
+				mc.tutorialStep5d();
+			}
+		}
+		Engine.Step();
+		return rallies;
 	}
 
 	[Job("tutorial", "[Language=...]  step through the tutorial as its state machine calls the steps, printing each step's state and events")]
@@ -288,6 +338,7 @@ public static class TrainingScene
 			Step("serve " + i + (i == 4 ? " (aimed at the target)" : ""));
 		}
 		mc.tutorialStep3();
+		t.returner.home = new Vector3(0, 0, -15);
 		Engine.Run(1);
 		Step("tutorialStep3");
 		mc.tutorialStep4a();
@@ -295,19 +346,14 @@ public static class TrainingScene
 		Engine.RunUntil(() => mc.tutorialControlFSM.Fsm.events.Contains("nextStep") && mc.numHits == 2, 20);
 		Step("tutorialStep4a, tutorialStep4b, two returns");
 		mc.tutorialStep5();
+		t.returner.home = new Vector3(0, 0, -12.2f);
 		Engine.Run(0.1f);
 		mc.tutorial5b();
 		mc.tutorialStep5c();
-		Engine.RunUntil(() => !mc.resetting, 6);
+		Engine.RunUntil(() => !t.settingUp, 6);
 		Step("tutorialStep5, tutorial5b, tutorialStep5c");
-		mc.tutorialStep5d();
-		for (int i = 0; i < 10; i++)
-		{
-			if (i % 2 == 0) mc.aiHitBall(); else mc.playerHitBall();
-			Engine.Step();
-		}
-		Engine.Step();
-		Step("tutorialStep5d, a rally of ten hits");
+		Console.WriteLine("rallies (hits in each, a new rally begun with tutorialStep5c and tutorialStep5d after each reset): " + string.Join(", ", Rallies(t, 10)));
+		Step("the rallies with the AI");
 		mc.bringInSlice();
 		Engine.Run(0.2f);
 		Step("bringInSlice");

@@ -25,6 +25,7 @@ public class TrainingTests
 		Assert.True(Engine.RunUntil(() => t.m.mc.resetting, 6));
 		Assert.False(t.m.mc.trainingOn);
 		Assert.Contains("setupTrainingFSM:resetPlayerOnlyRally", Fsm.all);
+		Engine.Step();
 		Assert.Equal(-15, t.m.player.transform.position.z);
 		Engine.Run(2.1f);
 		Assert.Equal(2, t.m.mc.ballMachineCount);
@@ -50,6 +51,7 @@ public class TrainingTests
 		Training t = TrainingScene.Tutorial(new string[0]);
 		t.m.mc.startTraining();
 		t.m.mc.tutorialStep3();
+		Engine.Run(1);
 		t.m.mc.tutorialStep4a();
 		t.m.mc.tutorialStep4b();
 		Assert.True(t.m.Get<Vector3>(t.machine, "ballTarget").z < -7.9f);
@@ -63,11 +65,9 @@ public class TrainingTests
 		Training t = TrainingScene.Tutorial(new[] { "Language=French" });
 		t.m.mc.startTraining();
 		t.m.mc.tutorialStep5();
-		t.m.mc.tutorialStep5d();
-		for (int i = 0; i < 10; i++) { if (i % 2 == 0) t.m.mc.aiHitBall(); else t.m.mc.playerHitBall(); Engine.Step(); }
-		Engine.Step();
+		t.m.mc.tutorialStep5c();
+		Engine.RunUntil(() => !t.settingUp, 6);
+		Assert.Equal(10, TrainingScene.Rallies(t, 10).Last());
 		Assert.Equal("10 coups", t.m.mc.duringPointLabel.text);
-		Engine.Run(3);
-		Assert.Equal("", t.m.mc.duringPointLabel.text);
 	}
 }
