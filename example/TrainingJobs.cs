@@ -1,7 +1,7 @@
-// Training drills and the tutorial: the match scene with the parts their state machines did — the ball machine's
-// timer ("startBallMachine" feeds every ballTiming seconds, "singleShot" once, "stopBallMachine" stops), the
-// training set-up's resets, the drill's start and verdict, and the tutorial's steps — and a returner in the
-// example's hands that plays the player's returns.
+// Training drills and the tutorial: the match scene with the point's serve and the rally's rig parts, and the parts
+// their state machines did — the ball machine's timer ("startBallMachine" feeds every ballTiming seconds,
+// "singleShot" once, "stopBallMachine" stops), the training set-up's resets, the drill's start and verdict, the
+// tutorial's steps and target — and a player at the controls who plays the returns.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,9 +22,9 @@ public class Training
 	public List<Vector3> aims = new List<Vector3>();
 }
 
-// The player at the controls: presses topspin once each time the ball comes to him (the stroke script runs him to it and
-// swings), but lets go a fed ball whose number is on the miss list; between balls steers back to where the drill
-// put him.
+// The player at the controls: presses topspin once each time the ball comes to him (the stroke script runs him to
+// it and swings), but lets go a fed ball whose number is on the miss list; between balls steers back to where the
+// drill put him.
 public class Returner : MonoBehaviour
 {
 	public Match m;
@@ -118,8 +118,9 @@ public static class TrainingScene
 		fsm.Fsm.On("stopBallMachine", () => fsm.StopAllCoroutines());
 	}
 
-	// The training set-up's state machine: after a reset it clears the balls, puts the player back (the AI left out) (trainingPosIndex 0 behind the
-	// baseline, 1 at the net) and re-feeds the single-shot drills, or sets up the next serve; "cancel" drops a wait.
+	// The training set-up's state machine: after a reset (a frame on) it clears the balls, puts the player back
+	// (trainingPosIndex 0 behind the baseline, 1 at the net; the AI left out) and re-feeds the single-shot drills, or
+	// sets up the next serve; "cancel" drops a pending reset.
 	public static void SetupFsm(Match m)
 	{
 		matchControlScript mc = m.mc;
@@ -261,7 +262,8 @@ public static class TrainingScene
 	}
 
 	// The tutorial: the training scene at matchIndex 1000 with its serve target, the reset of both players for the
-	// rally (the AI registered again, both out of their reactions), and the tutorial state machine's own part (its first aim reminder marks serveReminderDone).
+	// rally (the AI registered again, both out of their reactions), and the tutorial state machine's own part (its
+	// first aim reminder marks serveReminderDone).
 	public static Training Tutorial(string[] prefs)
 	{
 		Training t = Build(prefs.Append("matchIndex=1000").ToArray());
@@ -343,7 +345,7 @@ public static class TrainingScene
 		Step("tutorialStep3");
 		mc.tutorialStep4a();
 		mc.tutorialStep4b();
-		Engine.RunUntil(() => mc.tutorialControlFSM.Fsm.events.Contains("nextStep") && mc.numHits == 2, 20);
+		Engine.RunUntil(() => mc.tutorialControlFSM.Fsm.events.Count(e => e == "nextStep") == 2, 20);
 		Step("tutorialStep4a, tutorialStep4b, two returns");
 		mc.tutorialStep5();
 		t.returner.home = new Vector3(0, 0, -12.2f);

@@ -21,11 +21,8 @@ public class ballMachineScript : MonoBehaviour
 	public bool forceAggressive;
 
 	private GameObject tennisBall;
-	private Transform tennisBallTransform;
 	private Transform playerTransform;
 	private Vector3 ballTarget;
-	private float ballSpeedGoal;
-	private float ballTimeInAirGoal;
 	private matchControlScript matchController;
 	private strokeControl playerStrokeScript;
 
@@ -79,18 +76,18 @@ public class ballMachineScript : MonoBehaviour
 		{
 			tennisBall = (GameObject)Instantiate(Resources.Load("Tennis_Ball_Bigger"), transform.position, Quaternion.Euler(0, 0, 0));
 		}
-		tennisBallTransform = tennisBall.transform;
+		Transform tennisBallTransform = tennisBall.transform;
 
 		//speed along the court by speed index; shot 0 a topspin drive, 1 a lob, 2 a drop shot with backspin
+		float ballSpeedGoal = 22;
 		if(ballSpeedIndex == 0) ballSpeedGoal = 14;
 		else if(ballSpeedIndex == 1) ballSpeedGoal = 18;
-		else ballSpeedGoal = 22;
 
 		float zDistanceToTravel = ballTarget.z - tennisBallTransform.position.z;
 		float xDistanceToTravel = ballTarget.x - tennisBallTransform.position.x;
 		float yDistanceToTravel = tennisBallTransform.position.y - ballTarget.y;
 		float spinAmp = 0;
-		ballTimeInAirGoal = Mathf.Abs(zDistanceToTravel/ballSpeedGoal);
+		float ballTimeInAirGoal = Mathf.Abs(zDistanceToTravel/ballSpeedGoal);
 		if(ballShotIndex == 0)
 		{
 			spinAmp = 4;
