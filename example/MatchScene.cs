@@ -303,7 +303,7 @@ public static class MatchScene
 		Console.WriteLine("server: " + (mc.whoServesIndex == 0 ? "player" : "AI") + ", box " + (mc.serveBoxIndex == 0 ? "deuce" : "ad") + ", court side " + mc.courtSideIndex);
 		Console.WriteLine("serve container shown: " + string.Join(",", new[] { "containerDeuce0", "containerAd0", "containerDeuce1", "containerAd1" }.Where(t => GameObject.FindWithTag(t) != null)));
 		Console.WriteLine("career: " + m.Get<bool>(mc, "isCareerMatch") + ", tier: " + (m.Get<bool>(mc, "isFutures") ? "futures" : m.Get<bool>(mc, "isChallengers") ? "challengers" : m.Get<bool>(mc, "isPros") ? "pro1" : m.Get<bool>(mc, "isSlamsMatch") ? "slams" : "-") +
-			", games " + mc.gamesPlayer + "-" + mc.gamesAI + ", training: " + m.Get<bool>(mc, "isTraining"));
+			", games " + mc.gamesPlayer + "-" + mc.gamesAI + ", training: " + m.Get<bool>(mc, "isTraining") + ", umpire looked up: " + (m.Get<chairUmpire>(mc, "chairUmpireScript") != null));
 		Console.WriteLine("scoreboard: points '" + mc.pointsString + "' player '" + mc.pointsStringPlayer + "' AI '" + mc.pointsStringAI + "' set '" + mc.setScoreString + "'");
 		Console.WriteLine("ads: unlocked " + m.Get<bool>(mc, "isUnlockedApp") + ", kindle " + m.Get<bool>(mc, "isKindle") + ", upsell " + m.Get<bool>(mc, "useUpsellAd") + ", AdMob calls [" + string.Join("; ", AdMobAndroid.calls) + "]");
 		Console.WriteLine("stat keys: " + string.Join(" ", PlayerPrefs.All.Where(p => p.Key.Contains("AI") || p.Key.Contains("Player") || p.Key.StartsWith("player1_")).Select(p => p.Key + "=" + p.Value)));
