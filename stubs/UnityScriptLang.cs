@@ -1,10 +1,9 @@
 // Stand-in for UnityScript's UnityScript.Lang.Array: a list that grows when an index past its end is set.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
 {
-	public class Array : IEnumerable
+	public class Array
 	{
 		readonly List<object> items = new List<object>();
 		public int length { get { return items.Count; } }
@@ -13,8 +12,5 @@ namespace UnityScript.Lang
 			get { return i < items.Count ? items[i] : null; }
 			set { while (items.Count <= i) items.Add(null); items[i] = value; }
 		}
-		public void Push(object v) { items.Add(v); }
-		public void Add(object v) { items.Add(v); }
-		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 	}
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
 		}
 		public Material sharedMaterial { get { return shared; } set { shared = value; } }
 		public Material[] materials { get { return new[] { material }; } set { material = value[0]; } }
-		public bool castShadows, receiveShadows;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -61,25 +60,22 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1;
-		public static bool pause;
 	}
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
 	{
-		public float intensity = 1, range = 10;
+		public float intensity = 1;
 		public Color color = Color.white;
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Vector2 pixelOffset;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+		public float fieldOfView = 60;
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g == null ? null : g.camera; } }
 		// A perspective camera's ray through a screen point (pixels from the bottom left).
 		public Ray ScreenPointToRay(Vector3 p)
@@ -90,31 +86,21 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animation : Behaviour
-	{
-		public string playing;
-		public bool Play(string name) { playing = name; return true; }
-		public bool Play() { return true; }
-		public void Stop() { playing = null; }
-	}
-
 	// It starts playing when it wakes if playOnAwake; its time runs while it plays (scaled time, as the engine
 	// steps) and stands still when paused or stopped.
 	public class ParticleSystem : Component
 	{
-		public float time, startSpeed = 5, playbackSpeed = 1;
-		public bool isPlaying, isPaused, isStopped = true, playOnAwake = true, loop = true;
+		public float time;
+		public bool isPlaying, playOnAwake = true, loop = true;
 		public float duration = 1;
 		void Awake() { if (playOnAwake) Play(); }
-		public void Play() { isPlaying = true; isPaused = false; isStopped = false; }
-		public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
-		public void Stop() { isPlaying = false; isPaused = false; isStopped = true; time = 0; }
-		public void Clear() { }
-		public void Simulate(float t) { time += t; }
+		public void Play() { isPlaying = true; }
+		public void Pause() { isPlaying = false; }
+		public void Stop() { isPlaying = false; time = 0; }
 		internal void Advance(float dt)
 		{
 			if (!isPlaying) return;
-			time += dt * playbackSpeed;
+			time += dt;
 			if (time >= duration) { if (loop) time -= duration; else Stop(); }
 		}
 	}
@@ -122,17 +108,13 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash;
-		public float normalizedTime, length;
-		public bool loop;
 		public bool IsName(string name) { return Animator.StringToHash(name) == nameHash || Animator.StringToHash("Base Layer." + name) == nameHash; }
 	}
 
 	public struct AnimatorTransitionInfo
 	{
 		public int nameHash, userNameHash;
-		public float normalizedTime;
 		public bool IsName(string name) { return Animator.StringToHash(name) == nameHash; }
-		public bool IsUserName(string name) { return Animator.StringToHash(name) == userNameHash; }
 	}
 
 	// Parameters are stored and read back; the current state, transition and curve values are set by the
@@ -140,8 +122,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion = true;
-		public float speed = 1;
 		public Dictionary<int, object> parameters = new Dictionary<int, object>();
 		public AnimatorStateInfo currentState;
 		public AnimatorTransitionInfo currentTransition;

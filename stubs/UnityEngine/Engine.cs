@@ -14,16 +14,13 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		public static float time;
-		public static float realtimeSinceStartup;
 		public static int frameCount;
 	}
 
 	public static class Debug
 	{
 		public static List<string> log = new List<string>();
-		public static bool echo;
-		public static void Log(object m) { log.Add("" + m); if (echo) Console.WriteLine(m); }
-		public static void LogWarning(object m) { Log(m); }
+		public static void Log(object m) { log.Add("" + m); }
 		public static void LogError(object m) { Log("error: " + m); }
 	}
 
@@ -44,7 +41,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) g.destroyed = true;
 			objects.Clear();
-			Time.time = Time.realtimeSinceStartup = 0; Time.frameCount = 0; Time.timeScale = 1;
+			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f; Time.deltaTime = frameStep;
 			fixedAccumulator = 0;
 			loading = false;
@@ -134,7 +131,6 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.deltaTime = frameStep * Time.timeScale;
-			Time.realtimeSinceStartup += frameStep;
 			Time.frameCount++;
 			foreach (Component c in LiveComponents()) if (!c.started && c is MonoBehaviour) { c.started = true; Call(c, "Start"); }
 			fixedAccumulator += Time.deltaTime;

@@ -21,51 +21,33 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static HashSet<string> keys = new HashSet<string>();
-		public static HashSet<string> keysUp = new HashSet<string>();
-		public static HashSet<KeyCode> keyCodes = new HashSet<KeyCode>(), keyCodesDown = new HashSet<KeyCode>(), keyCodesUp = new HashSet<KeyCode>();
-		public static HashSet<int> mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>(), mouseHeld = new HashSet<int>();
+		public static HashSet<KeyCode> keyCodesUp = new HashSet<KeyCode>();
+		public static HashSet<int> mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Touch[] touches = new Touch[0];
-		public static Vector3 mousePosition;
 
-		internal static void Reset() { keys.Clear(); keysUp.Clear(); keyCodes.Clear(); keyCodesDown.Clear(); keyCodesUp.Clear(); mouseDown.Clear(); mouseUp.Clear(); mouseHeld.Clear(); axes.Clear(); touches = new Touch[0]; }
+		internal static void Reset() { keys.Clear(); keyCodesUp.Clear(); mouseDown.Clear(); mouseUp.Clear(); axes.Clear(); touches = new Touch[0]; }
 		// Presses and releases last one frame.
-		internal static void EndFrame() { keysUp.Clear(); keyCodesDown.Clear(); keyCodesUp.Clear(); mouseDown.Clear(); mouseUp.Clear(); }
+		internal static void EndFrame() { keyCodesUp.Clear(); mouseDown.Clear(); mouseUp.Clear(); }
 
 		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 		public static bool GetKey(string name) { return keys.Contains(name); }
-		public static bool GetKeyUp(string name) { return keysUp.Contains(name); }
-		public static bool GetKey(KeyCode k) { return keyCodes.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return keyCodesDown.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return keyCodesUp.Contains(k); }
 		public static bool GetMouseButtonDown(int b) { return mouseDown.Contains(b); }
 		public static bool GetMouseButtonUp(int b) { return mouseUp.Contains(b); }
-		public static bool GetMouseButton(int b) { return mouseHeld.Contains(b); }
 		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
 	}
-
-	public struct Resolution { public int width, height; }
 
 	public static class Screen
 	{
 		public static int width = 960, height = 640;
-		public static bool fullScreen = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 		public static void SetResolution(int w, int h, bool full, int refreshRate) { SetResolution(w, h, full); }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string loadedLevelName = "";
-		public static List<string> levelsLoaded = new List<string>();
-		public static void LoadLevel(string name) { levelsLoaded.Add(name); }
-		public static void LoadLevel(int index) { levelsLoaded.Add("" + index); }
-		public static void Quit() { levelsLoaded.Add("quit"); }
-		public static void OpenURL(string url) { levelsLoaded.Add(url); }
 	}
 
 	public static class PlayerPrefs
@@ -85,7 +67,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float v) { store[key] = v; }
 		public static void SetString(string key, string v) { store[key] = v; }
 		public static bool HasKey(string key) { return store.ContainsKey(key); }
-		public static void DeleteKey(string key) { store.Remove(key); }
 		public static void DeleteAll() { store.Clear(); }
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return store.OrderBy(p => p.Key, StringComparer.Ordinal); } }
 
@@ -137,6 +118,5 @@ namespace UnityEngine
 			if (Directory.Exists(folder) && Directory.EnumerateFiles(folder, name + ".*").Any()) return new Texture2D { name = name };
 			return null;
 		}
-		public static T Load<T>(string name) where T : Object { return Load(name) as T; }
 	}
 }

@@ -115,13 +115,6 @@ namespace UnityEngine
 			else o.destroyed = true;
 		}
 		public static void Destroy(Object o, float t) { Destroy(o); }
-		public static void DontDestroyOnLoad(Object o) { }
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject g in Engine.objects.ToList())
-				if (g.activeInHierarchy) { var c = g.GetComponent<T>(); if (c != null) return c; }
-			return null;
-		}
 	}
 
 	public class GameObject : Object
@@ -193,12 +186,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { Type t = Engine.FindType(type); return t == null ? null : GetComponent(t); }
-		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			foreach (Transform t in transform.Hierarchy()) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return null;
-		}
 
 		public static GameObject FindWithTag(string tag)
 		{
@@ -207,7 +194,6 @@ namespace UnityEngine
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
@@ -238,7 +224,6 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
@@ -253,7 +238,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions o) { gameObject.SendMessage(method, o); }
@@ -270,7 +254,6 @@ namespace UnityEngine
 		public Light light { get { return gameObject.light; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Animation animation { get { return gameObject.animation; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 	}
 
@@ -288,8 +271,6 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList()) foreach (Transform t in c.Hierarchy()) yield return t;
 		}
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 
 		public Transform parent
@@ -328,7 +309,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 d) { Translate(d, Space.Self); }
 		public void Translate(Vector3 d, Space space) { position += space == Space.World ? d : rotation * d; }
@@ -385,8 +365,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -413,13 +391,11 @@ namespace UnityEngine
 			var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
 			return Engine.StartCoroutine(this, e, method);
 		}
-		public void StopCoroutine(string method) { foreach (Coroutine c in coroutines) if (c.method == method) c.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 		public void Invoke(string method, float time) { timers.Add(new Engine.Timer { method = method, at = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating(string method, float time, float repeat) { timers.Add(new Engine.Timer { method = method, at = Time.time + time, repeat = repeat }); }
 		public void CancelInvoke() { timers.Clear(); }
 		public void CancelInvoke(string method) { timers.RemoveAll(t => t.method == method); }
-		public bool IsInvoking(string method) { return timers.Any(t => t.method == method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

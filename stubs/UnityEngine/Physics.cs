@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public struct ContactPoint
@@ -44,13 +43,12 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
+		public Vector3 velocity;
+		public float mass = 1, drag;
 		public bool useGravity = true, isKinematic;
 		internal Vector3 pendingAcceleration;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -66,10 +64,6 @@ namespace UnityEngine
 				default: velocity += f; break;
 			}
 		}
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
-		public void AddTorque(Vector3 t) { angularVelocity += t / mass * Time.fixedDeltaTime; }
-		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class ConstantForce : Behaviour
@@ -77,23 +71,15 @@ namespace UnityEngine
 		public Vector3 force, relativeForce, torque;
 	}
 
-	public class PhysicMaterial : Object
-	{
-		public float bounciness;
-	}
-
 	public abstract class Collider : Component
 	{
 		public bool isTrigger;
 		public bool enabled = true;
 		public float bounciness;
-		public PhysicMaterial material;
 		public Rigidbody attachedRigidbody { get { return gameObject.rigidbody; } }
-		internal float Bounce { get { return material != null ? material.bounciness : bounciness; } }
 		// The point of the collider nearest p, in world space.
 		public abstract Vector3 ClosestPoint(Vector3 p);
 		internal abstract bool Raycast(Ray ray, float max, out RaycastHit hit);
-		public bool Raycast(Ray ray, out RaycastHit hit, float max) { return Raycast(ray, max, out hit); }
 	}
 
 	public class SphereCollider : Collider
@@ -212,7 +198,7 @@ namespace UnityEngine
 		{
 			foreach (Collider other in colliders)
 			{
-				if (other == own || other.destroyed || !other.gameObject.activeInHierarchy || other.transform.root == own.transform.root && other.gameObject == own.gameObject) continue;
+				if (other.gameObject == own.gameObject || other.destroyed || !other.gameObject.activeInHierarchy) continue;
 				bool overlap = Overlap(own, other, out Vector3 normal, out float depth, out Vector3 point);
 				var key = (own, other);
 				if (!overlap) { touching.Remove(key); continue; }
@@ -232,7 +218,7 @@ namespace UnityEngine
 				rb.transform.position += normal * depth;
 				if (vn < 0)
 				{
-					float bounce = (own.Bounce + other.Bounce) / 2;
+					float bounce = (own.bounciness + other.bounciness) / 2;
 					rb.velocity -= normal * (vn * (1 + (Math.Abs(vn) < 0.2f ? 0 : bounce)));
 				}
 				if (entered)
