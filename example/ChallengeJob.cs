@@ -12,8 +12,6 @@ public static class ChallengeJob
 	{
 		Match m = MatchScene.Start(new[] { "matchIndex=3" }.Concat(prefs).ToArray());
 		((GameObject)Resources.prefabs["challengeReplayPrefab"]).AddComponent<ChallengeReplay>();
-		// The reaction after a point, which the stroke scripts' pointEndReaction leaves (skeletons here).
-		m.strokes.reactionWaitTime = m.aiStrokes.reactionWaitTime = 1;
 		OutCall(m, x, z, aiZ);
 		return m;
 	}
@@ -47,7 +45,7 @@ public static class ChallengeJob
 
 	static string Score(Match m) { return m.mc.gamesPlayer + "-" + m.mc.gamesAI + " games, points " + m.Get<int>(m.mc, "internalPointsPlayer") + "-" + m.Get<int>(m.mc, "internalPointsAI"); }
 
-	[Job("challenge", "[in|out] [aiZ=6] [key=value ...]  a ball called out past the far baseline (12.1, or 11.93 with in), challenged")]
+	[Job("challenge", "[in|out] [aiZ=6] [key=value ...]  a ball called out past the far baseline (lands at 11.93, or 12.1 with out), challenged")]
 	public static void Run(string[] args)
 	{
 		bool isIn = !args.Contains("out");

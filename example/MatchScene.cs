@@ -97,6 +97,7 @@ public static class MatchScene
 	{
 		Scene.New(prefsPath);
 		PlayerPrefs.SetInt("matchIndex", 1);
+		PlayerPrefs.SetInt("freeVersion", 22222);
 		PlayerPrefs.SetInt("gamesPerSet", 6);
 		PlayerPrefs.SetInt("ballSize", 0);
 		PlayerPrefs.SetInt("graphicsPref", 2);

@@ -10,7 +10,7 @@ using UnityEngine;
 public static class OptionsJob
 {
 	// The free build with its upsell ad, and the default control size the game's start-up saved.
-	public static readonly string[] defaults = { "freeVersion=22222", "useUpsellAd=12345", "controlSizeFactor=0.5" };
+	public static readonly string[] defaults = { "useUpsellAd=12345", "controlSizeFactor=0.5" };
 
 	// A button of the pause menu or the options screen: its message, by name, to the match controller.
 	public static void Press(Match m, string button) { m.mc.gameObject.SendMessage(button); }

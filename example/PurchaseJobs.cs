@@ -21,7 +21,7 @@ public static class PurchaseJobs
 	public static Upsell Build(string[] prefs)
 	{
 		if (shown != null) shown.removeAllListeners();
-		var u = new Upsell { m = MatchScene.Start(new[] { "freeVersion=22222", "useUpsellAd=12345" }.Concat(prefs).ToArray()) };
+		var u = new Upsell { m = MatchScene.Start(new[] { "useUpsellAd=12345" }.Concat(prefs).ToArray()) };
 		GameObject screen = Scene.Make("upsellScreen");
 		u.iap = shown = screen.AddComponent<iapControl>();
 		u.iap.skus = new string[1];
@@ -88,7 +88,7 @@ public static class PurchaseJobs
 			", scoreWaypoint y " + GameObject.FindWithTag("scoreWaypoint").transform.localPosition.y;
 	}
 
-	[Job("ads", "[freeVersion=22222] [isKindle=12345] [key=value ...]  a few points' serve set-ups, pause, ad space")]
+	[Job("ads", "[isKindle=12345] [key=value ...]  a few points' serve set-ups, pause, ad space")]
 	public static void RunAds(string[] args)
 	{
 		Match m = Ads(args);

@@ -45,7 +45,7 @@ public class AnimatorIKControl : MonoBehaviour
 			anim.SetLookAtWeight(1);
 			anim.SetLookAtPosition(tennisBallTransform.position);
 		}
-		else if (isLooking && lookTarget != null)
+		else if (isLooking)
 		{
 			anim.SetLookAtWeight(1);
 			anim.SetLookAtPosition(lookTarget.position + new Vector3(0, 1.6f, 0));

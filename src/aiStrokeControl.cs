@@ -235,7 +235,6 @@ public class aiStrokeControl : MonoBehaviour
 		}
 		float sideOffset = isForehand ? -strokeReach : strokeReach;
 		aiRunTargetTransform.position = new Vector3(meetPoint.x + facing * sideOffset, aiTransform.position.y, meetPoint.z);
-		aiLocomotionScript.metTarget = false;
 	}
 
 	private bool landsIn()
@@ -426,6 +425,7 @@ public class aiStrokeControl : MonoBehaviour
 		hasNetCordPoint = false;
 		outOfPositionAI = false;
 		impactDistance = 100;
+		aiLocomotionScript.metTarget = false;
 		anim.SetBool(prepBlendParameter, true);
 	}
 
@@ -441,13 +441,15 @@ public class aiStrokeControl : MonoBehaviour
 		netCordPoint = landingPoint;
 		hasNetCordPoint = true;
 		planned = false;
+		aiLocomotionScript.metTarget = false;
 	}
 
 	public virtual void nextStrategy()
 	{
-		// serving: now and then the AI follows its serve to the net
+		// serving: now and then the AI follows its serve to the net, and recovers after it
 		if (isServing)
 		{
+			recovered = false;
 			netPlay = Random.value < 0.1f + 0.05f * difficultyIndex;
 			return;
 		}

@@ -682,6 +682,8 @@ public partial class matchControlScript : MonoBehaviour
 		
 		playerLocomotionScript.returningIdle = false;
 		
+		playerIKscript.isLooking = false;
+		
 		isNetCord = false;
 		
 		serving = false;

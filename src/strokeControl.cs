@@ -92,7 +92,7 @@ public class strokeControl : MonoBehaviour
 		}
 
 		// the ball is coming to the player: run to where it can be met, swing when it gets there
-		if (pointOn && isPlayerTurn && tennisBall != null && playerObject != null)
+		if (pointOn && isPlayerTurn && tennisBall != null)
 		{
 			if (topspinButtonPressed || sliceButtonPressed)
 			{

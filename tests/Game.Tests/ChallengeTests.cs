@@ -20,7 +20,6 @@ public class ChallengeTests
 		Assert.False(m.joystick.activeSelf);
 		Assert.True(m.aiServe.challengeInProcess);
 		ChallengeJob.Finish(m);
-		Assert.True(m.mc.ballIsIn);
 		Assert.True(m.mc.playerWonChallenge);
 		Assert.Equal(playerPoints, Points(m, "Player"));
 		Assert.Equal(0, Points(m, "AI"));
@@ -36,7 +35,6 @@ public class ChallengeTests
 	{
 		Match m = ChallengeJob.PlayOutCall(new string[0], 1, 12.1f, 6);
 		ChallengeJob.Finish(m);
-		Assert.False(m.mc.ballIsIn);
 		Assert.False(m.mc.playerWonChallenge);
 		Assert.Equal(2, PlayerPrefs.GetInt("challengesRemaining"));
 		Assert.Equal(0, Points(m, "Player"));

@@ -15,7 +15,6 @@ public class MatchTests
 		Assert.Null(GameObject.FindWithTag("containerDeuce1"));
 		Assert.Contains("cheeringAudio:cheerWalkIn", Fsm.all);
 		Assert.Equal(4.15f, m.Get<float>(m.mc, "alleyLinePosXout"), 3);
-		Assert.Empty(AdMobAndroid.calls);
 	}
 
 	[Fact]
@@ -41,9 +40,9 @@ public class MatchTests
 	[Fact]
 	public void FreeBuildInitialisesAdMobAndCreatesTheBannerUnlessOnKindle()
 	{
-		MatchScene.Start(new[] { "freeVersion=22222" });
+		MatchScene.Start(new string[0]);
 		Assert.Equal(new[] { "init", "createBanner phone320x50 TopCenter" }, AdMobAndroid.calls.Take(2));
-		MatchScene.Start(new[] { "freeVersion=22222", "isKindle=12345" });
+		MatchScene.Start(new[] { "isKindle=12345" });
 		Assert.DoesNotContain("init", AdMobAndroid.calls);
 	}
 }

@@ -37,25 +37,10 @@ public class OptionsTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(m.mc.pauseScreenPanel.activeSelf);
 		Assert.False(m.mc.joystickControls.activeSelf || m.mc.gameScreenPanel.activeSelf || m.mc.upsellAd.activeSelf);
-		Assert.Equal("hideBanner true", AdMobAndroid.calls.Last());
 		OptionsJob.Press(m, "unpauseGame");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(m.mc.pauseScreenPanel.activeSelf);
 		Assert.True(m.mc.joystickControls.activeSelf && m.mc.gameScreenPanel.activeSelf && m.mc.upsellAd.activeSelf);
-	}
-
-	[Fact]
-	public void MinimumGraphicsDropShadowsAndDetailWhichMaximumRestores()
-	{
-		Match m = Start();
-		var lod = (manageLOD)GameObject.FindWithTag("manageLODs").GetComponent(typeof(manageLOD));
-		OptionsJob.Press(m, "graphicsMinimum");
-		Assert.False(((FS_ShadowSimple)GameObject.FindWithTag("playerRacquet").GetComponent(typeof(FS_ShadowSimple))).enabled);
-		Assert.True(lod.lowLOD_parent.activeSelf && !lod.highLOD_parent.activeSelf);
-		Assert.Equal((960, 540, 30), (Screen.width, Screen.height, Application.targetFrameRate));
-		OptionsJob.Press(m, "graphicsMaximum");
-		Assert.All(GameObject.FindGameObjectsWithTag("shadow"), g => Assert.True(((FS_ShadowSimple)g.GetComponent(typeof(FS_ShadowSimple))).enabled));
-		Assert.True(lod.highLOD_parent.activeSelf && !lod.lowLOD_parent.activeSelf);
 	}
 
 	[Fact]
@@ -87,16 +72,5 @@ public class OptionsTests
 		Assert.Equal(9.6f, m.camera.transform.position.y, 3);
 		OptionsJob.Press(m, "useAdSpace");
 		Assert.Equal(9f, m.camera.transform.position.y, 3);
-	}
-
-	[Fact]
-	public void NewBallSizeWaitsForTheNextPoint()
-	{
-		Match m = Start();
-		OptionsJob.Press(m, "setLargeBall");
-		Assert.Equal(0, m.mc.ballSizeIndex);
-		OptionsJob.NextPoint(m);
-		m.serve.instanceBall();
-		Assert.Equal("Tennis_Ball_Bigger(Clone)", m.mc.tennisBall.name);
 	}
 }

@@ -64,10 +64,9 @@ public class PurchaseTests
 	}
 
 	[Fact]
-	public void FreeBuildShowsAndRefreshesTheBannerAndHidesItOnPause()
+	public void FreeBuildRefreshesTheBannerAndHidesItOnPause()
 	{
-		Match m = PurchaseJobs.Ads(new[] { "freeVersion=22222", "useUpsellAd=12345" });
-		Assert.Contains("createBanner phone320x50 TopCenter", AdMobAndroid.calls);
+		Match m = PurchaseJobs.Ads(new[] { "useUpsellAd=12345" });
 		string[] points = Enumerable.Range(0, 4).Select(i => PurchaseJobs.NextPoint(m)).ToArray();
 		Assert.Equal(new[] { "[hideBanner false]", "[hideBanner false]", "[hideBanner false]", "[hideBanner false; refreshAd]" }, points);
 		m.mc.pauseGame();

@@ -23,6 +23,17 @@ public class RallyTests
 	}
 
 	[Fact]
+	public void AIGoesBackToCoverTheCourtAfterEachOfItsServes()
+	{
+		Match m = RallyScene.Build(1, new[] { "matchIndex=100", "matchInProgress=22222", "player1_aiGames=1" });
+		RallyScene.Point(m);
+		Engine.RunUntil(() => m.mc.pointOn, 10);
+		Engine.Step();
+		Vector3 ai = m.ai.transform.position;
+		Assert.Equal(new Vector3(0, ai.y, Mathf.Sign(ai.z) * (m.aiStrokes.netPlay ? 4.5f : 12.3f)), GameObject.FindWithTag("aiRunTarget").transform.position);
+	}
+
+	[Fact]
 	public void BallThePlayerCannotReachMakesAForcedError()
 	{
 		// the AI's short wide ball leaves the player out of position; the stretched reply goes wide

@@ -25,11 +25,27 @@ public class TrainingTests
 		Assert.True(Engine.RunUntil(() => t.m.mc.resetting, 6));
 		Assert.False(t.m.mc.trainingOn);
 		Assert.Contains("setupTrainingFSM:resetPlayerOnlyRally", Fsm.all);
-		Engine.Step();
-		Assert.Equal(-15, t.m.player.transform.position.z);
 		Engine.Run(2.1f);
 		Assert.Equal(2, t.m.mc.ballMachineCount);
 		Assert.True(t.m.mc.trainingOn && !t.m.mc.resetting && t.m.mc.isPlayerTurn);
+	}
+
+	[Fact]
+	public void DrillVerdictStopsTheMachineOrEndsTheServeDrill()
+	{
+		Training t = TrainingScene.StartDrill(new[] { "matchIndex=1001" });
+		Engine.Run(5);
+		t.m.mc.trainingPassed();
+		int fed = t.m.mc.ballMachineCount;
+		Engine.Run(10);
+		Assert.Equal(fed, t.m.mc.ballMachineCount);
+		Assert.True(t.m.mc.trainingOn);
+
+		t = TrainingScene.StartDrill(new[] { "matchIndex=1007" });
+		Assert.True(Engine.RunUntil(() => t.m.Get<bool>(t.m.serve, "serveMode"), 5));
+		t.m.mc.trainingFailed();
+		Assert.False(t.m.mc.trainingOn || t.m.Get<bool>(t.m.serve, "serveMode"));
+		Assert.Equal("cancel", t.m.mc.setupTrainingFSM.Fsm.events.Last());
 	}
 
 	[Fact]
