@@ -1,8 +1,8 @@
 // Stand-in for the AdMob plug-in: records the banner calls; no ad is shown.
 using System.Collections.Generic;
 
-public enum AdMobAndroidAd { phone320x50, tablet300x250, tablet728x90, smartBanner }
-public enum AdMobAdPlacement { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
+public enum AdMobAndroidAd { phone320x50 }
+public enum AdMobAdPlacement { TopCenter }
 
 public static class AdMobAndroid
 {

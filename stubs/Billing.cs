@@ -5,10 +5,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GooglePurchase { public string productId; }
-public class GoogleSkuInfo { public string productId; }
-public class AmazonReceipt { public string sku; }
-public class AmazonItem { public string sku; }
+public class GooglePurchase { }
+public class GoogleSkuInfo { }
+public class AmazonReceipt { }
+public class AmazonItem { }
 
 public static class Store
 {
@@ -31,7 +31,7 @@ public static class GoogleIABManager
 	internal static void Inventory() { queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(), new List<GoogleSkuInfo>()); }
 	internal static void Purchase(string sku)
 	{
-		if (Store.paid) purchaseSucceededEvent?.Invoke(new GooglePurchase { productId = sku });
+		if (Store.paid) purchaseSucceededEvent?.Invoke(new GooglePurchase());
 		else purchaseFailedEvent?.Invoke("not paid");
 	}
 	public static int listeners { get { return billingSupportedEvent?.GetInvocationList().Length ?? 0; } }
@@ -62,7 +62,7 @@ public static class AmazonIAPManager
 	}
 	internal static void Purchase(string sku)
 	{
-		if (Store.paid) purchaseSuccessfulEvent?.Invoke(new AmazonReceipt { sku = sku });
+		if (Store.paid) purchaseSuccessfulEvent?.Invoke(new AmazonReceipt());
 		else purchaseFailedEvent?.Invoke("not paid");
 	}
 	public static int listeners { get { return onSdkAvailableEvent?.GetInvocationList().Length ?? 0; } }

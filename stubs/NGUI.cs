@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public Color color = Color.white;
 }
 
 public class UILabel : UIWidget

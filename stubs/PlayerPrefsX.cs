@@ -3,13 +3,6 @@ using UnityEngine;
 
 public static class PlayerPrefsX
 {
-	public static bool SetStringArray(string key, string[] values)
-	{
-		PlayerPrefs.SetInt(key + ":length", values.Length);
-		for (int i = 0; i < values.Length; i++) PlayerPrefs.SetString(key + ":" + i, values[i]);
-		return true;
-	}
-
 	public static string[] GetStringArray(string key)
 	{
 		if (!PlayerPrefs.HasKey(key + ":length")) return new string[0];

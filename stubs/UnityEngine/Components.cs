@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
-	public class AudioClip : Object { public float length; }
+	public class AudioClip : Object { }
 	public class RuntimeAnimatorController : Object { }
 
 	public class Material : Object
@@ -37,14 +37,12 @@ namespace UnityEngine
 			set { shared = value; }
 		}
 		public Material sharedMaterial { get { return shared; } set { shared = value; } }
-		public Material[] materials { get { return new[] { material }; } set { material = value[0]; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1, pitch = 1;
 		public bool loop, isPlaying;
 		// What the source was asked to do, in order: "Play", "Stop", "Pause", "PlayOneShot name volume".
@@ -65,7 +63,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1;
-		public Color color = Color.white;
 	}
 
 	public class GUIText : Behaviour
@@ -113,8 +110,7 @@ namespace UnityEngine
 
 	public struct AnimatorTransitionInfo
 	{
-		public int nameHash, userNameHash;
-		public bool IsName(string name) { return Animator.StringToHash(name) == nameHash; }
+		public int nameHash;
 	}
 
 	// Parameters are stored and read back; the current state, transition and curve values are set by the
@@ -126,9 +122,6 @@ namespace UnityEngine
 		public AnimatorStateInfo currentState;
 		public AnimatorTransitionInfo currentTransition;
 		public bool inTransition;
-		// The head's look-at goal, as OnAnimatorIK sets it.
-		public float lookAtWeight;
-		public Vector3 lookAtPosition;
 
 		public static int StringToHash(string name)
 		{
@@ -141,22 +134,20 @@ namespace UnityEngine
 		}
 		public void SetBool(int id, bool v) { parameters[id] = v; }
 		public void SetFloat(int id, float v) { parameters[id] = v; }
-		public void SetFloat(int id, float v, float damp, float dt) { parameters[id] = v; }
 		public void SetInteger(int id, int v) { parameters[id] = v; }
 		public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && v is bool b && b; }
 		public float GetFloat(int id) { return parameters.TryGetValue(id, out object v) && v is float f ? f : 0; }
 		public int GetInteger(int id) { return parameters.TryGetValue(id, out object v) && v is int i ? i : 0; }
 		public void SetBool(string name, bool v) { SetBool(StringToHash(name), v); }
 		public void SetFloat(string name, float v) { SetFloat(StringToHash(name), v); }
-		public void SetInteger(string name, int v) { SetInteger(StringToHash(name), v); }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return currentState; }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return currentTransition; }
 		public bool IsInTransition(int layer) { return inTransition; }
-		public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
-		public void SetLookAtPosition(Vector3 p) { lookAtPosition = p; }
+		public void SetLookAtWeight(float weight) { }
+		public void SetLookAtPosition(Vector3 p) { }
 		// Sets the state as the controller would enter it (by its full path, e.g. "Base Layer.Idle").
 		public void Enter(string state) { currentState = new AnimatorStateInfo { nameHash = StringToHash(state) }; inTransition = false; currentTransition = new AnimatorTransitionInfo(); }
 		protected internal override void Cloned() { parameters = new Dictionary<int, object>(parameters); }

@@ -8,13 +8,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 

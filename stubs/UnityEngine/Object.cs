@@ -114,7 +114,6 @@ namespace UnityEngine
 			}
 			else o.destroyed = true;
 		}
-		public static void Destroy(Object o, float t) { Destroy(o); }
 	}
 
 	public class GameObject : Object
@@ -124,7 +123,6 @@ namespace UnityEngine
 		internal bool active = true, prefab;
 		internal List<Component> components = new List<Component>();
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -133,9 +131,7 @@ namespace UnityEngine
 			components.Add(t);
 			Engine.Register(this);
 		}
-		public GameObject(string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return (Transform)components[0]; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && !prefab && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); } }
@@ -177,7 +173,6 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string type) { return AddComponent(Engine.FindType(type)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -185,14 +180,12 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { Type t = Engine.FindType(type); return t == null ? null : GetComponent(t); }
 
 		public static GameObject FindWithTag(string tag)
 		{
 			foreach (GameObject g in Engine.objects) if (g.tag == tag && g.activeInHierarchy) return g;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
@@ -207,7 +200,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
 		}
 		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
@@ -221,9 +213,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public ConstantForce constantForce { get { return GetComponent<ConstantForce>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
@@ -234,27 +224,12 @@ namespace UnityEngine
 		// A clone gets its own copies of what a shallow copy would share.
 		protected internal virtual void Cloned() { }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
-		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
-		public void SendMessage(string method, SendMessageOptions o) { gameObject.SendMessage(method, o); }
-		public void SendMessage(string method, object value, SendMessageOptions o) { gameObject.SendMessage(method, value, o); }
-		public void BroadcastMessage(string method) { gameObject.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { gameObject.BroadcastMessage(method, value); }
-		public void BroadcastMessage(string method, SendMessageOptions o) { gameObject.BroadcastMessage(method, o); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions o) { gameObject.BroadcastMessage(method, value, o); }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public AudioSource audio { get { return gameObject.audio; } }
-		public GUIText guiText { get { return gameObject.guiText; } }
-		public ConstantForce constantForce { get { return gameObject.constantForce; } }
-		public Light light { get { return gameObject.light; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public Collider collider { get { return gameObject.collider; } }
-		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -271,7 +246,6 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList()) foreach (Transform t in c.Hierarchy()) yield return t;
 		}
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 
 		public Transform parent
 		{
@@ -298,7 +272,7 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -313,23 +287,12 @@ namespace UnityEngine
 		public void Translate(Vector3 d) { Translate(d, Space.Self); }
 		public void Translate(Vector3 d, Space space) { position += space == Space.World ? d : rotation * d; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space)
 		{
 			Quaternion q = Quaternion.Euler(euler);
 			if (space == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void LookAt(Vector3 p) { if ((p - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(p - position); }
-		public void LookAt(Transform t) { LookAt(t.position); }
 
 		public Transform Find(string path)
 		{
@@ -384,25 +347,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-		public Coroutine StartCoroutine(string method, object value)
-		{
-			MethodInfo m = Engine.Method(GetType(), method);
-			var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			return Engine.StartCoroutine(this, e, method);
-		}
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
-		public void Invoke(string method, float time) { timers.Add(new Engine.Timer { method = method, at = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating(string method, float time, float repeat) { timers.Add(new Engine.Timer { method = method, at = Time.time + time, repeat = repeat }); }
-		public void CancelInvoke() { timers.Clear(); }
 		public void CancelInvoke(string method) { timers.RemoveAll(t => t.method == method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	public class HideInInspector : Attribute { }
-	public class SerializeField : Attribute { }
 }

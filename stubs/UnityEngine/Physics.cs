@@ -6,12 +6,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force }
 
 	public struct LayerMask
 	{
 		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
@@ -27,13 +26,11 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
 	}
 
 	public class Collision
@@ -41,8 +38,6 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Rigidbody : Component
@@ -59,16 +54,13 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: pendingAcceleration += f / mass; break;
-				case ForceMode.Acceleration: pendingAcceleration += f; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				default: velocity += f; break;
 			}
 		}
 	}
 
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque;
+		public Vector3 force;
 	}
 
 	public abstract class Collider : Component
@@ -180,7 +172,7 @@ namespace UnityEngine
 				if (rb == null || rb.isKinematic || !Live(rb)) { if (rb != null) rb.pendingAcceleration = Vector3.zero; continue; }
 				Vector3 a = rb.pendingAcceleration + (rb.useGravity ? gravity : Vector3.zero);
 				ConstantForce cf = g.constantForce;
-				if (cf != null && cf.enabled) a += (cf.force + rb.transform.TransformDirection(cf.relativeForce)) / rb.mass;
+				if (cf != null && cf.enabled) a += cf.force / rb.mass;
 				rb.pendingAcceleration = Vector3.zero;
 				rb.velocity = (rb.velocity + a * dt) * Math.Max(0, 1 - rb.drag * dt);
 				Collider own = g.GetComponent<Collider>();
@@ -223,7 +215,7 @@ namespace UnityEngine
 				}
 				if (entered)
 				{
-					var contact = new ContactPoint { point = point, normal = normal, thisCollider = own, otherCollider = other };
+					var contact = new ContactPoint { point = point };
 					Send(own.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = other, contacts = new[] { contact } });
 					Send(other.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = relative, collider = own, contacts = new[] { contact } });
 				}
@@ -269,10 +261,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			return Raycast(new Ray(origin, direction), out RaycastHit hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
 		}
 	}
 }
