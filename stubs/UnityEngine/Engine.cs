@@ -53,16 +53,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject g) { objects.Add(g); }
 
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name);
-				if (t != null) return t;
-			}
-			return null;
-		}
-
 		internal static MethodInfo Method(Type t, string name)
 		{
 			if (!methods.TryGetValue((t, name), out MethodInfo m))
