@@ -257,7 +257,7 @@ public class aiStrokeControl : MonoBehaviour
 			target = new Vector3(Random.Range(-4.5f, 4.5f), 0, facing * Random.Range(7f, 13f));
 		}
 		aiHitTargetTransform.position = target;
-		launchBall(speedGoal, slice ? -1.875f : 8);
+		strokeControl.launchBall(tennisBall, aiHitTargetTransform, speedGoal, slice ? -1.875f : 8);
 
 		if (slice)
 		{
@@ -281,37 +281,6 @@ public class aiStrokeControl : MonoBehaviour
 		playerStrokeController.getInitialBallPosition();
 		playerStrokeController.isPlayerTurn = true;
 		StartCoroutine(createBallMarker());
-	}
-
-	// The serve's launch solve: the time in the air from the z distance at the speed goal, then the x and y
-	// speeds that land the ball on the target with the topspin force (over the ball's mass, 0.06) acting on it.
-	private void launchBall(float speedGoal, float topspinForce)
-	{
-		ConstantForce ballConstantForce = tennisBall.constantForce;
-		Vector3 ballForce = ballConstantForce.force;
-		ballForce.x = 0;
-		ballForce.y = -topspinForce * 0.06f;
-		ballConstantForce.force = ballForce;
-
-		float zDistanceToTravel = aiHitTargetTransform.position.z - tennisBallTransform.position.z;
-		float xDistanceToTravel = aiHitTargetTransform.position.x - tennisBallTransform.position.x;
-		float yDistanceToTravel = tennisBallTransform.position.y - aiHitTargetTransform.position.y;
-		float ballTimeInAirGoal = Mathf.Abs(zDistanceToTravel / speedGoal);
-		float initBallYvelocity = (-yDistanceToTravel - -(9.81f + topspinForce) * Mathf.Pow(ballTimeInAirGoal, 2) / 2) / ballTimeInAirGoal;
-
-		// a ball that would not clear the net tape (0.914 high) goes slower, with more air under it
-		float timeToNet = Mathf.Abs(tennisBallTransform.position.z / zDistanceToTravel) * ballTimeInAirGoal;
-		while (tennisBallTransform.position.y + initBallYvelocity * timeToNet - (9.81f + topspinForce) * timeToNet * timeToNet / 2 < 1.2f && speedGoal > 10)
-		{
-			speedGoal -= 1;
-			ballTimeInAirGoal = Mathf.Abs(zDistanceToTravel / speedGoal);
-			timeToNet = Mathf.Abs(tennisBallTransform.position.z / zDistanceToTravel) * ballTimeInAirGoal;
-			initBallYvelocity = (-yDistanceToTravel - -(9.81f + topspinForce) * Mathf.Pow(ballTimeInAirGoal, 2) / 2) / ballTimeInAirGoal;
-		}
-
-		float initBallXvelocity = xDistanceToTravel / ballTimeInAirGoal;
-		float initBallZvelocity = zDistanceToTravel / ballTimeInAirGoal;
-		tennisBall.rigidbody.velocity = new Vector3(initBallXvelocity, initBallYvelocity, initBallZvelocity);
 	}
 
 	public virtual void registerAI()
@@ -360,7 +329,7 @@ public class aiStrokeControl : MonoBehaviour
 
 		float facing = aiTransform.position.z < 0 ? 1 : -1;
 		aiHitTargetTransform.position = new Vector3(Random.Range(-2f, 2f), 0, facing * 9);
-		launchBall(14, 8);
+		strokeControl.launchBall(tennisBall, aiHitTargetTransform, 14, 8);
 		matchController.ballHitVolume = 0.5f;
 		audioFSM.Fsm.Event("hitBall");
 

@@ -253,7 +253,7 @@ public class strokeControl : MonoBehaviour
 			speedGoal = 15;
 		}
 		ballTargetTransform.position = new Vector3(targetX, 0, targetZ);
-		launchBall(speedGoal, topspinForce);
+		launchBall(tennisBall, ballTargetTransform, speedGoal, topspinForce);
 
 		matchController.ballHitVolume = Mathf.Clamp(speedGoal / 45, 0.5f, 1);
 		audioFSM.Fsm.Event("hitBall");
@@ -267,10 +267,12 @@ public class strokeControl : MonoBehaviour
 		aiStrokeController.getInitialBallPosition();
 	}
 
-	// The serve's launch solve: the time in the air from the z distance at the speed goal, then the x and y
-	// speeds that land the ball on the target with the topspin force (over the ball's mass, 0.06) acting on it.
-	private void launchBall(float speedGoal, float topspinForce)
+	// The serve's launch solve, for the player's and the AI's strokes: the time in the air from the z distance at
+	// the speed goal, then the x and y speeds that land the ball on the target with the topspin force (over the
+	// ball's mass, 0.06) acting on it.
+	public static void launchBall(GameObject tennisBall, Transform ballTargetTransform, float speedGoal, float topspinForce)
 	{
+		Transform tennisBallTransform = tennisBall.transform;
 		ConstantForce ballConstantForce = tennisBall.constantForce;
 		Vector3 ballForce = ballConstantForce.force;
 		ballForce.x = 0;
