@@ -267,9 +267,11 @@ public static class MatchScene
 
 	// Runs Awake and Start, the asset control's registration hand-shake, lets setInitialGraphics finish, and
 	// starts the match as the match's state machine did.
-	public static Match Start(string[] prefs, string prefsPath = null)
+	public static Match Start(string[] prefs, string prefsPath = null) { return Start(Build(prefs, prefsPath)); }
+
+	// The same for a scene built already (a test's own Inspector values set on it).
+	public static Match Start(Match m)
 	{
-		Match m = Build(prefs, prefsPath);
 		Engine.Step();
 		m.mc.registerPlayer();
 		m.mc.registerAI();

@@ -24,8 +24,11 @@ public class Respawner : MonoBehaviour
         if (target == null)
         {
             var pos = posBuffer;
-            if (replace != null) target = (Transform)Instantiate(replace, pos, rotBuffer);
-            target.localScale = scaleBuffer;
+            if (replace != null)
+            {
+                target = (Transform)Instantiate(replace, pos, rotBuffer);
+                target.localScale = scaleBuffer;
+            }
         }
     }
 }

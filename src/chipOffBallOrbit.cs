@@ -27,9 +27,9 @@ public class chipOffBallOrbit : MonoBehaviour
 
     public void Start()
     {
-        // Orbit angles start from the negated Euler angles; y holds pitch (Euler x) and x holds
+        // Orbit angles start from the camera's Euler angles; y holds pitch (Euler x) and x holds
         // yaw (Euler y).
-        var angles = ((Transform)transform).eulerAngles * -1;
+        var angles = ((Transform)transform).eulerAngles;
         x = angles.y;
         y = angles.x;
     }

@@ -95,9 +95,8 @@ public class ixdalioBreakableScreen : MonoBehaviour
 
     public void FlickerUpdate()
     {
-        // Integer Random.Range excludes its max and starts at 1, so entry 0 is never picked and
-        // the array needs at least two colours.
-        if (this.broken) transform.FindChild("screen").renderer.material.color = this.colorChoices[Random.Range(1, this.colorChoices.Length)];
+        // Integer Random.Range excludes its max, so any of the colours can be picked.
+        if (this.broken) transform.FindChild("screen").renderer.material.color = this.colorChoices[Random.Range(0, this.colorChoices.Length)];
     }
 
     public void OffsetUpdate()

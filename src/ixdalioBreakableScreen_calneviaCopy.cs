@@ -95,9 +95,8 @@ public class ixdalioBreakableScreen_calneviaCopy : MonoBehaviour
 
     public void FlickerUpdate()
     {
-        // Integer Random.Range never returns its max and starts at 1 here, so colour 0 is never
-        // used and at least two entries are needed.
-        if (this.broken) transform.FindChild("screen").renderer.material.color = this.colorChoices[Random.Range(1, this.colorChoices.Length)];
+        // Integer Random.Range excludes its max, so any of the colours can be picked.
+        if (this.broken) transform.FindChild("screen").renderer.material.color = this.colorChoices[Random.Range(0, this.colorChoices.Length)];
     }
 
     public void OffsetUpdate()

@@ -179,10 +179,11 @@ public class locomotionControlTwo : MonoBehaviour {
           anim.SetFloat(idleIntensityParameter, idleCalc);
           anim.SetBool(stopParameter, true);
         }
-        // Zeroing the averages keeps a plant or flip-back from firing off stale running data on
-        // the first frame of new input.
-        playerDirectionAverage = 0;
-        playerSpeedAverage = 0;
+        // Zeroing the speed, the direction, their buffers and averages keeps a plant or flip-back
+        // from firing off stale running data on the first frames of new input.
+        playerSpeed = 0;
+        playerDirection = 0;
+        resetArrays();
         
       } else {
         if (!disableAnimatorUpdates) anim.SetBool(stopParameter, false);
@@ -452,13 +453,13 @@ public class locomotionControlTwo : MonoBehaviour {
       // registerPlayer sets what "forward" means.
       angleToRunTarget = Vector3.Angle(playerForwardTransform.forward, relative);
       //calculate the direction the player needs to run to - left or right
-      if (runTargetTransform.position.x >= playerForwardTransform.position.x) { //player going forward to their right
+      if (Vector3.Dot(relative, playerForwardTransform.right) >= 0) { //player going forward to their right
           if (angleToRunTarget <= 90) {
             playerDirection = (angleToRunTarget/90);
           } else {
             playerDirection = (180 - angleToRunTarget)/90;
           }
-      } else if (runTargetTransform.position.x < playerForwardTransform.position.x) { //player going forward to their left
+      } else if (Vector3.Dot(relative, playerForwardTransform.right) < 0) { //player going forward to their left
           if (angleToRunTarget <= 90) {
             playerDirection = (-(angleToRunTarget/90));
           } else {

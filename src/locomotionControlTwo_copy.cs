@@ -253,7 +253,7 @@ public class locomotionControlTwo_copy : MonoBehaviour {
         angleToRunTarget = Vector3.Angle(playerForwardTransform.forward, relative);
 
         //convert this to a value between -1 and 1, a target behind the player makes the speed negative
-        if (runTargetTransform.position.x > playerForwardTransform.position.x) { //target to the player's right
+        if (Vector3.Dot(relative, playerForwardTransform.right) > 0) { //target to the player's right
             if (angleToRunTarget < 90) {
               playerDirection = (angleToRunTarget/90);
             } else {
@@ -262,7 +262,7 @@ public class locomotionControlTwo_copy : MonoBehaviour {
               // backwards.
               playerSpeed *= -1;
             }
-        } else if (runTargetTransform.position.x <= playerForwardTransform.position.x) { //target to the player's left
+        } else if (Vector3.Dot(relative, playerForwardTransform.right) <= 0) { //target to the player's left
             if (angleToRunTarget < 90) {
               playerDirection = (-(angleToRunTarget/90));
             } else {

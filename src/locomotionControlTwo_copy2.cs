@@ -148,12 +148,12 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
                                 anim.SetBool(stopParameter, true);
                         }
 
-                        // Zeroing the averages makes the next stick input start from rest, so the
-                        // 0.3 gates below block turn triggers until the buffer fills again. The
-                        // buffers keep their old samples, though, so the next average picks them
-                        // back up.
-                        playerDirectionAverage = 0f;
-                        playerSpeedAverage = 0f;
+                        // Zeroing the speed, the direction, their buffers and averages makes the
+                        // next stick input start from rest, so the 0.3 gates below block turn
+                        // triggers until the buffer fills again.
+                        playerSpeed = 0f;
+                        playerDirection = 0f;
+                        resetArrays();
                     }
                     else
                     {
@@ -519,10 +519,10 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
     
             var vectorDirectionToTarget = runTargetTransform.position - playerForwardTransform.position;
             // The angle to the target is folded into 0..1 the same way as the stick, and its sign
-            // is set by whether the target lies left or right in world x.
+            // is set by whether the target lies to the player's left or right.
             angleToRunTarget = Vector3.Angle(playerForwardTransform.forward, vectorDirectionToTarget);
 
-            if(!(runTargetTransform.position.x < playerForwardTransform.position.x))
+            if(!(Vector3.Dot(vectorDirectionToTarget, playerForwardTransform.right) < 0))
             { 
                     if(!(angleToRunTarget > 90))
                     {

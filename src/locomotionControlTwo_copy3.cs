@@ -150,8 +150,9 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
                                 anim.SetBool(stopParameter, true);
                         }
 
-                        playerDirectionAverage = 0f;
-                        playerSpeedAverage = 0f;
+                        playerSpeed = 0f;
+                        playerDirection = 0f;
+                        resetArrays();
                     }
                     else
                     {
@@ -416,7 +417,7 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
             var vectorDirectionToTarget = runTargetTransform.position - playerForwardTransform.position;
             angleToRunTarget = Vector3.Angle(playerForwardTransform.forward, vectorDirectionToTarget);
 
-            if(!(runTargetTransform.position.x < playerForwardTransform.position.x))
+            if(!(Vector3.Dot(vectorDirectionToTarget, playerForwardTransform.right) < 0))
             { 
                     if(!(angleToRunTarget > 90))
                     {

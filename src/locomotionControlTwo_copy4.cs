@@ -98,16 +98,17 @@ public class locomotionControlTwo_copy4 : MonoBehaviour
 						if (!strokeOverride) {
 								metTarget = false;
 								// An exact zero on both axes counts as released. Clearing the
-								// averages stops a stale run average from firing a plant or flip
-								// on the next touch.
+								// speed, the direction, their buffers and averages stops a stale
+								// run average from firing a plant or flip on the next touch.
 								if (analogX == 0 && analogY == 0) {
 										StartCoroutine (getIdle ());
 										if (!disableAnimatorUpdates) {
 												anim.SetFloat (idleIntensityParameter, idleCalc);
 												anim.SetBool (stopParameter, true);
 										}
-										playerDirectionAverage = 0;
-										playerSpeedAverage = 0;
+										playerSpeed = 0;
+										playerDirection = 0;
+										resetArrays ();
 								} else {
 										if (!disableAnimatorUpdates) {
 												anim.SetBool (stopParameter, false);
@@ -341,8 +342,8 @@ public class locomotionControlTwo_copy4 : MonoBehaviour
 				Vector3 jVectorToRunTarget = runTargetTransform.position - playerForwardTransform.position;
 				angleToRunTarget = Vector3.Angle (playerForwardTransform.forward, jVectorToRunTarget);
 				// Same angle folding as the stick path. The sign comes from whether the target
-				// lies at greater or equal x.
-				if (runTargetTransform.position.x >= playerForwardTransform.position.x) {
+				// lies to the player's right (or straight ahead) or left.
+				if (Vector3.Dot (jVectorToRunTarget, playerForwardTransform.right) >= 0) {
 						if (angleToRunTarget <= 90) {
 								playerDirection = (angleToRunTarget / 90);
 						} else {

@@ -371,9 +371,8 @@ public partial class matchControlScript : MonoBehaviour
 				else if(playerLevel<=20)
 				{
 					if(lastLevel==8)
-						tournamentIndex = 9;
+						tournamentIndex = 7;
 
-					// The wrap goes back to 7, but entry into this tier starts at 9.
 					if(tournamentIndex>=12)
 						tournamentIndex = 7;
 				}

@@ -206,18 +206,21 @@ public class playerCreatorControl : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Swaps the visible body and moves the shared hair root onto the new body's head bone. The
-	/// local transform is reset after reparenting so the hair sits exactly on the head point
-	/// instead of keeping its offset from the old bone.
+	/// Swaps the visible body and moves the shared hair root onto the new body's head bone and the
+	/// racquet onto its wrist. The hair's local transform is reset after reparenting so the hair
+	/// sits exactly on the head point instead of keeping its offset from the old bone.
 	/// </summary>
 	public IEnumerator updateModel()
 	{
+		Vector3 racquetPosition = racquet.transform.localPosition;
+		Vector3 racquetAngles = racquet.transform.localEulerAngles;
 		if(modelType == 1)
 		{
 			playerTankObject.SetActive(false);
 			playerTshirtObject.SetActive(true);
 
 			overallHairParent.transform.parent = tshirtDudeHeadTOP;
+			racquet.transform.parent = rightHandOrLeft == 1 ? tshirtDudeRightWrist : tshirtDudeLeftWrist;
 			overallHairParent.transform.localScale = new Vector3(1, 1, 1);
 			overallHairParent.transform.localPosition = new Vector3(0, 0, 0);
 			overallHairParent.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -228,10 +231,14 @@ public class playerCreatorControl : MonoBehaviour
 			playerTankObject.SetActive(true);
 
 			overallHairParent.transform.parent = tankDudeHeadTOP;
+			racquet.transform.parent = rightHandOrLeft == 1 ? tankDudeRightWrist : tankDudeLeftWrist;
 			overallHairParent.transform.localScale = new Vector3(1, 1, 1);
 			overallHairParent.transform.localPosition = new Vector3(0, 0, 0);
 			overallHairParent.transform.localEulerAngles = new Vector3(0, 0, 0);
 		}
+		// The racquet keeps its pose on the wrist of the same hand.
+		racquet.transform.localPosition = racquetPosition;
+		racquet.transform.localEulerAngles = racquetAngles;
 		// Yields one frame so the caller resumes only after the activation change has been
 		// applied.
 		yield return null;
@@ -413,8 +420,8 @@ public class playerCreatorControl : MonoBehaviour
 			}
 		}
 
-		// The racquet is parented to the wrist of the current model only. A later model change
-		// does not move it; it is placed again only when hand or backhand changes.
+		// The racquet is parented to the wrist of the current model; updateModel moves it to the
+		// other model's wrist on a model change.
 		if(rightHandOrLeft == 1)
 		{
 			if(modelType == 1)

@@ -15,6 +15,7 @@ public class playerCreatorControl_copy : MonoBehaviour
 	private int hairType;
 	private int accessoryType;
 	private int hairColorType;
+	private string hairColorString;
 	public UILocalize skinLabel;
 	public UILocalize modelLabel;
 	public UILocalize colorLabel;
@@ -50,9 +51,9 @@ public class playerCreatorControl_copy : MonoBehaviour
 
 	
 	/// <summary>
-	/// Starting selection: skin 1, t-shirt model, colour 1, hair 5 (the cap branch in updateHair),
-	/// accessory 2, right hand, one-handed backhand, flag 1. Any value outside the ranges the cycle
-	/// methods keep would leave labels and textures unchanged.
+	/// Starting selection: skin 1, t-shirt model, colour 1, hair 5 (the cap branch in updateHair,
+	/// Cap_Blue), accessory 2, right hand, one-handed backhand, flag 1. Any value outside the ranges
+	/// the cycle methods keep would leave labels and textures unchanged.
 	/// </summary>
 	public playerCreatorControl_copy()
 	{
@@ -62,6 +63,7 @@ public class playerCreatorControl_copy : MonoBehaviour
 		this.hairType = 5;
 		this.accessoryType = 2;
 		this.hairColorType = 1;
+		this.hairColorString = "Cap_Blue";
 		this.rightHandOrLeft = 1;
 		this.oneOrTwoHand = 1;
 		this.flagIndex = 1;
@@ -912,6 +914,7 @@ public class playerCreatorControl_copy : MonoBehaviour
 		// A null texture leaves the current materials untouched rather than blanking them.
 		if (hairColorTexture != null)
 		{
+			hairColorString = hairColorTexture.name;
 			// myHair may be unset (the cap style has no hair mesh), while prop1 is always given
 			// the texture.
 			if (currentHairScript.myHair != null)
@@ -1447,8 +1450,7 @@ else
 		PlayerPrefs.SetInt("player1model", modelType);
 		PlayerPrefs.SetInt("player1hair", hairType);
 		PlayerPrefs.SetInt("player1accessory", accessoryType);
-		// Saved as a fixed name, whatever hair colour was chosen.
-		PlayerPrefs.SetString("player1hairColor", "Short_Blonde_Red");
+		PlayerPrefs.SetString("player1hairColor", hairColorString);
 		PlayerPrefs.SetInt("player1RightOrLeft", rightHandOrLeft);
 		PlayerPrefs.SetInt("player1OneOrTwoHand", oneOrTwoHand);
 		PlayerPrefs.SetString("player1name", playerName);

@@ -914,7 +914,7 @@ public class serveControl : MonoBehaviour {
 			float distanceToCenterZline = 2.0575f;
 			
 			// The target is the center of the diagonally opposite service box. The x sign follows
-			// serveBoxIndex, and the z sign follows the court end.
+			// serveBoxIndex and the court end, and the z sign follows the court end.
 			if (courtSideIndex == 0) {
 				if (serveBoxIndex == 0) {
 					oppositeBoxCenter = new Vector3(-distanceToCenterZline, 0, 4.48f);
@@ -924,10 +924,10 @@ public class serveControl : MonoBehaviour {
 				}
 			} else if (courtSideIndex == 1) {
 				if (serveBoxIndex == 0) {
-					oppositeBoxCenter = new Vector3(-distanceToCenterZline, 0, -4.48f);
+					oppositeBoxCenter = new Vector3(distanceToCenterZline, 0, -4.48f);
 				}
 				else if (serveBoxIndex == 1) {
-					oppositeBoxCenter = new Vector3(distanceToCenterZline, 0, -4.48f);
+					oppositeBoxCenter = new Vector3(-distanceToCenterZline, 0, -4.48f);
 				}
 			}
 			
@@ -1008,7 +1008,7 @@ public class serveControl : MonoBehaviour {
 			} else if (courtSideIndex == 1) {
 				if (serveBoxIndex == 0) {
 					ballTargetTransform.position = new Vector3(Mathf.Clamp(ballTargetTransform.position.x, -distanceToCenterXline, distanceToCenterZlineLong), 0, 
-					Mathf.Clamp(ballTargetTransform.position.z, distanceToCenterZlineNear, distanceToCenterZlineFar));
+					Mathf.Clamp(ballTargetTransform.position.z, -distanceToCenterZlineFar, -distanceToCenterZlineNear));
 					
 					// Stop aiming sequence if ballTarget passes serve boundaries
 					if (ballTargetTransform.position.x > oppositeBoxCenter.x + 0.25f) {
@@ -1024,7 +1024,7 @@ public class serveControl : MonoBehaviour {
 				}
 				else if (serveBoxIndex == 1) {
 					ballTargetTransform.position = new Vector3(Mathf.Clamp(ballTargetTransform.position.x, -distanceToCenterZlineLong, distanceToCenterXline), 0, 
-					Mathf.Clamp(ballTargetTransform.position.z, distanceToCenterZlineNear, distanceToCenterZlineFar));
+					Mathf.Clamp(ballTargetTransform.position.z, -distanceToCenterZlineFar, -distanceToCenterZlineNear));
 					
 						// Stop aiming sequence if ballTarget passes serve boundaries
 					if (ballTargetTransform.position.x > oppositeBoxCenter.x + 0.25f) {

@@ -38,6 +38,20 @@ public class PointTests
 	}
 
 	[Fact]
+	public void PlayerServeFromTheFarEndLandsInTheBoxAcrossTheNet()
+	{
+		Match m = MatchScene.Build(new string[0]);
+		m.mc.courtSideIndex = 1;
+		MatchScene.Start(m);
+		PointScene.Join(m);
+		Assert.True(PointScene.PlayerServe(m, null, 0.4f));
+		Assert.True(Engine.RunUntil(() => m.mc.bounceCount > 0, 5));
+		Vector3 bounce = m.Get<Vector3>(m.mc, "bouncePosition");
+		Assert.InRange(bounce.x, 0, MatchScene.sideline);
+		Assert.InRange(bounce.z, -MatchScene.serviceLine, 0);
+	}
+
+	[Fact]
 	public void AIServeWalksToItsSpotAndLandsInThePlayersBox()
 	{
 		Match m = Served(new[] { "matchIndex=100", "matchInProgress=22222", "player1_aiGames=1" });

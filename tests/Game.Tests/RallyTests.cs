@@ -47,6 +47,22 @@ public class RallyTests
 	}
 
 	[Fact]
+	public void StickLetGoAndPushedBackAtOnceStartsFromRestWithoutAPlantOrFlip()
+	{
+		Match m = MatchScene.Start(new string[0]);
+		var stick = m.loco.joystickControl.GetComponent<VCAnalogJoystickPlaymakerUpdater>();
+		Animator anim = m.player.GetComponent<Animator>();
+		stick.axis = new Vector2(0.3f, 1);
+		Engine.Run(1);
+		stick.axis = new Vector2();
+		Engine.Step();
+		stick.axis = new Vector2(-1, -0.5f);
+		Engine.Step();
+		Assert.False(anim.GetBool("flipBack"));
+		Assert.False(anim.GetBool("plantRight"));
+	}
+
+	[Fact]
 	public void NetCordBallIsRunForWhereItLandsOnTheReceiversSide()
 	{
 		Match m = RallyScene.Build(1, new string[0]);
