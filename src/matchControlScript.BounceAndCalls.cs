@@ -609,13 +609,13 @@ public partial class matchControlScript : MonoBehaviour
 						localY = 0.5f*tennisBallMomentum_Y;
 						// Each assignment replaces the whole force, so only the last of the three
 						// lasts.
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX,(float)localY,(float)localZ) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX,localY,localZ) ;
 
 						localX = 0;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX,(float)localY,(float)localZ) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX,localY,localZ) ;
 
 						localZ = 0.5f*tennisBallMomentum_Z;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX,(float)localY,(float)localZ) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX,localY,localZ) ;
 
 						
 					}
@@ -628,13 +628,13 @@ public partial class matchControlScript : MonoBehaviour
 						float localZ01 = 0;
 
 						localY01 = 0.5f*tennisBallVelocity_Y;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX01,(float)localY01,(float)localZ01) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX01,localY01,localZ01) ;
 						
 						localX01 = 0;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX01,(float)localY01,(float)localZ01) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX01,localY01,localZ01) ;
 						
 						localZ01 = 0.5f*tennisBallVelocity_Z;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX01,(float)localY01,(float)localZ01) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX01,localY01,localZ01) ;
 
 
 					}
@@ -650,13 +650,13 @@ public partial class matchControlScript : MonoBehaviour
 						float localZ02 = 0;
 
 						localY02 = 0.5f*tennisBallMomentum_Y;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX02,(float)localY02,(float)localZ02) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX02,localY02,localZ02) ;
 						
 						localX02 = 0;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX02,(float)localY02,(float)localZ02) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX02,localY02,localZ02) ;
 						
 						localZ02 = 0.5f*tennisBallMomentum_Z;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX02,(float)localY02,(float)localZ02) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX02,localY02,localZ02) ;
 
 						
 					}
@@ -669,13 +669,13 @@ public partial class matchControlScript : MonoBehaviour
 						float localZ03 = 0;
 
 						localY03 = 0.5f*tennisBallVelocity_Y;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX03,(float)localY03,(float)localZ03) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX03,localY03,localZ03) ;
 						
 						localX03 = 0;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX03,(float)localY03,(float)localZ03) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX03,localY03,localZ03) ;
 						
 						localZ03 = 0.5f*tennisBallVelocity_Z;
-						tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX03,(float)localY03,(float)localZ03) ;
+						tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX03,localY03,localZ03) ;
 
 						
 					}
@@ -690,13 +690,13 @@ public partial class matchControlScript : MonoBehaviour
 
 				localY04 = 0.5f * tennisBallMomentum_Y;
 
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX04, (float)localY04, (float)localZ04);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX04, localY04, localZ04);
 				
 				localX04 = 0;
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX04, (float)localY04, (float)localZ04);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX04, localY04, localZ04);
 				
 				localZ04 = 0.5f * tennisBallMomentum_Z; 
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX04, (float)localY04, (float)localZ04);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX04, localY04, localZ04);
 
 			}
 		}
@@ -709,13 +709,13 @@ public partial class matchControlScript : MonoBehaviour
 
 				localY05 = 0.5f * tennisBallMomentum_Y;
 
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX05, (float)localY05, (float)localZ05);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX05, localY05, localZ05);
 				
 				localX05 = 0;
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX05, (float)localY05, (float)localZ05);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX05, localY05, localZ05);
 				
 				localZ05 = 0.5f * tennisBallMomentum_Z; 
-				tennisBall.GetComponent<ConstantForce>().force = new Vector3((float)localX05, (float)localY05, (float)localZ05);
+				tennisBall.GetComponent<ConstantForce>().force = new Vector3(localX05, localY05, localZ05);
 			}
 
 

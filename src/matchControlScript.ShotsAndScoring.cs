@@ -296,9 +296,9 @@ public partial class matchControlScript : MonoBehaviour
 		
 		GameObject[] metersToDestroy = GameObject.FindGameObjectsWithTag("powerMeter");
 		
-		foreach(GameObject marker in metersToDestroy)
+		foreach(GameObject meter in metersToDestroy)
 		{
-			Destroy (marker);
+			Destroy (meter);
 		}
 	}
 	
@@ -734,10 +734,8 @@ public partial class matchControlScript : MonoBehaviour
 
 			// After a net cord the upward constant force is halved and the horizontal force is
 			// dropped, so the ball falls faster and drifts less.
-			float netHeight = 0.5f * ballLiftForce;
-			
 			Vector3 ballForce = tennisBall.GetComponent<ConstantForce>().force;
-			ballForce.y = netHeight;
+			ballForce.y = 0.5f * ballLiftForce;
 			ballForce.x = 0;
 			ballForce.z = 0;
 			tennisBall.GetComponent<ConstantForce>().force = ballForce;
@@ -752,9 +750,9 @@ public partial class matchControlScript : MonoBehaviour
 			// the upward acceleration that offsets gravity in the predictions below.
 			float acceleration = 0.5f * ballLiftForce/0.06f;
 			
-			float time = 0;
-			float time1 = 0;
-			float time2 = 0;
+			float timeToPeak = 0;
+			float fallFromPeakTime = 0;
+			float fallingTime = 0;
 			float netCordTime = 0;
 			
 			// The downward speed is capped at 5 m/s so the ball does not fall too fast off the
@@ -772,13 +770,13 @@ public partial class matchControlScript : MonoBehaviour
 			// the positive root of ½ a t² + b t + c = 0 (c the height, b the falling speed) is used.
 			if(yVelocity >= 0)
 			{
-				time = -yVelocity / (-9.81f + acceleration);
+				timeToPeak = -yVelocity / (-9.81f + acceleration);
 				
-				float highestPointY = tennisBallTransform.position.y + yVelocity * time + 0.5f * (-9.81f + acceleration) * time * time;
+				float highestPointY = tennisBallTransform.position.y + yVelocity * timeToPeak + 0.5f * (-9.81f + acceleration) * timeToPeak * timeToPeak;
 			
-				time1 = Mathf.Sqrt(Mathf.Abs(2 * highestPointY / (-9.81f + acceleration)));
+				fallFromPeakTime = Mathf.Sqrt(Mathf.Abs(2 * highestPointY / (-9.81f + acceleration)));
 			
-				netCordTime = time + time1;
+				netCordTime = timeToPeak + fallFromPeakTime;
 			}
 			else
 			{
@@ -786,9 +784,9 @@ public partial class matchControlScript : MonoBehaviour
 				float b = yVelocity;
 				float c = tennisBallTransform.position.y;
 				
-				time2 = (-b - Mathf.Sqrt(b * b - 2 * a * c)) / a;
+				fallingTime = (-b - Mathf.Sqrt(b * b - 2 * a * c)) / a;
 				
-				netCordTime = time2;
+				netCordTime = fallingTime;
 			}
 				
 			float hittingPointX = tennisBallTransform.position.x + xVelocity * netCordTime;

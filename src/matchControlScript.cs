@@ -596,16 +596,16 @@ public partial class matchControlScript : MonoBehaviour {
 				//set constant force to zero
 				
 				int cSforceY = 0;
-				var cSforceVector = ((tennisBall.GetComponent(typeof(ConstantForce))) as ConstantForce).force;
-				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = cSforceVector = new Vector3(cSforceVector.x, cSforceVector.y = cSforceY, cSforceVector.z);
+				var forceBeforeY = (tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force;
+				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = new Vector3(forceBeforeY.x, cSforceY, forceBeforeY.z);
 					
 				int cSforceX = 0;
-				var cSforceVector1 = ((tennisBall.GetComponent(typeof(ConstantForce))) as ConstantForce).force;
-				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = cSforceVector1 = new Vector3(cSforceVector1.x = cSforceX, cSforceVector1.y, cSforceVector1.z);
+				var forceBeforeX = (tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force;
+				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = new Vector3(cSforceX, forceBeforeX.y, forceBeforeX.z);
 					
 				int cSforceZ = 0;
-				var cSforceVector2 = ((tennisBall.GetComponent(typeof(ConstantForce))) as ConstantForce).force;
-				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = cSforceVector2 = new Vector3(cSforceVector2.x, cSforceVector2.y, cSforceVector2.z = cSforceZ);
+				var forceBeforeZ = (tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force;
+				(tennisBall.GetComponent(typeof(ConstantForce)) as ConstantForce).force = new Vector3(forceBeforeZ.x, forceBeforeZ.y, cSforceZ);
 				
 				//determine if the ball is in practice or in match play
 				if (pointOn)
