@@ -23,10 +23,10 @@ public partial class matchControlScript: MonoBehaviour
 		// This flag records that the player picked a size; resetControlSize clears it back to 0.
 		PlayerPrefs.SetInt("customizedControls", 1);
 		GameObject[] dummyObjects = GameObject.FindGameObjectsWithTag("dummyControl");
-		foreach (GameObject i in dummyObjects){
+		foreach (GameObject dummyObject in dummyObjects){
 			// The broadcast tolerates objects with no updateScale receiver, so untagged children
 			// cause no error.
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+			dummyObject.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 		
 	}
@@ -42,8 +42,8 @@ public partial class matchControlScript: MonoBehaviour
 			controlSizeFactor = PlayerPrefs.GetFloat("controlSizeFactor");
 		}
 		GameObject[] dummyObjects = GameObject.FindGameObjectsWithTag("dummyControl");
-		foreach (GameObject i in dummyObjects){
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject dummyObject in dummyObjects){
+			dummyObject.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 		
 		// This assumes an object tagged sizeSlider exists. If it does not, the call throws once
@@ -55,8 +55,8 @@ public partial class matchControlScript: MonoBehaviour
 	public void initialDummySize (){
 		
 		GameObject[] dummyObjects = GameObject.FindGameObjectsWithTag("dummyControl");
-		foreach (GameObject i in dummyObjects){
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject dummyObject in dummyObjects){
+			dummyObject.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -64,8 +64,8 @@ public partial class matchControlScript: MonoBehaviour
 		resizeButtonsScript.updatePositions();
 		
 		GameObject[] pauseObjects = GameObject.FindGameObjectsWithTag("pauseScale");
-		foreach (GameObject i in pauseObjects){
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject pauseObject in pauseObjects){
+			pauseObject.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 		
 	}
@@ -87,16 +87,16 @@ public partial class matchControlScript: MonoBehaviour
 		}
 		
 		GameObject[] actualControls = GameObject.FindGameObjectsWithTag("actualControl");
-		foreach (GameObject i in actualControls){
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject actualControl in actualControls){
+			actualControl.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 		// The buttons are initialised after the actualControl objects are rescaled and before the
 		// pause objects are.
 		resizeButtonsScript.initializeButtons();
 		
 		GameObject[] pauseObjects = GameObject.FindGameObjectsWithTag("pauseScale");
-		foreach (GameObject i in pauseObjects){
-			i.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject pauseObject in pauseObjects){
+			pauseObject.BroadcastMessage("updateScale", SendMessageOptions.DontRequireReceiver);
 		}
 		
 		playerLocomotionScript.activateActualControls();
@@ -335,8 +335,8 @@ public partial class matchControlScript: MonoBehaviour
 		serveContainerDeuce0.SetActive(false);
 		
 		GameObject[] balls = GameObject.FindGameObjectsWithTag("prop");
-		foreach (GameObject i in balls){
-			Destroy(i);
+		foreach (GameObject ball in balls){
+			Destroy(ball);
 		}
 		// The machine settings must be set before getBallInterval, which reads them. The machine
 		// is started later, in tutorialStep4b.
@@ -403,8 +403,8 @@ public partial class matchControlScript: MonoBehaviour
 		serveContainerDeuce0.SetActive(false);
 		
 		GameObject[] balls = GameObject.FindGameObjectsWithTag("prop");
-		foreach (GameObject i in balls){
-			Destroy(i);
+		foreach (GameObject ball in balls){
+			Destroy(ball);
 		}
 		// The rally step needs no ball machine, so it is destroyed. Later calls that look it up by
 		// tag will find nothing.

@@ -421,9 +421,9 @@ public partial class matchControlScript : MonoBehaviour {
 		// next line throws.
 		GameObject[] shadowArray = GameObject.FindGameObjectsWithTag("shadow");
 		FS_ShadowSimple fsShadowScript;
-		foreach (GameObject aite in shadowArray)
+		foreach (GameObject shadowObj in shadowArray)
 		{
-			fsShadowScript = (FS_ShadowSimple)aite.GetComponent(typeof(FS_ShadowSimple));
+			fsShadowScript = (FS_ShadowSimple)shadowObj.GetComponent(typeof(FS_ShadowSimple));
 			fsShadowScript.enabled = false;
 		}
 		//Player racquet shadow
@@ -434,9 +434,9 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		GameObject[] LODarray = GameObject.FindGameObjectsWithTag("manageLODs");
 		
-		foreach (GameObject aite in LODarray)
+		foreach (GameObject lodObj in LODarray)
 		{
-			aite.BroadcastMessage("lowLOD", SendMessageOptions.DontRequireReceiver); //change character to LOW
+			lodObj.BroadcastMessage("lowLOD", SendMessageOptions.DontRequireReceiver); //change character to LOW
 		}
 		// Halves the stored native size with truncation, so 1920x1080 becomes 960x540 and a height
 		// of 1081 becomes 540. The native size must already be saved, since GetInt returns 0 for a
@@ -459,9 +459,9 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		GameObject[] shadowArray = GameObject.FindGameObjectsWithTag("shadow");
 		FS_ShadowSimple fsShadowScript;
-		foreach (GameObject aite in shadowArray)
+		foreach (GameObject shadowObj in shadowArray)
 		{
-			fsShadowScript = (FS_ShadowSimple)aite.GetComponent(typeof(FS_ShadowSimple));
+			fsShadowScript = (FS_ShadowSimple)shadowObj.GetComponent(typeof(FS_ShadowSimple));
 			fsShadowScript.enabled = false;
 		}
 		//Player racquet shadow
@@ -472,14 +472,14 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		GameObject[] LODarray = GameObject.FindGameObjectsWithTag("manageLODs");
 		
-		foreach (GameObject aite in LODarray)
+		foreach (GameObject lodObj in LODarray)
 		{
-			aite.BroadcastMessage("lowLOD", SendMessageOptions.DontRequireReceiver); //change character to LOW
+			lodObj.BroadcastMessage("lowLOD", SendMessageOptions.DontRequireReceiver); //change character to LOW
 		}
 		
 		// Medium differs from minimum only in full resolution, 60 fps and its stored preference
 		// value. Shadows and LOD stay low.
-		Screen.SetResolution((int)(PlayerPrefs.GetInt("nativeScreenWidth")), (int)(PlayerPrefs.GetInt("nativeScreenHeight")), true, 60);
+		Screen.SetResolution(PlayerPrefs.GetInt("nativeScreenWidth"), PlayerPrefs.GetInt("nativeScreenHeight"), true, 60);
 		Time.fixedDeltaTime = 0.015f;
 		PlayerPrefs.SetInt("graphicsPref", 1);   
 		
@@ -493,9 +493,9 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		GameObject[] shadowArray = GameObject.FindGameObjectsWithTag("shadow");
 		FS_ShadowSimple fsShadowScript;
-		foreach (GameObject aite in shadowArray)
+		foreach (GameObject shadowObj in shadowArray)
 		{
-			fsShadowScript = (FS_ShadowSimple)aite.GetComponent(typeof(FS_ShadowSimple));
+			fsShadowScript = (FS_ShadowSimple)shadowObj.GetComponent(typeof(FS_ShadowSimple));
 			fsShadowScript.enabled = true;
 		}
 		//Player racquet shadow
@@ -506,13 +506,13 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		GameObject[] LODarray = GameObject.FindGameObjectsWithTag("manageLODs");
 		
-		foreach (GameObject aite in LODarray)
+		foreach (GameObject lodObj in LODarray)
 		{
-			aite.BroadcastMessage("highLOD", SendMessageOptions.DontRequireReceiver); //change character to HIGH
+			lodObj.BroadcastMessage("highLOD", SendMessageOptions.DontRequireReceiver); //change character to HIGH
 		}
 		
 		// Maximum re-enables all shadows, switches to high LOD and tightens the physics step.
-		Screen.SetResolution((int)(PlayerPrefs.GetInt("nativeScreenWidth")), (int)(PlayerPrefs.GetInt("nativeScreenHeight")), true, 60);
+		Screen.SetResolution(PlayerPrefs.GetInt("nativeScreenWidth"), PlayerPrefs.GetInt("nativeScreenHeight"), true, 60);
 		Time.fixedDeltaTime = 0.01f;
 		PlayerPrefs.SetInt("graphicsPref", 2);   
 		
