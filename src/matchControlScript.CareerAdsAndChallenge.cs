@@ -435,13 +435,12 @@ public partial class matchControlScript : MonoBehaviour
 				var AI8 = 0;
 				
 				Array intArray = new Array();
-				int aiStartIndex = aiMinIndexPool;
 				// The loop is inclusive at both ends, so the pool holds
 				// aiMaxIndexPool-aiMinIndexPool+1 values; for example min 20 and max 30 give
 				// eleven values from 20 to 30.
 				for(int i=0; i<=(aiMaxIndexPool-aiMinIndexPool); i++)
 				{
-					intArray[i] = aiStartIndex+i;
+					intArray[i] = aiMinIndexPool+i;
 				}
 				
 				// Shuffling the pool makes the first seven entries a random draw without repeats,
@@ -661,11 +660,11 @@ public partial class matchControlScript : MonoBehaviour
 		}
 		
 		// Indexes 0 and 29 assume the arranged buffer holds at least 30 entries.
-		float tempRefDist = arrangedBeforePosArray[29].x-arrangedBeforePosArray[0].x;
-		float tempRefDist2 = arrangedBeforePosArray[29].z-arrangedBeforePosArray[0].z;
+		float travelX = arrangedBeforePosArray[29].x-arrangedBeforePosArray[0].x;
+		float travelZ = arrangedBeforePosArray[29].z-arrangedBeforePosArray[0].z;
 		// The skid stretch grows with how far the ball travelled in x plus z over the replay
 		// window, clamped from 1 to 2; for example a travel of 6 gives 1.35.
-		challengeSkidStretchFactor = Mathf.Clamp(Mathf.Abs(0.225f*(tempRefDist+tempRefDist2)),1,2);
+		challengeSkidStretchFactor = Mathf.Clamp(Mathf.Abs(0.225f*(travelX+travelZ)),1,2);
 		// Kill off all skid marks before you begin what you are about to do.
 		GameObject[] skidMarkArray = GameObject.FindGameObjectsWithTag("skidMark"); 
 		foreach (GameObject skidMark in skidMarkArray)
@@ -673,7 +672,7 @@ public partial class matchControlScript : MonoBehaviour
 				Destroy(skidMark);
 			
 		// Play back the ball motion and player stroke action.
-		GameObject temp = (GameObject)Instantiate(Resources.Load("challengeReplayPrefab"), new Vector3(0, 0, 0), Quaternion.Euler(0,0,0));
+		GameObject challengeReplay = (GameObject)Instantiate(Resources.Load("challengeReplayPrefab"), new Vector3(0, 0, 0), Quaternion.Euler(0,0,0));
     }
     
     // Figure out if the challenge was a win or loss for the player.
@@ -997,10 +996,10 @@ public partial class matchControlScript : MonoBehaviour
 		}
 		//the total number of points played will determine where the next point is served (the right
 		//deuce court for even (0) and the left ad court for odd (1).
-		int tempPoints = internalPointsAI+internalPointsPlayer;
+		int totalPoints = internalPointsAI+internalPointsPlayer;
 		// An even total of points means serving from the deuce court and an odd total from the ad
 		// court, in both games and tiebreaks.
-		if(tempPoints%2==0)
+		if(totalPoints%2==0)
 			serveBoxIndex = 0;
 		else
 			serveBoxIndex = 1;
@@ -1009,8 +1008,8 @@ public partial class matchControlScript : MonoBehaviour
 		//if we are in tiebreaker mode, we change who serves every two points, unless we are serving the second serve, in which case we change at the end of our serving bout.
 		if(!isTiebreak)
 		{
-			int tempGames = gamesPlayer+gamesAI;
-			if(tempGames%2==0)
+			int totalGames = gamesPlayer+gamesAI;
+			if(totalGames%2==0)
 			{
 				whoServesIndex=0; //ai 
 				aiServeScript.disableServeMode();
@@ -1025,7 +1024,7 @@ public partial class matchControlScript : MonoBehaviour
 		{
 			// In a tiebreak the server changes after each odd total, so after the first point and
 			// then every two points, unless a second serve or a let is still owed.
-			if(tempPoints%2==1&&serveIndex==0&&!isLet)
+			if(totalPoints%2==1&&serveIndex==0&&!isLet)
 				whoServesIndex+=1;
 			
 			if (whoServesIndex>1)

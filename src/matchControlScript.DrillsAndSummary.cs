@@ -619,56 +619,56 @@ public partial class matchControlScript : MonoBehaviour {
 		// Both counts stay 0 for a tie, and they are only used in the win/loss branch.
 		int loserPoints = 0;
 		//get total number of points won
-		int pointsPlayer = PlayerPrefs.GetInt ("player1_aiGames");
+		int aiGames = PlayerPrefs.GetInt ("player1_aiGames");
 		//get total number of points won
-		int pointsAI = PlayerPrefs.GetInt ("player1_playerGames");
+		int playerGames = PlayerPrefs.GetInt ("player1_playerGames");
 
 		//compare points
-		if (pointsPlayer > pointsAI) {
+		if (aiGames > playerGames) {
 			winnerName = aiNameString;
-			winnerPoints = pointsPlayer;
-			loserPoints = pointsAI;
-		} else if (pointsPlayer < pointsAI) {
+			winnerPoints = aiGames;
+			loserPoints = playerGames;
+		} else if (aiGames < playerGames) {
 			winnerName = playerNameString;
-			winnerPoints = pointsAI;
-			loserPoints = pointsPlayer;
+			winnerPoints = playerGames;
+			loserPoints = aiGames;
 		}
 		
 		
 		//get match summary string according to player language var
-		if (pointsAI == pointsPlayer) {
+		if (playerGames == aiGames) {
 			//if tie game
 			if (PlayerPrefs.GetString ("Language") == "English") {
-				pointsString = "The score is tied at " + pointsAI + "-" + pointsPlayer + ".";
+				pointsString = "The score is tied at " + playerGames + "-" + aiGames + ".";
 			}
 			if (PlayerPrefs.GetString ("Language") == "French") {
-				pointsString = "Le score est à égalité " + pointsAI + "-" + pointsPlayer + ".";
+				pointsString = "Le score est à égalité " + playerGames + "-" + aiGames + ".";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Italian") {
-				pointsString = "Il punteggio è di " + pointsAI + "-" + pointsPlayer + " pari.";
+				pointsString = "Il punteggio è di " + playerGames + "-" + aiGames + " pari.";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Spanish") {
-				pointsString = "El resultado es empate " + pointsAI + "-" + pointsPlayer + ".";
+				pointsString = "El resultado es empate " + playerGames + "-" + aiGames + ".";
 			}
 			if (PlayerPrefs.GetString ("Language") == "German") {
-				pointsString = "Es steht unentschieden mit " + pointsAI + "-" + pointsPlayer + ".";
+				pointsString = "Es steht unentschieden mit " + playerGames + "-" + aiGames + ".";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Japanese") {
-				pointsString = "得点は" + pointsAI + "-" + pointsPlayer + "の引き分けです。";
+				pointsString = "得点は" + playerGames + "-" + aiGames + "の引き分けです。";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Korean") {
-				pointsString = "점수는 " + pointsAI + "-" + pointsPlayer + "로 동점입니다.";
+				pointsString = "점수는 " + playerGames + "-" + aiGames + "로 동점입니다.";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Chinese") {
-				pointsString = pointsAI + "-" + pointsPlayer + "平分。";
+				pointsString = playerGames + "-" + aiGames + "平分。";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Arabic") {
 				// The Arabic tie line leads with the full stop and ends with the words, so the
 				// text reads correctly right to left.
-				pointsString = "." + pointsAI + "-" + pointsPlayer + " النتيجة تعادل";
+				pointsString = "." + playerGames + "-" + aiGames + " النتيجة تعادل";
 			}
 			if (PlayerPrefs.GetString ("Language") == "Russian") {
-				pointsString = "Счет ничейный" + pointsAI + "-" + pointsPlayer + ".";
+				pointsString = "Счет ничейный" + playerGames + "-" + aiGames + ".";
 			}
 		} else {
 			
