@@ -696,29 +696,29 @@ public class aiServeControl : MonoBehaviour
 		}
 						
 		//toss force: how far up and how far sideways the ball is thrown
-		float backSpin = 22 * (0.01f/Time.fixedDeltaTime);
+		float ballTossForce = 22 * (0.01f/Time.fixedDeltaTime);
 		float leftRightSpin = 2.5f * (0.01f/Time.fixedDeltaTime);
 		
 		if(isRightHanded)
 		{
 			if(courtSideIndex == 0)
 			{
-				tennisBall.rigidbody.AddForce(leftRightSpin, backSpin, 0);//adding left right spin
+				tennisBall.rigidbody.AddForce(leftRightSpin, ballTossForce, 0);//adding left right spin
 			}
 			else if(courtSideIndex == 1)
 			{
-               tennisBall.rigidbody.AddForce(-leftRightSpin, backSpin, 0);//adding left right spin				
+               tennisBall.rigidbody.AddForce(-leftRightSpin, ballTossForce, 0);//adding left right spin				
 			}
 		}
 		else
 		{
 			if(courtSideIndex == 0)
 			{
-				tennisBall.rigidbody.AddForce(-leftRightSpin, backSpin, 0);//adding left right spin
+				tennisBall.rigidbody.AddForce(-leftRightSpin, ballTossForce, 0);//adding left right spin
 			}
 			else if(courtSideIndex == 1)
 			{
-               tennisBall.rigidbody.AddForce(leftRightSpin, backSpin, 0);//adding left right spin				
+               tennisBall.rigidbody.AddForce(leftRightSpin, ballTossForce, 0);//adding left right spin				
 			}
 		}
 		
@@ -774,13 +774,12 @@ public class aiServeControl : MonoBehaviour
 		
 		if(serveMode)
 		{
-			float zeroSpin = 0;//default
 			
 			/*------------------------------------*\
 				gets rid of floating spikes
 			\*------------------------------------*/
 			Vector3 ballForce = tennisBall.GetComponent<ConstantForce>().force;
-			ballForce.y = zeroSpin;
+			ballForce.y = 0;
 			tennisBall.GetComponent<ConstantForce>().force = ballForce;
 			
 			/*-------------------------------*\
@@ -874,9 +873,9 @@ public class aiServeControl : MonoBehaviour
 			/*-------------------------------*\
 				        add sidespin
 			\*-------------------------------*/
-			float zSpin = sidespin * 1.7f;//this makes sure sidespin works on both servers
+			float sidespinAmp = sidespin * 1.7f;//this makes sure sidespin works on both servers
 			Vector3 sidespinForce = tennisBall.GetComponent<ConstantForce>().force;
-			sidespinForce.x = zSpin * 0.06f;
+			sidespinForce.x = sidespinAmp * 0.06f;
 			tennisBall.GetComponent<ConstantForce>().force = sidespinForce;
 			
 			
@@ -891,7 +890,7 @@ public class aiServeControl : MonoBehaviour
 			ballTimeInAirGoal = Mathf.Abs(zDistanceToTravel/ballSpeedGoal);
 			
 			//initial ball velocities
-			initBallXvelocity = -(-xDistanceToTravel - (-zSpin) * (ballTimeInAirGoal * ballTimeInAirGoal)/2)/ballTimeInAirGoal;
+			initBallXvelocity = -(-xDistanceToTravel - (-sidespinAmp) * (ballTimeInAirGoal * ballTimeInAirGoal)/2)/ballTimeInAirGoal;
 			// The sign follows zDistanceToTravel, so the same code serves toward either end of the
 			// court.
 			initBallZvelocity = zDistanceToTravel/ballTimeInAirGoal;
@@ -1043,31 +1042,31 @@ public class aiServeControl : MonoBehaviour
 			}
 		}
 		
-		// The int cast truncates, and the float Range is inclusive, so 20 to 40 yields 20 to 40.
+		// The integer Random.Range excludes its upper bound, so 20 to 40 yields 20 to 39.
 		// Skill 1 and 2 replace this value, and second serves (serveIndex 1) override all of it
 		// with slower ranges.
-		ballSpeedGoal = (int)Random.Range(20, 40);
+		ballSpeedGoal = Random.Range(20, 40);
 		
 		if(servePowerSkill == 1)
 		{
-			ballSpeedGoal = (int)Random.Range(35, 41);
+			ballSpeedGoal = Random.Range(35, 41);
 		}
 		else if(servePowerSkill == 2)
 		{
-			ballSpeedGoal = (int)Random.Range(42, 44);
+			ballSpeedGoal = Random.Range(42, 44);
 		}
 		
 		if(serveIndex == 1)
 		{
-			ballSpeedGoal = (int)Random.Range(20, 32);
+			ballSpeedGoal = Random.Range(20, 32);
 			
 			if(servePowerSkill == 1)
 			{
-				ballSpeedGoal = (int)Random.Range(28, 35);
+				ballSpeedGoal = Random.Range(28, 35);
 			}
 			else if(servePowerSkill == 2)
 			{
-				ballSpeedGoal = (int)Random.Range(32, 37);
+				ballSpeedGoal = Random.Range(32, 37);
 			}
 		}
 	}

@@ -521,8 +521,8 @@ public class serveControl : MonoBehaviour {
 	
 	public virtual void getLocomotionLimits () {
 		// Locomotion limits
-		float maxYpos = 3;
-		float minYpos = 0.25f;
+		float maxX = 3;
+		float minX = 0.25f;
 		float maxZ = 12.5f;
 		float minZ = 12;
 		
@@ -530,8 +530,8 @@ public class serveControl : MonoBehaviour {
 		// Limits are set only for court side 0 with box 0. In every other case, the previous
 		// values are kept.
 		if (courtSideIndex == 0 && serveBoxIndex == 0) {
-			maxXpos = maxYpos;
-			minXpos = minYpos;
+			maxXpos = maxX;
+			minXpos = minX;
 			maxZpos = -minZ;
 			minZpos = -maxZ;
 		}
