@@ -42,7 +42,7 @@ public class aiLocomotionControl : MonoBehaviour {
 	
 	public void Awake (){       
 		runTargetTransform = GameObject.FindWithTag("aiRunTarget").transform;
-		footSqueakString = "randomSqueak".ToString();
+		footSqueakString = "randomSqueak";
 		assetControlFSM = (PlayMakerFSM)GameObject.FindWithTag("assetControl").GetComponent(typeof(PlayMakerFSM));
 	}
 	

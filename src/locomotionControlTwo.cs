@@ -118,7 +118,7 @@ public class locomotionControlTwo : MonoBehaviour {
  public void Awake() {
    strokesScript = (strokeControl) GameObject.FindWithTag ("playerStrokes").GetComponent (typeof(strokeControl));
    //tell playmaker fsm which randomSqueak to fire
-   footSqueakString = "randomSqueak".ToString();
+   footSqueakString = "randomSqueak";
    //asset control FSM, told when the player is registered
    assetControlFSM = (PlayMakerFSM) GameObject.FindWithTag ("assetControl").GetComponent(typeof(PlayMakerFSM));
  }

@@ -562,7 +562,6 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
 
         var i = 0;
         var sum = 0f;
-        i = 0;
 
         for (; i < speedArrayLength; i++)
         {
@@ -635,7 +634,6 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
     
             var i = 0;
             var sum = 0f;
-            i = 0;
             
             for(; i < directionArrayLength; i++)
             {
@@ -651,7 +649,6 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
     public virtual void resetArrays()
     {
         var i = 0;
-        i = 0;
         
         for(; i < directionArrayLength; i++)
         {
@@ -659,7 +656,6 @@ public class locomotionControlTwo_copy2 : MonoBehaviour
         }
     
         var j = 0;
-        j = 0;
         
         for(; j < speedArrayLength; j++)
         {

@@ -115,7 +115,7 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
         strokesScript = (strokeControl) GameObject.FindWithTag("playerStrokes").GetComponent(typeof(strokeControl));
 
         // The event name is cached once, so footSqueak sends this fixed string to the FSM.
-        footSqueakString = "randomSqueak".ToString();
+        footSqueakString = "randomSqueak";
     }
 
     public virtual void Start()
@@ -456,7 +456,6 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
 
         var i = 0;
         var sum = 0f;
-        i = 0;
 
         for (; i < speedArrayLength; i++)
         {
@@ -525,7 +524,6 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
     
             var i = 0;
             var sum = 0f;
-            i = 0;
             
             for(; i < directionArrayLength; i++)
             {
@@ -541,7 +539,6 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
     public virtual void resetArrays()
     {
         var i = 0;
-        i = 0;
         
         for(; i < directionArrayLength; i++)
         {
@@ -549,7 +546,6 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
         }
     
         var j = 0;
-        j = 0;
         
         for(; j < speedArrayLength; j++)
         {
@@ -573,9 +569,9 @@ public class locomotionControlTwo_copy3 : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator debug()
     {
-        debugOnScreen2.guiText.text = "flip back transition".ToString();
+        debugOnScreen2.guiText.text = "flip back transition";
         yield return new WaitForSeconds(5);
-        debugOnScreen2.guiText.text = String.Empty.ToString();
+        debugOnScreen2.guiText.text = String.Empty;
     }
 
     public virtual void Main() {}

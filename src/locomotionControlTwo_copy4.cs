@@ -72,7 +72,7 @@ public class locomotionControlTwo_copy4 : MonoBehaviour
 		public virtual void Awake ()
 		{
 				strokesScript = (strokeControl)GameObject.FindWithTag ("playerStrokes").GetComponent (typeof(strokeControl));
-				footSqueakString = "randomSqueak".ToString ();
+				footSqueakString = "randomSqueak";
 				assetControlFSM = (PlayMakerFSM)GameObject.FindWithTag ("assetControl").GetComponent (typeof(PlayMakerFSM));
 		}
 
@@ -339,11 +339,11 @@ public class locomotionControlTwo_copy4 : MonoBehaviour
 								playerSpeed *= -1;
 						}
 				}
-				Vector3 jVectorToRunTarget = runTargetTransform.position - playerForwardTransform.position;
-				angleToRunTarget = Vector3.Angle (playerForwardTransform.forward, jVectorToRunTarget);
+				Vector3 vectorToRunTarget = runTargetTransform.position - playerForwardTransform.position;
+				angleToRunTarget = Vector3.Angle (playerForwardTransform.forward, vectorToRunTarget);
 				// Same angle folding as the stick path. The sign comes from whether the target
 				// lies to the player's right (or straight ahead) or left.
-				if (Vector3.Dot (jVectorToRunTarget, playerForwardTransform.right) >= 0) {
+				if (Vector3.Dot (vectorToRunTarget, playerForwardTransform.right) >= 0) {
 						if (angleToRunTarget <= 90) {
 								playerDirection = (angleToRunTarget / 90);
 						} else {
