@@ -331,9 +331,7 @@ public class playerCreatorControl : MonoBehaviour
 		hairAccessory myHairAccessory = (hairAccessory)myHair.GetComponent(typeof(hairAccessory));
 		myHairAccessory.updateProp(accessoryType);
 
-		Texture hairTexture = null;
-		string hairTextureString = getHairTextureName();
-		hairTexture = (Texture)Resources.Load(hairTextureString);
+		Texture hairTexture = (Texture)Resources.Load(getHairTextureName());
 
 		// When the texture name does not resolve, the current hair texture is left as it is and no
 		// error is raised.
