@@ -23,10 +23,9 @@ public class Respawner : MonoBehaviour
     {
         if (target == null)
         {
-            var pos = posBuffer;
             if (replace != null)
             {
-                target = (Transform)Instantiate(replace, pos, rotBuffer);
+                target = (Transform)Instantiate(replace, posBuffer, rotBuffer);
                 target.localScale = scaleBuffer;
             }
         }

@@ -29,7 +29,7 @@ public class chipOffBallOrbit : MonoBehaviour
     {
         // Orbit angles start from the camera's Euler angles; y holds pitch (Euler x) and x holds
         // yaw (Euler y).
-        var angles = ((Transform)transform).eulerAngles;
+        var angles = transform.eulerAngles;
         x = angles.y;
         y = angles.x;
     }
@@ -62,8 +62,8 @@ public class chipOffBallOrbit : MonoBehaviour
             this.y = ClampAngle(this.y, this.yMinLimit, this.yMaxLimit);
             var rotation = Quaternion.Euler(this.y, this.x, 0);
             var position = rotation * new Vector3(0.0f, this.displaceY, -this.distance) + this.target.position;
-            ((Transform)transform).rotation = rotation;
-            ((Transform)transform).position = position;
+            transform.rotation = rotation;
+            transform.position = position;
         }
     }
 

@@ -33,15 +33,15 @@ public class ixdalioBreakableScreen : MonoBehaviour
 
     public void Start()
     {
-        this.sRot = ((Transform)transform).rotation;
-        this.sPos = ((Transform)transform).position;
+        this.sRot = transform.rotation;
+        this.sPos = transform.position;
         // Runs every 0.1 s from the start but changes colour only while broken.
         InvokeRepeating("FlickerUpdate", 0, 0.1f);
         // Cached so resetScreen can put back the unbroken material after brokenScreen replaces it.
         this.originalScreen = transform.FindChild("screen").renderer.material;
         // A speed of zero or less disables the sheet animation.
         if (this.offsetAnimSpeed > 0) InvokeRepeating("OffsetUpdate", 0, this.offsetAnimSpeed);
-        this.audioFSM = (PlayMakerFSM)(GetComponent(typeof(PlayMakerFSM)) as Component);
+        this.audioFSM = (PlayMakerFSM)GetComponent(typeof(PlayMakerFSM));
     }
 
     public void OnMouseDown()
@@ -51,8 +51,8 @@ public class ixdalioBreakableScreen : MonoBehaviour
 
     public void resetScreen()
     {
-        ((Transform)transform).rotation = this.sRot;
-        ((Transform)transform).position = this.sPos;
+        transform.rotation = this.sRot;
+        transform.position = this.sPos;
         transform.FindChild("screen").renderer.material = this.originalScreen;
         // Cancelling first keeps a restart from stacking a second repeating call.
         CancelInvoke("OffsetUpdate");

@@ -33,15 +33,15 @@ public class ixdalioBreakableScreen_calneviaCopy : MonoBehaviour
 
     public void Start()
     {
-        this.sRot = ((Transform)transform).rotation;
-        this.sPos = ((Transform)transform).position;
+        this.sRot = transform.rotation;
+        this.sPos = transform.position;
         // Polls every 0.1 s from the start, but recolours only while broken.
         InvokeRepeating("FlickerUpdate", 0, 0.1f);
         // Stored so resetScreen can restore the intact material after a crash swaps it out.
         this.originalScreen = transform.FindChild("screen").renderer.material;
         // With a speed of zero or less the sheet animation never starts.
         if (this.offsetAnimSpeed > 0) InvokeRepeating("OffsetUpdate", 0, this.offsetAnimSpeed);
-        this.audioFSM = (PlayMakerFSM)(GetComponent(typeof(PlayMakerFSM)) as Component);
+        this.audioFSM = (PlayMakerFSM)GetComponent(typeof(PlayMakerFSM));
     }
 
     public void OnMouseDown()
@@ -51,8 +51,8 @@ public class ixdalioBreakableScreen_calneviaCopy : MonoBehaviour
 
     public void resetScreen()
     {
-        ((Transform)transform).rotation = this.sRot;
-        ((Transform)transform).position = this.sPos;
+        transform.rotation = this.sRot;
+        transform.position = this.sPos;
         transform.FindChild("screen").renderer.material = this.originalScreen;
         // Cancelled before restarting so two repeating calls never run at once.
         CancelInvoke("OffsetUpdate");

@@ -19,23 +19,20 @@ public class makeAdSpace : UnityEngine.MonoBehaviour
 		gotOriginalYpos = true;
 		if (keyInt == 0) {
 			if (UnityEngine.PlayerPrefs.GetInt("isIpad") == 1111) {
-				float y = myYpos - 65;
 				UnityEngine.Vector3 vector = base.transform.localPosition;
-				vector.y = y;
+				vector.y = myYpos - 65;
 				base.transform.localPosition = vector;
 			}
 			else {
-				float num = myYpos - 50;
-				UnityEngine.Vector3 vector2 = base.transform.localPosition;
-				vector2.y = num;
-				base.transform.localPosition = vector2;
+				UnityEngine.Vector3 vector = base.transform.localPosition;
+				vector.y = myYpos - 50;
+				base.transform.localPosition = vector;
 			}
 		}
 		else if (keyInt == 1) {
-			float y2 = myYpos - 80;
-			UnityEngine.Vector3 vector3 = base.transform.localPosition;
-			vector3.y = y2;
-			base.transform.localPosition = vector3;
+			UnityEngine.Vector3 vector = base.transform.localPosition;
+			vector.y = myYpos - 80;
+			base.transform.localPosition = vector;
 		}
 	}
 
@@ -48,9 +45,8 @@ public class makeAdSpace : UnityEngine.MonoBehaviour
 			myYpos = base.transform.localPosition.y;
 		}
 		gotOriginalYpos = true;
-		float y = myYpos;
 		UnityEngine.Vector3 vector = base.transform.localPosition;
-		vector.y = y;
+		vector.y = myYpos;
 		base.transform.localPosition = vector;
 	}
 

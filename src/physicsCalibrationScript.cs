@@ -66,9 +66,8 @@ public class physicsCalibrationScript : MonoBehaviour {
 		float yBounceForce = ((ConstantForce)tennisBall.GetComponent(typeof(ConstantForce))).force.y;
 		// Halving vertical force and zeroing x and z after each bounce weakens spin once the ball
 		// lands.
-		float newYBounceForce = .5f * yBounceForce;
 		Vector3 bounceForce = ((ConstantForce)tennisBall.GetComponent(typeof(ConstantForce))).force;
-		bounceForce.y = newYBounceForce;
+		bounceForce.y = .5f * yBounceForce;
 		((ConstantForce)tennisBall.GetComponent(typeof(ConstantForce))).force = bounceForce;
 
 		bounceForce = ((ConstantForce)tennisBall.GetComponent(typeof(ConstantForce))).force;
