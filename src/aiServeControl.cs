@@ -176,12 +176,12 @@ public class aiServeControl : MonoBehaviour
 		/*-------------------------------*\
 		             Strings 
 		\*-------------------------------*/		
-		malePowerHits1 = "malePowerHits1" + ""; //audio FSM event string
-		bounce = "bounce" + ""; //audio FSM event string
-		hitBallString = "hitBall" + ""; //audio FSM event string
-		startServe = "startServe" + ""; //AI serve FSM event string
-		tennisBallString = "Tennis_Ball" + ""; // string for ball
-		tennisBallBigString = "Tennis_Ball_Bigger" + ""; // string for big ball
+		malePowerHits1 = "malePowerHits1"; //audio FSM event string
+		bounce = "bounce"; //audio FSM event string
+		hitBallString = "hitBall"; //audio FSM event string
+		startServe = "startServe"; //AI serve FSM event string
+		tennisBallString = "Tennis_Ball"; // string for ball
+		tennisBallBigString = "Tennis_Ball_Bigger"; // string for big ball
 	}
 	
 	//Start

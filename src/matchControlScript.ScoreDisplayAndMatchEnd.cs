@@ -41,91 +41,91 @@ public partial class matchControlScript : MonoBehaviour {
 				// Deuce is exactly 3-3. Each language chain here and below has no fallback, so an
 				// unmatched Language value leaves pointsString as it was before this call.
 				if (internalPointsPlayer == 3 && internalPointsAI == 3){
-				debugOnScreen3.guiText.text = "deuce".ToString();
+				debugOnScreen3.guiText.text = "deuce";
 					if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("DEUCE").ToString();
+					pointsString = "DEUCE";
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("ÉGALITÉ").ToString();
+					pointsString = "ÉGALITÉ";
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("PARITÀ").ToString();
+					pointsString = "PARITÀ";
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("DEUCE").ToString();
+					pointsString = "DEUCE";
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("EINSTAND").ToString();
+					pointsString = "EINSTAND";
 					} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("ジュース").ToString();
+					pointsString = "ジュース";
 					} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("듀스").ToString();
+					pointsString = "듀스";
 					} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("局末平分").ToString();
+					pointsString = "局末平分";
 					} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = (".تعادل عند نقطة 40-40").ToString();
+					pointsString = ".تعادل عند نقطة 40-40";
 					} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("РОВНО").ToString();
+					pointsString = "РОВНО";
 					}
 
 					// Both sides are at 3 here, so each per-side string reads "40".
 					pointsStringAI = actualPointsAI.ToString();
 					pointsStringPlayer = actualPointsPlayer.ToString();
 				} else if (internalPointsPlayer == 3 && internalPointsAI == 4){
-				debugOnScreen3.guiText.text = "ad ai".ToString();
+				debugOnScreen3.guiText.text = "ad ai";
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("Advantage\n" + aiNameString).ToString();
+					pointsString = "Advantage\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("AVANTAGE\n" + aiNameString).ToString();
+					pointsString = "AVANTAGE\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("VANTAGGIO\n" + aiNameString).ToString();
+					pointsString = "VANTAGGIO\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("VENTAJA\n" + aiNameString).ToString();
+					pointsString = "VENTAJA\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("VORTEIL\n" + aiNameString).ToString();
+					pointsString = "VORTEIL\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("アドバンテージ\n" + aiNameString).ToString();
+					pointsString = "アドバンテージ\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("어드밴티지\n" + aiNameString).ToString();
+					pointsString = "어드밴티지\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("发球占先\n" + aiNameString).ToString();
+					pointsString = "发球占先\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("أفضلية\n" + aiNameString).ToString();
+					pointsString = "أفضلية\n" + aiNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("ПРЕИМУЩЕСТВО\n" + aiNameString).ToString();
+					pointsString = "ПРЕИМУЩЕСТВО\n" + aiNameString;
 					}
 
-					pointsStringAI = ("AD").ToString();
-					pointsStringPlayer = ("-").ToString();
+					pointsStringAI = "AD";
+					pointsStringPlayer = "-";
 				} else if (internalPointsPlayer == 4 && internalPointsAI == 3){
-					debugOnScreen3.guiText.text = "ad player".ToString();
+					debugOnScreen3.guiText.text = "ad player";
 					if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("Advantage\n" + playerNameString).ToString();
+					pointsString = "Advantage\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("AVANTAGE\n" + playerNameString).ToString();
+					pointsString = "AVANTAGE\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("VANTAGGIO\n" + playerNameString).ToString();
+					pointsString = "VANTAGGIO\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("VENTAJA\n" + playerNameString).ToString();
+					pointsString = "VENTAJA\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("VORTEIL\n" + playerNameString).ToString();
+					pointsString = "VORTEIL\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("アドバンテージ\n" + playerNameString).ToString();
+					pointsString = "アドバンテージ\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("어드밴티지\n" + playerNameString).ToString();
+					pointsString = "어드밴티지\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("发球占先\n" + playerNameString).ToString();
+					pointsString = "发球占先\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("أفضلية\n" + playerNameString).ToString();
+					pointsString = "أفضلية\n" + playerNameString;
 					} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("ПРЕИМУЩЕСТВО\n" + playerNameString).ToString();
+					pointsString = "ПРЕИМУЩЕСТВО\n" + playerNameString;
 					}
 
-					pointsStringAI = ("-").ToString();
-					pointsStringPlayer = ("AD").ToString();
+					pointsStringAI = "-";
+					pointsStringPlayer = "AD";
 				} else {
 					// The server's score comes first. With whoServesIndex 0 that is "player - AI".
 					// A whoServesIndex other than 0 or 1 leaves pointsString unchanged.
 					if (whoServesIndex == 0) {
-					pointsString = (actualPointsPlayer + " - " + actualPointsAI).ToString();
+					pointsString = actualPointsPlayer + " - " + actualPointsAI;
 				} else if (whoServesIndex == 1) {
-					pointsString = (actualPointsAI + " - " + actualPointsPlayer).ToString();
+					pointsString = actualPointsAI + " - " + actualPointsPlayer;
 				}
 
 					pointsStringAI = (actualPointsAI).ToString();
@@ -135,25 +135,25 @@ public partial class matchControlScript : MonoBehaviour {
 			// strings still hold the score.
 			if (serveIndex == 1){
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("2ND SERVE").ToString();
+					pointsString = "2ND SERVE";
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("2E SERVICE").ToString();
+					pointsString = "2E SERVICE";
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("2° SERVIZIO").ToString();
+					pointsString = "2° SERVIZIO";
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("SEGUNDO SERVICIO").ToString();
+					pointsString = "SEGUNDO SERVICIO";
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("2. AUFSCHLAG").ToString();
+					pointsString = "2. AUFSCHLAG";
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("第二サーブ").ToString();
+					pointsString = "第二サーブ";
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("2번째 서브").ToString();
+					pointsString = "2번째 서브";
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("第二次发球").ToString();
+					pointsString = "第二次发球";
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("الإرسال الثاني").ToString();
+					pointsString = "الإرسال الثاني";
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("2ая ПОДАЧА").ToString();
+					pointsString = "2ая ПОДАЧА";
 				}
 			}
 			if (isLet == true){
@@ -161,48 +161,48 @@ public partial class matchControlScript : MonoBehaviour {
 				// stays.
 				if (serveIndex == 0){
 					if ( PlayerPrefs.GetString("Language") == "English") {
-						pointsString = ("LET\n" + "1ST SERVE").ToString();
+						pointsString = "LET\n" + "1ST SERVE";
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
-						pointsString = ("REPRISE\n" + "1ER SERVICE").ToString();
+						pointsString = "REPRISE\n" + "1ER SERVICE";
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-						pointsString = ("RIPETIZIONE\n" + "1° SERVIZIO").ToString();
+						pointsString = "RIPETIZIONE\n" + "1° SERVIZIO";
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-						pointsString = ("DEJAR EL\n" + "PRIMER SERVICIO").ToString();
+						pointsString = "DEJAR EL\n" + "PRIMER SERVICIO";
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
-						pointsString = ("WIEDERHOLUNG\n" + "1. AUFSCHLAG").ToString();
+						pointsString = "WIEDERHOLUNG\n" + "1. AUFSCHLAG";
 					} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-						pointsString = ("LET\n" + "第一サーブ").ToString();
+						pointsString = "LET\n" + "第一サーブ";
 					} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-						pointsString = ("무효\n" + "1번째 서브").ToString();
+						pointsString = "무효\n" + "1번째 서브";
 					} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-						pointsString = ("让\n" + "发第一次球").ToString();
+						pointsString = "让\n" + "发第一次球";
 					} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-						pointsString = ("شبكة \n" + " الإرسال الأول").ToString();
+						pointsString = "شبكة \n" + " الإرسال الأول";
 					} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-						pointsString = ("РАЗРЕШИТЬ\n" + "1УЮ ПОДАЧУ").ToString();
+						pointsString = "РАЗРЕШИТЬ\n" + "1УЮ ПОДАЧУ";
 					}
 
 				} else if (serveIndex == 1){
 					if ( PlayerPrefs.GetString("Language") == "English") {
-						pointsString = ("LET\n" + "2ND SERVE").ToString();
+						pointsString = "LET\n" + "2ND SERVE";
 					} else if ( PlayerPrefs.GetString("Language") == "French") {
-						pointsString = ("REPRISE\n" + "2E SERVICE").ToString();
+						pointsString = "REPRISE\n" + "2E SERVICE";
 					} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-						pointsString = ("RIPETIZIONE\n" + "2° SERVIZIO").ToString();
+						pointsString = "RIPETIZIONE\n" + "2° SERVIZIO";
 					} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-						pointsString = ("DEJAR EL\n" + "SEGUNDO SERVICIO").ToString();
+						pointsString = "DEJAR EL\n" + "SEGUNDO SERVICIO";
 					} else if ( PlayerPrefs.GetString("Language") == "German") {
-						pointsString = ("WIEDERHOLUNG\n" + "2. AUFSCHLAG").ToString();
+						pointsString = "WIEDERHOLUNG\n" + "2. AUFSCHLAG";
 					} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-						pointsString = ("LET\n" + "第二サーブ").ToString();
+						pointsString = "LET\n" + "第二サーブ";
 					} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-						pointsString = ("무효\n" + "2번째 서브").ToString();
+						pointsString = "무효\n" + "2번째 서브";
 					} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-						pointsString = ("让\n" + "发第二次球").ToString();
+						pointsString = "让\n" + "发第二次球";
 					} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-						pointsString = ("شبكة \n" + " الإرسال الثاني").ToString();
+						pointsString = "شبكة \n" + " الإرسال الثاني";
 					} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-						pointsString = ("РАЗРЕШИТЬ\n" + "2УЮ ПОДАЧУ").ToString();
+						pointsString = "РАЗРЕШИТЬ\n" + "2УЮ ПОДАЧУ";
 					}
 
 				}
@@ -210,32 +210,32 @@ public partial class matchControlScript : MonoBehaviour {
 			// The dash after a name marks the server in the game tally. For example, "player1- 3 /
 			// AI  2" means the player serves.
 			if (whoServesIndex == 0) {
-				setScoreString = ("player1- " + gamesPlayer + "\nAI  " + gamesAI).ToString();
+				setScoreString = "player1- " + gamesPlayer + "\nAI  " + gamesAI;
 			} else if (whoServesIndex == 1) {
-				setScoreString = ("player1  " + gamesPlayer + "\nAI-  " + gamesAI).ToString();
+				setScoreString = "player1  " + gamesPlayer + "\nAI-  " + gamesAI;
 			}
 			// Match point overrides the let and second-serve text set above.
 			if(matchPoint == true){
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("MATCH POINT").ToString();
+					pointsString = "MATCH POINT";
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("BALLE DE MATCH").ToString();
+					pointsString = "BALLE DE MATCH";
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("PUNTO PARTITA").ToString();
+					pointsString = "PUNTO PARTITA";
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("PUNTO DE PARTIDO").ToString();
+					pointsString = "PUNTO DE PARTIDO";
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("MATCHBALL").ToString();
+					pointsString = "MATCHBALL";
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("マッチポイント").ToString();
+					pointsString = "マッチポイント";
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("매치 포인트").ToString();
+					pointsString = "매치 포인트";
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("决胜点").ToString();
+					pointsString = "决胜点";
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("نقطة واحدة للفوز بالمباراة").ToString();
+					pointsString = "نقطة واحدة للفوز بالمباراة";
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("МАТЧ-ПОЙНТ").ToString();
+					pointsString = "МАТЧ-ПОЙНТ";
 				}
 
 
@@ -246,25 +246,25 @@ public partial class matchControlScript : MonoBehaviour {
 			if (firstPoint == true) {
 			if (matchIndex <= 10 || PlayerPrefs.GetInt("matchInProgress") == 11111){
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = (gamesPerSet + " GAME MATCH").ToString();
+					pointsString = gamesPerSet + " GAME MATCH";
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("NOMBRE DE \nPARTIES PAR SET: " + gamesPerSet).ToString();
+					pointsString = "NOMBRE DE \nPARTIES PAR SET: " + gamesPerSet;
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("PARTITA A " + gamesPerSet + " GIOCHI").ToString();
+					pointsString = "PARTITA A " + gamesPerSet + " GIOCHI";
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("PARTIDO DE " + gamesPerSet + " JUEGOS").ToString();
+					pointsString = "PARTIDO DE " + gamesPerSet + " JUEGOS";
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("MATCH MIT " + gamesPerSet + " SPIELEN").ToString();
+					pointsString = "MATCH MIT " + gamesPerSet + " SPIELEN";
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = (gamesPerSet + "ゲームマッチ").ToString();
+					pointsString = gamesPerSet + "ゲームマッチ";
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = (gamesPerSet + "게임 경기").ToString();
+					pointsString = gamesPerSet + "게임 경기";
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = (gamesPerSet + "局制比赛").ToString();
+					pointsString = gamesPerSet + "局制比赛";
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("أشواط " + gamesPerSet + " مباراة من").ToString();
+					pointsString = "أشواط " + gamesPerSet + " مباراة من";
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("МАТЧ ИЗ " + gamesPerSet + " ИГР").ToString();
+					pointsString = "МАТЧ ИЗ " + gamesPerSet + " ИГР";
 				}
 
 			} else {
@@ -287,79 +287,79 @@ public partial class matchControlScript : MonoBehaviour {
 			// A tiebreak shows raw point counts, such as "TIEBREAK 5 - 3", with no 15/30/40
 			// mapping.
 			if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("JEU DÉCISIF\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "JEU DÉCISIF\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("TIE-BREAK\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "TIE-BREAK\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "TIEBREAK\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("タイブレーク\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "タイブレーク\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("타이브레이크\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "타이브레이크\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("平局决胜\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "平局决胜\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("شوط كسر التعادل\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "شوط كسر التعادل\n" + internalPointsPlayer + " - " + internalPointsAI;
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("ТАЙ-БРЕЙК\n" + internalPointsPlayer + " - " + internalPointsAI).ToString();
+					pointsString = "ТАЙ-БРЕЙК\n" + internalPointsPlayer + " - " + internalPointsAI;
 				}
 
 			// There is no let overlay in a tiebreak, so isLet only gets cleared below.
 			pointsStringAI = (internalPointsAI).ToString();
 			pointsStringPlayer = (internalPointsPlayer).ToString();
 			if (whoServesIndex == 0) {
-				setScoreString = ("player1- " + gamesPlayer + "\nAI  " + gamesAI).ToString();
+				setScoreString = "player1- " + gamesPlayer + "\nAI  " + gamesAI;
 			} else if (whoServesIndex == 1) {
-				setScoreString = ("player1  " + gamesPlayer + "\nAI-  " + gamesAI).ToString();
+				setScoreString = "player1  " + gamesPlayer + "\nAI-  " + gamesAI;
 			}
 			if (serveIndex == 1){
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("2ND SERVE").ToString();
+					pointsString = "2ND SERVE";
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("2E SERVICE").ToString();
+					pointsString = "2E SERVICE";
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("2° SERVIZIO").ToString();
+					pointsString = "2° SERVIZIO";
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("SEGUNDO SERVICIO").ToString();
+					pointsString = "SEGUNDO SERVICIO";
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("2. AUFSCHLAG").ToString();
+					pointsString = "2. AUFSCHLAG";
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("第二サーブ").ToString();
+					pointsString = "第二サーブ";
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("2번째 서브").ToString();
+					pointsString = "2번째 서브";
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("第二次发球").ToString();
+					pointsString = "第二次发球";
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("الإرسال الثاني").ToString();
+					pointsString = "الإرسال الثاني";
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("2ая ПОДАЧА").ToString();
+					pointsString = "2ая ПОДАЧА";
 				}
 			}
 			if(matchPoint == true){
 				if ( PlayerPrefs.GetString("Language") == "English") {
-					pointsString = ("MATCH POINT").ToString();
+					pointsString = "MATCH POINT";
 				} else if ( PlayerPrefs.GetString("Language") == "French") {
-					pointsString = ("BALLE DE MATCH").ToString();
+					pointsString = "BALLE DE MATCH";
 				} else if ( PlayerPrefs.GetString("Language") == "Italian") {
-					pointsString = ("PUNTO PARTITA").ToString();
+					pointsString = "PUNTO PARTITA";
 				} else if ( PlayerPrefs.GetString("Language") == "Spanish") {
-					pointsString = ("PUNTO DE PARTIDO").ToString();
+					pointsString = "PUNTO DE PARTIDO";
 				} else if ( PlayerPrefs.GetString("Language") == "German") {
-					pointsString = ("MATCHBALL").ToString();
+					pointsString = "MATCHBALL";
 				} else if ( PlayerPrefs.GetString("Language") == "Japanese") {
-					pointsString = ("マッチポイント").ToString();
+					pointsString = "マッチポイント";
 				} else if ( PlayerPrefs.GetString("Language") == "Korean") {
-					pointsString = ("매치 포인트").ToString();
+					pointsString = "매치 포인트";
 				} else if ( PlayerPrefs.GetString("Language") == "Chinese") {
-					pointsString = ("决胜点").ToString();
+					pointsString = "决胜点";
 				} else if ( PlayerPrefs.GetString("Language") == "Arabic") {
-					pointsString = ("نقطة واحدة للفوز بالمباراة").ToString();
+					pointsString = "نقطة واحدة للفوز بالمباراة";
 				} else if ( PlayerPrefs.GetString("Language") == "Russian") {
-					pointsString = ("МАТЧ-ПОЙНТ").ToString();
+					pointsString = "МАТЧ-ПОЙНТ";
 				}
 
 			}

@@ -589,33 +589,33 @@ public partial class matchControlScript: MonoBehaviour
 		// shows "0 hits".
 		if(matchIndex == 1000 && numHits % 10 == 0){
 			if(PlayerPrefs.GetString("Language") == "English"){
-				duringPointLabel.text = (numHits + " hits").ToString();
+				duringPointLabel.text = numHits + " hits";
 			} else if(PlayerPrefs.GetString("Language") == "French"){
-				duringPointLabel.text = (numHits + " coups").ToString();
+				duringPointLabel.text = numHits + " coups";
 			} else if(PlayerPrefs.GetString("Language") == "Italian"){
-				duringPointLabel.text = (numHits + " colpi").ToString();
+				duringPointLabel.text = numHits + " colpi";
 			} else if(PlayerPrefs.GetString("Language") == "Spanish"){
-				duringPointLabel.text = (numHits + " huelgas").ToString();
+				duringPointLabel.text = numHits + " huelgas";
 			} else if(PlayerPrefs.GetString("Language") == "German"){
-				duringPointLabel.text = (numHits + " Streiks").ToString();
+				duringPointLabel.text = numHits + " Streiks";
 			} else if(PlayerPrefs.GetString("Language") == "Japanese"){
-				duringPointLabel.text = (numHits + "ストライキ").ToString();
+				duringPointLabel.text = numHits + "ストライキ";
 			} else if(PlayerPrefs.GetString("Language") == "Korean"){
-				duringPointLabel.text = (numHits + " 파업").ToString();
+				duringPointLabel.text = numHits + " 파업";
 			} else if(PlayerPrefs.GetString("Language") == "Chinese"){
-				duringPointLabel.text = (numHits + "打击").ToString();
+				duringPointLabel.text = numHits + "打击";
 			} else if(PlayerPrefs.GetString("Language") == "Arabic"){
 				// In the Arabic text the word comes before the number.
-				duringPointLabel.text = ("الضربات" + numHits).ToString();
+				duringPointLabel.text = "الضربات" + numHits;
 			} else if(PlayerPrefs.GetString("Language") == "Russian"){
-				duringPointLabel.text = (numHits + " ударов").ToString();
+				duringPointLabel.text = numHits + " ударов";
 			}
 		}
 		
 		// After 3 seconds the label is cleared, but only while training is still on, so a label
 		// set by a real match is left alone.
 		yield return new WaitForSeconds(3);
-		if(trainingOn) duringPointLabel.text = string.Empty.ToString();
+		if(trainingOn) duringPointLabel.text = string.Empty;
 	}
 	/// <summary>
 	/// Drill 1001 is forehand only: one side, with forceForehand set.

@@ -702,7 +702,7 @@ public partial class matchControlScript : MonoBehaviour
 				{
 					if(numHits == 1)
 					{
-						duringPointLabel.text = "".ToString();
+						duringPointLabel.text = "";
 					}
 					else
 					{

@@ -232,29 +232,29 @@ public partial class matchControlScript : MonoBehaviour {
 	public GameObject debugOnScreen3;
 	
 	
-	private string audioReset = "audioReset".ToString();
-	private string outCall = "outCall".ToString();
-	private string outCallUmpire = "outCallUmpire".ToString();
-	private string outCallLongUmpire = "outCallLongUmpire".ToString();
-	private string outCallWideUmpire = "outCallWideUmpire".ToString();
-	private string faultCallUmpire = "faultCallUmpire".ToString();
-	private string faultCallLongUmpire = "faultCallLongUmpire".ToString();
-	private string faultCallWideUmpire = "faultCallWideUmpire".ToString();
-	private string raiseArmOutCall = "raiseArmOutCall".ToString();
-	private string faultCall = "faultCall".ToString();
-	private string offScreen = "offScreen".ToString();
-	private string updateLabel = "updateLabel".ToString();
-	private string netcord = "netcord".ToString();
-	private string resetPointString = "resetPoint".ToString();
-	private string onScreen = "onScreen".ToString();
-	private string cheerLevel1 = "cheerLevel1".ToString();
-	private string cheerLevel2 = "cheerLevel2".ToString();
-	private string cheerLevel3 = "cheerLevel3".ToString();
-	private string cheerLevel4 = "cheerLevel4".ToString();
-	private string cheerLevel5 = "cheerLevel5".ToString();
-	private string cheerLevel6 = "cheerLevel6".ToString();
-	private string enableChallengeString = "enableChallenge".ToString();
-	private string disableChallengeString = "disableChallenge".ToString();
+	private string audioReset = "audioReset";
+	private string outCall = "outCall";
+	private string outCallUmpire = "outCallUmpire";
+	private string outCallLongUmpire = "outCallLongUmpire";
+	private string outCallWideUmpire = "outCallWideUmpire";
+	private string faultCallUmpire = "faultCallUmpire";
+	private string faultCallLongUmpire = "faultCallLongUmpire";
+	private string faultCallWideUmpire = "faultCallWideUmpire";
+	private string raiseArmOutCall = "raiseArmOutCall";
+	private string faultCall = "faultCall";
+	private string offScreen = "offScreen";
+	private string updateLabel = "updateLabel";
+	private string netcord = "netcord";
+	private string resetPointString = "resetPoint";
+	private string onScreen = "onScreen";
+	private string cheerLevel1 = "cheerLevel1";
+	private string cheerLevel2 = "cheerLevel2";
+	private string cheerLevel3 = "cheerLevel3";
+	private string cheerLevel4 = "cheerLevel4";
+	private string cheerLevel5 = "cheerLevel5";
+	private string cheerLevel6 = "cheerLevel6";
+	private string enableChallengeString = "enableChallenge";
+	private string disableChallengeString = "disableChallenge";
 	
 	public UILabel acesAIlabel;
 	public UILabel acesPlayerLabel;
@@ -324,29 +324,29 @@ public partial class matchControlScript : MonoBehaviour {
 		
 		
 		//cache PMFSMstrings
-		audioReset = "audioReset".ToString();
-		outCall = "outCall".ToString();
-		outCallUmpire = "outCallUmpire".ToString();
-		outCallLongUmpire = "outCallLongUmpire".ToString();
-		outCallWideUmpire = "outCallWideUmpire".ToString();
-		faultCallUmpire = "faultCallUmpire".ToString();
-		faultCallLongUmpire = "faultCallLongUmpire".ToString();
-		faultCallWideUmpire = "faultCallWideUmpire".ToString();
-		raiseArmOutCall = "raiseArmOutCall".ToString();
-		faultCall = "faultCall".ToString();
-		offScreen = "offScreen".ToString();
-		updateLabel = "updateLabel".ToString();
-		netcord = "netcord".ToString();
-		resetPointString = "resetPoint".ToString();
-		onScreen = "onScreen".ToString();
-		cheerLevel1 = "cheerLevel1".ToString();
-		cheerLevel2 = "cheerLevel2".ToString();
-		cheerLevel3 = "cheerLevel3".ToString();
-		cheerLevel4 = "cheerLevel4".ToString();
-		cheerLevel5 = "cheerLevel5".ToString();
-		cheerLevel6 = "cheerLevel6".ToString();
-		enableChallengeString = "enableChallenge".ToString();
-		disableChallengeString = "disableChallenge".ToString();
+		audioReset = "audioReset";
+		outCall = "outCall";
+		outCallUmpire = "outCallUmpire";
+		outCallLongUmpire = "outCallLongUmpire";
+		outCallWideUmpire = "outCallWideUmpire";
+		faultCallUmpire = "faultCallUmpire";
+		faultCallLongUmpire = "faultCallLongUmpire";
+		faultCallWideUmpire = "faultCallWideUmpire";
+		raiseArmOutCall = "raiseArmOutCall";
+		faultCall = "faultCall";
+		offScreen = "offScreen";
+		updateLabel = "updateLabel";
+		netcord = "netcord";
+		resetPointString = "resetPoint";
+		onScreen = "onScreen";
+		cheerLevel1 = "cheerLevel1";
+		cheerLevel2 = "cheerLevel2";
+		cheerLevel3 = "cheerLevel3";
+		cheerLevel4 = "cheerLevel4";
+		cheerLevel5 = "cheerLevel5";
+		cheerLevel6 = "cheerLevel6";
+		enableChallengeString = "enableChallenge";
+		disableChallengeString = "disableChallenge";
 		
 	}
 	public virtual void Start (){

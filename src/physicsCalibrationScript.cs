@@ -40,7 +40,7 @@ public class physicsCalibrationScript : MonoBehaviour {
 		if(tennisBall != null){
 			// 2.23694 converts metres per second to mph, so 10 m/s shows as about 22.37mph.
 			float speedValueMPH = tennisBall.rigidbody.velocity.magnitude *2.23694f;
-			debugOnScreen.guiText.text = (speedValueMPH + "mph").ToString();
+			debugOnScreen.guiText.text = speedValueMPH + "mph";
 		}
 		//for performance testing
 		if(startTimer == true){

@@ -524,98 +524,98 @@ public class playerCreatorControl : MonoBehaviour
 		// saved flag name is the sprite name and not the displayed label.
 		if(flagIndex == 1)
 		{
-            flagSprite.spriteName = "USA".ToString();
-			flagLabel.text = "USA".ToString();
+            flagSprite.spriteName = "USA";
+			flagLabel.text = "USA";
 		}
 		else if(flagIndex == 2)
 		{
-            flagSprite.spriteName = "argentina".ToString();
-            flagLabel.text = "Argentina".ToString();
+            flagSprite.spriteName = "argentina";
+            flagLabel.text = "Argentina";
 		}
 		else if(flagIndex == 3)
 		{
-            flagSprite.spriteName = "Australia".ToString();
-            flagLabel.text = "Australia".ToString();
+            flagSprite.spriteName = "Australia";
+            flagLabel.text = "Australia";
 		}
 		else if(flagIndex == 4)
 		{
-            flagSprite.spriteName = "canada".ToString();
-            flagLabel.text = "Canada".ToString();
+            flagSprite.spriteName = "canada";
+            flagLabel.text = "Canada";
 		}
 		else if(flagIndex == 5)
 		{
-            flagSprite.spriteName = "china".ToString();
-            flagLabel.text = "China".ToString();
+            flagSprite.spriteName = "china";
+            flagLabel.text = "China";
 		}
 		else if(flagIndex == 6)
 		{
-            flagSprite.spriteName = "czech".ToString();
-			flagLabel.text = "Czech Republic".ToString();
+            flagSprite.spriteName = "czech";
+			flagLabel.text = "Czech Republic";
 		}
 		else if(flagIndex == 7)
 		{
-            flagSprite.spriteName = "french".ToString();
-            flagLabel.text = "France".ToString();
+            flagSprite.spriteName = "french";
+            flagLabel.text = "France";
 		}
 		else if(flagIndex == 8)
 		{
-            flagSprite.spriteName = "german".ToString();
-            flagLabel.text = "Germany".ToString();
+            flagSprite.spriteName = "german";
+            flagLabel.text = "Germany";
 		}
 		else if(flagIndex == 9)
 		{
-            flagSprite.spriteName = "india".ToString();
-            flagLabel.text = "India".ToString();
+            flagSprite.spriteName = "india";
+            flagLabel.text = "India";
 		}
 		else if(flagIndex == 10)
 		{
-            flagSprite.spriteName = "italy".ToString();
-            flagLabel.text = "Italy".ToString();
+            flagSprite.spriteName = "italy";
+            flagLabel.text = "Italy";
 		}
 		else if(flagIndex == 11)
 		{
-            flagSprite.spriteName = "japan".ToString();
-            flagLabel.text = "Japan".ToString();
+            flagSprite.spriteName = "japan";
+            flagLabel.text = "Japan";
 		}
 		else if(flagIndex == 12)
 		{
-            flagSprite.spriteName = "monaco".ToString();
-            flagLabel.text = "Monaco".ToString();
+            flagSprite.spriteName = "monaco";
+            flagLabel.text = "Monaco";
 		}
 		else if(flagIndex == 13)
 		{
-            flagSprite.spriteName = "russia".ToString();
-            flagLabel.text = "Russia".ToString();
+            flagSprite.spriteName = "russia";
+            flagLabel.text = "Russia";
 		}
 		else if(flagIndex == 14)
 		{
-            flagSprite.spriteName = "serbia".ToString();
-            flagLabel.text = "Serbia".ToString();
+            flagSprite.spriteName = "serbia";
+            flagLabel.text = "Serbia";
 		}
 		else if(flagIndex == 15)
 		{
-            flagSprite.spriteName = "southKorea".ToString();
-			flagLabel.text = "South Korea".ToString();
+            flagSprite.spriteName = "southKorea";
+			flagLabel.text = "South Korea";
 		}
 		else if(flagIndex == 16)
 		{
-            flagSprite.spriteName = "spain".ToString();
-            flagLabel.text = "Spain".ToString();
+            flagSprite.spriteName = "spain";
+            flagLabel.text = "Spain";
 		}
 		else if(flagIndex == 17)
 		{
-            flagSprite.spriteName = "switzerland".ToString();
-            flagLabel.text = "Switzerland".ToString();
+            flagSprite.spriteName = "switzerland";
+            flagLabel.text = "Switzerland";
 		}
 		else if(flagIndex == 18)
 		{
-            flagSprite.spriteName = "UAE".ToString();
-            flagLabel.text = "UAE".ToString();
+            flagSprite.spriteName = "UAE";
+            flagLabel.text = "UAE";
 		}
 		else if(flagIndex == 19)
 		{
-            flagSprite.spriteName = "UK".ToString();
-            flagLabel.text = "UK".ToString();
+            flagSprite.spriteName = "UK";
+            flagLabel.text = "UK";
 		}
 	}
 
@@ -631,92 +631,92 @@ public class playerCreatorControl : MonoBehaviour
 		{
 			if(colorType == 1)
 			{
-                newString = "Skin1_Blue".ToString();
+                newString = "Skin1_Blue";
 			}
 			else if(colorType == 2)
 			{
-                newString = "Skin1_Green".ToString();
+                newString = "Skin1_Green";
 			}
 			else if(colorType == 3)
 			{
-                newString = "Skin1_Purple".ToString();
+                newString = "Skin1_Purple";
 			}
 			else if(colorType == 4)
 			{
-                newString = "Skin1_Red".ToString();
+                newString = "Skin1_Red";
 			}
 			else if(colorType == 5)
 			{
-                newString = "Skin1_Yellow".ToString();
+                newString = "Skin1_Yellow";
 			}
 		}
 		else if(skinType == 2)
 		{
 			if(colorType == 1)
 			{
-                newString = "Skin2_Blue".ToString();
+                newString = "Skin2_Blue";
 			}
 			else if(colorType == 2)
 			{
-                newString = "Skin2_Green".ToString();
+                newString = "Skin2_Green";
 			}
 			else if(colorType == 3)
 			{
-                newString = "Skin2_Purple".ToString();
+                newString = "Skin2_Purple";
 			}
 			else if(colorType == 4)
 			{
-                newString = "Skin2_Red".ToString();
+                newString = "Skin2_Red";
 			}
 			else if(colorType == 5)
 			{
-                newString = "Skin2_Yellow".ToString();
+                newString = "Skin2_Yellow";
 			}
 		}
 		else if(skinType == 3)
 		{
 			if(colorType == 1)
 			{
-                newString = "Skin3_Blue".ToString();
+                newString = "Skin3_Blue";
 			}
 			else if(colorType == 2)
 			{
-                newString = "Skin3_Green".ToString();
+                newString = "Skin3_Green";
 			}
 			else if(colorType == 3)
 			{
-                newString = "Skin3_Purple".ToString();
+                newString = "Skin3_Purple";
 			}
 			else if(colorType == 4)
 			{
-                newString = "Skin3_Red".ToString();
+                newString = "Skin3_Red";
 			}
 			else if(colorType == 5)
 			{
-                newString = "Skin3_Yellow".ToString();
+                newString = "Skin3_Yellow";
 			}
 		}
 		else if(skinType == 4)
 		{
 			if(colorType == 1)
 			{
-                newString = "Skin4_Blue".ToString();
+                newString = "Skin4_Blue";
 			}
 			else if(colorType == 2)
 			{
-                newString = "Skin4_Green".ToString();
+                newString = "Skin4_Green";
 			}
 			else if(colorType == 3)
 			{
-                newString = "Skin4_Purple".ToString();
+                newString = "Skin4_Purple";
 			}
 			else if(colorType == 4)
 			{
-                newString = "Skin4_Red".ToString();
+                newString = "Skin4_Red";
 			}
 			else if(colorType == 5)
 			{
-                newString = "Skin4_Yellow".ToString();
+                newString = "Skin4_Yellow";
 			}
 		}
 		return newString;
@@ -733,75 +733,75 @@ public class playerCreatorControl : MonoBehaviour
 			{
 				if(colorType == 1)
 				{
-                    newString = "Short_Blonde_Blue".ToString();
+                    newString = "Short_Blonde_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Short_Blonde_Green".ToString();
+                    newString = "Short_Blonde_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Short_Blonde_Purple".ToString();
+                    newString = "Short_Blonde_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Short_Blonde_Red".ToString();
+                    newString = "Short_Blonde_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Short_Blonde_Yellow".ToString();
+                    newString = "Short_Blonde_Yellow";
 				}
 				// Each hair branch also records the matching white texture name in
 				// hairColorStringForWhite, which saveAndExit stores alongside the coloured one.
-				hairColorStringForWhite = "Short_Blonde_White".ToString();
+				hairColorStringForWhite = "Short_Blonde_White";
 			}
 			else if(hairColorType == 2)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Short_Brown_Blue".ToString();
+                    newString = "Short_Brown_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Short_Brown_Green".ToString();
+                    newString = "Short_Brown_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Short_Brown_Purple".ToString();
+                    newString = "Short_Brown_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Short_Brown_Red".ToString();
+                    newString = "Short_Brown_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Short_Brown_Yellow".ToString();
+                    newString = "Short_Brown_Yellow";
 				}
-				hairColorStringForWhite = "Short_Brown_White".ToString();
+				hairColorStringForWhite = "Short_Brown_White";
 			}
 			else if(hairColorType == 3)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Short_Black_Blue".ToString();
+                    newString = "Short_Black_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Short_Black_Green".ToString();
+                    newString = "Short_Black_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Short_Black_Purple".ToString();
+                    newString = "Short_Black_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Short_Black_Red".ToString();
+                    newString = "Short_Black_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Short_Black_Yellow".ToString();
+                    newString = "Short_Black_Yellow";
 				}
-				hairColorStringForWhite = "Short_Black_White".ToString();
+				hairColorStringForWhite = "Short_Black_White";
 			}
 		}
 		else if(hairType == 3)
@@ -810,73 +810,73 @@ public class playerCreatorControl : MonoBehaviour
 			{
 				if(colorType == 1)
 				{
-                    newString = "Long_Blonde_Blue".ToString();
+                    newString = "Long_Blonde_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Long_Blonde_Green".ToString();
+                    newString = "Long_Blonde_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Long_Blonde_Purple".ToString();
+                    newString = "Long_Blonde_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Long_Blonde_Red".ToString();
+                    newString = "Long_Blonde_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Long_Blonde_Yellow".ToString();
+                    newString = "Long_Blonde_Yellow";
 				}
-				hairColorStringForWhite = "Long_Blonde_White".ToString();
+				hairColorStringForWhite = "Long_Blonde_White";
 			}
 			else if(hairColorType == 2)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Long_Brown_Blue".ToString();
+                    newString = "Long_Brown_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Long_Brown_Green".ToString();
+                    newString = "Long_Brown_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Long_Brown_Purple".ToString();
+                    newString = "Long_Brown_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Long_Brown_Red".ToString();
+                    newString = "Long_Brown_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Long_Brown_Yellow".ToString();
+                    newString = "Long_Brown_Yellow";
 				}
-				hairColorStringForWhite = "Long_Brown_White".ToString();
+				hairColorStringForWhite = "Long_Brown_White";
 			}
 			else if(hairColorType == 3)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Long_Black_Blue".ToString();
+                    newString = "Long_Black_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Long_Black_Green".ToString();
+                    newString = "Long_Black_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Long_Black_Purple".ToString();
+                    newString = "Long_Black_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Long_Black_Red".ToString();
+                    newString = "Long_Black_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Long_Black_Yellow".ToString();
+                    newString = "Long_Black_Yellow";
 				}
-				hairColorStringForWhite = "Long_Black_White".ToString();
+				hairColorStringForWhite = "Long_Black_White";
 			}
 		}
 		else if(hairType == 4)
@@ -885,73 +885,73 @@ public class playerCreatorControl : MonoBehaviour
 			{
 				if(colorType == 1)
 				{
-                    newString = "Ugly_Blonde_Blue".ToString();
+                    newString = "Ugly_Blonde_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Ugly_Blonde_Green".ToString();
+                    newString = "Ugly_Blonde_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Ugly_Blonde_Purple".ToString();
+                    newString = "Ugly_Blonde_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Ugly_Blonde_Red".ToString();
+                    newString = "Ugly_Blonde_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Ugly_Blonde_Yellow".ToString();
+                    newString = "Ugly_Blonde_Yellow";
 				}
-				hairColorStringForWhite = "Ugly_Blonde_White".ToString();
+				hairColorStringForWhite = "Ugly_Blonde_White";
 			}
 			else if(hairColorType == 2)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Ugly_Brown_Blue".ToString();
+                    newString = "Ugly_Brown_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Ugly_Brown_Green".ToString();
+                    newString = "Ugly_Brown_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Ugly_Brown_Purple".ToString();
+                    newString = "Ugly_Brown_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Ugly_Brown_Red".ToString();
+                    newString = "Ugly_Brown_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Ugly_Brown_Yellow".ToString();
+                    newString = "Ugly_Brown_Yellow";
 				}
-				hairColorStringForWhite = "Ugly_Brown_White".ToString();
+				hairColorStringForWhite = "Ugly_Brown_White";
 			}
 			else if(hairColorType == 3)
 			{
 				if(colorType == 1)
 				{
-                    newString = "Ugly_Black_Blue".ToString();
+                    newString = "Ugly_Black_Blue";
 				}
 				else if(colorType == 2)
 				{
-                    newString = "Ugly_Black_Green".ToString();
+                    newString = "Ugly_Black_Green";
 				}
 				else if(colorType == 3)
 				{
-                    newString = "Ugly_Black_Purple".ToString();
+                    newString = "Ugly_Black_Purple";
 				}
 				else if(colorType == 4)
 				{
-                    newString = "Ugly_Black_Red".ToString();
+                    newString = "Ugly_Black_Red";
 				}
 				else if(colorType == 5)
 				{
-                    newString = "Ugly_Black_Yellow".ToString();
+                    newString = "Ugly_Black_Yellow";
 				}
-				hairColorStringForWhite = "Ugly_Black_White".ToString();
+				hairColorStringForWhite = "Ugly_Black_White";
 			}
 		}
 		else if(hairType == 5)
@@ -960,25 +960,25 @@ public class playerCreatorControl : MonoBehaviour
 			// changes the label but not the texture.
 			if(colorType == 1)
 			{
-                newString = "Cap_Blue".ToString();
+                newString = "Cap_Blue";
 			}
 			else if(colorType == 2)
 			{
-                newString = "Cap_Green".ToString();
+                newString = "Cap_Green";
 			}
 			else if(colorType == 3)
 			{
-                newString = "Cap_Purple".ToString();
+                newString = "Cap_Purple";
 			}
 			else if(colorType == 4)
 			{
-                newString = "Cap_Red".ToString();
+                newString = "Cap_Red";
 			}
 			else if(colorType == 5)
 			{
-                newString = "Cap_Yellow".ToString();
+                newString = "Cap_Yellow";
 			}
-			hairColorStringForWhite = "Cap_White".ToString();
+			hairColorStringForWhite = "Cap_White";
 		}
 		return newString;
 	}
@@ -992,79 +992,79 @@ public class playerCreatorControl : MonoBehaviour
 
 		if(flagIndex == 1)
 		{
-            flagString = "USA".ToString();
+            flagString = "USA";
 		}
 		else if(flagIndex == 2)
 		{
-            flagString = "argentina".ToString();
+            flagString = "argentina";
 		}
 		else if(flagIndex == 3)
 		{
-            flagString = "Australia".ToString();
+            flagString = "Australia";
 		}
 		else if(flagIndex == 4)
 		{
-            flagString = "canada".ToString();
+            flagString = "canada";
 		}
 		else if(flagIndex == 5)
 		{
-            flagString = "china".ToString();
+            flagString = "china";
 		}
 		else if(flagIndex == 6)
 		{
-            flagString = "czech".ToString();
+            flagString = "czech";
 		}
 		else if(flagIndex == 7)
 		{
-            flagString = "french".ToString();
+            flagString = "french";
 		}
 		else if(flagIndex == 8)
 		{
-            flagString = "german".ToString();
+            flagString = "german";
 		}
 		else if(flagIndex == 9)
 		{
-            flagString = "india".ToString();
+            flagString = "india";
 		}
 		else if(flagIndex == 10)
 		{
-            flagString = "italy".ToString();
+            flagString = "italy";
 		}
 		else if(flagIndex == 11)
 		{
-            flagString = "japan".ToString();
+            flagString = "japan";
 		}
 		else if(flagIndex == 12)
 		{
-            flagString = "monaco".ToString();
+            flagString = "monaco";
 		}
 		else if(flagIndex == 13)
 		{
-            flagString = "russia".ToString();
+            flagString = "russia";
 		}
 		else if(flagIndex == 14)
 		{
-            flagString = "serbia".ToString();
+            flagString = "serbia";
 		}
 		else if(flagIndex == 15)
 		{
-            flagString = "southKorea".ToString();
+            flagString = "southKorea";
 		}
 		else if(flagIndex == 16)
 		{
-            flagString = "spain".ToString();
+            flagString = "spain";
 		}
 		else if(flagIndex == 17)
 		{
-            flagString = "switzerland".ToString();
+            flagString = "switzerland";
 		}
 		else if(flagIndex == 18)
 		{
-            flagString = "UAE".ToString();
+            flagString = "UAE";
 		}
 		else if(flagIndex == 19)
 		{
-            flagString = "UK".ToString();
+            flagString = "UK";
 		}
 		return flagString;
 	}

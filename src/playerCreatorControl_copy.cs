@@ -1139,67 +1139,67 @@ else
 	{
 		if (flagIndex == 1)
 		{
-			flagSprite.spriteName = "USA".ToString();
+			flagSprite.spriteName = "USA";
 		}
 		else
 		{
 			if (flagIndex == 2)
 			{
-				flagSprite.spriteName = "Australia".ToString();
+				flagSprite.spriteName = "Australia";
 			}
 			else
 			{
 				if (flagIndex == 3)
 				{
-					flagSprite.spriteName = "canada".ToString();
+					flagSprite.spriteName = "canada";
 				}
 				else
 				{
 					if (flagIndex == 4)
 					{
-						flagSprite.spriteName = "china".ToString();
+						flagSprite.spriteName = "china";
 					}
 					else
 					{
 						if (flagIndex == 5)
 						{
-							flagSprite.spriteName = "french".ToString();
+							flagSprite.spriteName = "french";
 						}
 						else
 						{
 							if (flagIndex == 6)
 							{
-								flagSprite.spriteName = "german".ToString();
+								flagSprite.spriteName = "german";
 							}
 							else
 							{
 								if (flagIndex == 7)
 								{
-									flagSprite.spriteName = "italy".ToString();
+									flagSprite.spriteName = "italy";
 								}
 								else
 								{
 									if (flagIndex == 8)
 									{
-										flagSprite.spriteName = "japan".ToString();
+										flagSprite.spriteName = "japan";
 									}
 									else
 									{
 										if (flagIndex == 9)
 										{
-											flagSprite.spriteName = "southKorea".ToString();
+											flagSprite.spriteName = "southKorea";
 										}
 										else
 										{
 											if (flagIndex == 10)
 											{
-												flagSprite.spriteName = "spain".ToString();
+												flagSprite.spriteName = "spain";
 											}
 											else
 											{
 												if (flagIndex == 11)
 												{
-													flagSprite.spriteName = "UK".ToString();
+													flagSprite.spriteName = "UK";
 												}
 											}
 										}
@@ -1222,31 +1222,31 @@ else
 		{
 			if (colorType == 1)
 			{
-				player1clothes = "Skin1_Blue".ToString();
+				player1clothes = "Skin1_Blue";
 			}
 			else
 			{
 				if (colorType == 2)
 				{
-					player1clothes = "Skin1_Green".ToString();
+					player1clothes = "Skin1_Green";
 				}
 				else
 				{
 					if (colorType == 3)
 					{
-						player1clothes = "Skin1_Purple".ToString();
+						player1clothes = "Skin1_Purple";
 					}
 					else
 					{
 						if (colorType == 4)
 						{
-							player1clothes = "Skin1_Red".ToString();
+							player1clothes = "Skin1_Red";
 						}
 						else
 						{
 							if (colorType == 5)
 							{
-								player1clothes = "Skin1_Yellow".ToString();
+								player1clothes = "Skin1_Yellow";
 							}
 						}
 					}
@@ -1259,31 +1259,31 @@ else
 			{
 				if (colorType == 1)
 				{
-					player1clothes = "Skin2_Blue".ToString();
+					player1clothes = "Skin2_Blue";
 				}
 				else
 				{
 					if (colorType == 2)
 					{
-						player1clothes = "Skin2_Green".ToString();
+						player1clothes = "Skin2_Green";
 					}
 					else
 					{
 						if (colorType == 3)
 						{
-							player1clothes = "Skin2_Purple".ToString();
+							player1clothes = "Skin2_Purple";
 						}
 						else
 						{
 							if (colorType == 4)
 							{
-								player1clothes = "Skin2_Red".ToString();
+								player1clothes = "Skin2_Red";
 							}
 							else
 							{
 								if (colorType == 5)
 								{
-									player1clothes = "Skin2_Yellow".ToString();
+									player1clothes = "Skin2_Yellow";
 								}
 							}
 						}
@@ -1296,31 +1296,31 @@ else
 				{
 					if (colorType == 1)
 					{
-						player1clothes = "Skin3_Blue".ToString();
+						player1clothes = "Skin3_Blue";
 					}
 					else
 					{
 						if (colorType == 2)
 						{
-							player1clothes = "Skin3_Green".ToString();
+							player1clothes = "Skin3_Green";
 						}
 						else
 						{
 							if (colorType == 3)
 							{
-								player1clothes = "Skin3_Purple".ToString();
+								player1clothes = "Skin3_Purple";
 							}
 							else
 							{
 								if (colorType == 4)
 								{
-									player1clothes = "Skin3_Red".ToString();
+									player1clothes = "Skin3_Red";
 								}
 								else
 								{
 									if (colorType == 5)
 									{
-										player1clothes = "Skin3_Yellow".ToString();
+										player1clothes = "Skin3_Yellow";
 									}
 								}
 							}
@@ -1333,31 +1333,31 @@ else
 					{
 						if (colorType == 1)
 						{
-							player1clothes = "Skin4_Blue".ToString();
+							player1clothes = "Skin4_Blue";
 						}
 						else
 						{
 							if (colorType == 2)
 							{
-								player1clothes = "Skin4_Green".ToString();
+								player1clothes = "Skin4_Green";
 							}
 							else
 							{
 								if (colorType == 3)
 								{
-									player1clothes = "Skin4_Purple".ToString();
+									player1clothes = "Skin4_Purple";
 								}
 								else
 								{
 									if (colorType == 4)
 									{
-										player1clothes = "Skin4_Red".ToString();
+										player1clothes = "Skin4_Red";
 									}
 									else
 									{
 										if (colorType == 5)
 										{
-											player1clothes = "Skin4_Yellow".ToString();
+											player1clothes = "Skin4_Yellow";
 										}
 									}
 								}
@@ -1371,67 +1371,67 @@ else
 		string player1flag = null;
 		if (flagIndex == 1)
 		{
-			player1flag = "USA".ToString();
+			player1flag = "USA";
 		}
 		else
 		{
 			if (flagIndex == 2)
 			{
-				player1flag = "Australia".ToString();
+				player1flag = "Australia";
 			}
 			else
 			{
 				if (flagIndex == 3)
 				{
-					player1flag = "canada".ToString();
+					player1flag = "canada";
 				}
 				else
 				{
 					if (flagIndex == 4)
 					{
-						player1flag = "china".ToString();
+						player1flag = "china";
 					}
 					else
 					{
 						if (flagIndex == 5)
 						{
-							player1flag = "french".ToString();
+							player1flag = "french";
 						}
 						else
 						{
 							if (flagIndex == 6)
 							{
-								player1flag = "german".ToString();
+								player1flag = "german";
 							}
 							else
 							{
 								if (flagIndex == 7)
 								{
-									player1flag = "italy".ToString();
+									player1flag = "italy";
 								}
 								else
 								{
 									if (flagIndex == 8)
 									{
-										player1flag = "japan".ToString();
+										player1flag = "japan";
 									}
 									else
 									{
 										if (flagIndex == 9)
 										{
-											player1flag = "southKorea".ToString();
+											player1flag = "southKorea";
 										}
 										else
 										{
 											if (flagIndex == 10)
 											{
-												player1flag = "spain".ToString();
+												player1flag = "spain";
 											}
 											else
 											{
 												if (flagIndex == 11)
 												{
-													player1flag = "UK".ToString();
+													player1flag = "UK";
 												}
 											}
 										}
