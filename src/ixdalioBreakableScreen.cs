@@ -85,12 +85,12 @@ public class ixdalioBreakableScreen : MonoBehaviour
     {
         var xF = 1;
         var yF = 1;
-        if (Random.value > 0.5f) xF = -1;
         if (Random.value > 0.5f) yF = -1;
+        if (Random.value > 0.5f) xF = -1;
         // The texture and its _BumpMap get the same sign flips so their surface detail stays
         // aligned; each axis flips with probability one half.
-        transform.FindChild("screen").renderer.material.mainTextureScale = new Vector2(transform.FindChild("screen").renderer.material.mainTextureScale.x * yF, transform.FindChild("screen").renderer.material.mainTextureScale.y * xF);
-        transform.FindChild("screen").renderer.material.SetTextureScale("_BumpMap", new Vector2(transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").x * yF, transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").y * xF));
+        transform.FindChild("screen").renderer.material.mainTextureScale = new Vector2(transform.FindChild("screen").renderer.material.mainTextureScale.x * xF, transform.FindChild("screen").renderer.material.mainTextureScale.y * yF);
+        transform.FindChild("screen").renderer.material.SetTextureScale("_BumpMap", new Vector2(transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").x * xF, transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").y * yF));
     }
 
     public void FlickerUpdate()

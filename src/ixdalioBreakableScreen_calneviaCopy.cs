@@ -85,12 +85,12 @@ public class ixdalioBreakableScreen_calneviaCopy : MonoBehaviour
     {
         var xF = 1;
         var yF = 1;
-        if (Random.value > 0.5f) xF = -1;
         if (Random.value > 0.5f) yF = -1;
+        if (Random.value > 0.5f) xF = -1;
         // The main texture and _BumpMap get matching sign flips so their detail lines up; each
         // axis is negated with probability one half.
-        transform.FindChild("screen").renderer.material.mainTextureScale = new Vector2(transform.FindChild("screen").renderer.material.mainTextureScale.x * yF, transform.FindChild("screen").renderer.material.mainTextureScale.y * xF);
-        transform.FindChild("screen").renderer.material.SetTextureScale("_BumpMap", new Vector2(transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").x * yF, transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").y * xF));
+        transform.FindChild("screen").renderer.material.mainTextureScale = new Vector2(transform.FindChild("screen").renderer.material.mainTextureScale.x * xF, transform.FindChild("screen").renderer.material.mainTextureScale.y * yF);
+        transform.FindChild("screen").renderer.material.SetTextureScale("_BumpMap", new Vector2(transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").x * xF, transform.FindChild("screen").renderer.material.GetTextureScale("_BumpMap").y * yF));
     }
 
     public void FlickerUpdate()

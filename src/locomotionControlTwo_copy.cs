@@ -198,7 +198,7 @@ public class locomotionControlTwo_copy : MonoBehaviour {
           StartCoroutine (resetPlantLeft());
         }
 
-      } else if (playerSpeedAverage < -0.3f) { //dpadSpeedAverage is negative - the player is running backwards
+      } else if (playerSpeedAverage < -0.3f) { //playerSpeedAverage is negative - the player is running backwards
         
         if (playerDirectionAverage > 0 && analogX <= 0) { //player is running backwards and turning to their right
           anim.SetBool(plantRightParameter, true);
