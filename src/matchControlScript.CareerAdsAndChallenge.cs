@@ -426,13 +426,6 @@ public partial class matchControlScript : MonoBehaviour
 						aiMinIndexPool = Mathf.Clamp(aiIndexInt-16,2,maxAIindex);
 				}
 				
-				var AI1 = 0;
-				var AI2 = 0;
-				var AI3 = 0;
-				var AI4 = 0;
-				var AI6 = 0;
-				var AI7 = 0;
-				var AI8 = 0;
 				
 				Array intArray = new Array();
 				// The loop is inclusive at both ends, so the pool holds
@@ -546,9 +539,9 @@ public partial class matchControlScript : MonoBehaviour
 	            pauseScale.BroadcastMessage( "makeRoomForAd", SendMessageOptions.DontRequireReceiver );
 
             // Tell all our transforms to re-adjust to the new camera setup. Otherwise they wont fill the screen weird stuff happens
-            var transforms = GameObject.FindGameObjectsWithTag( "scoreWaypoint" );
-            foreach( var transform in transforms )
-				transform.BroadcastMessage( "makeRoomForAd", SendMessageOptions.DontRequireReceiver );
+            var waypoints = GameObject.FindGameObjectsWithTag( "scoreWaypoint" );
+            foreach( var waypoint in waypoints )
+				waypoint.BroadcastMessage( "makeRoomForAd", SendMessageOptions.DontRequireReceiver );
 
             // If the player has hit Challenge, try again to make space after the challenge is over.
             if(challengeInProcess)
@@ -571,9 +564,9 @@ public partial class matchControlScript : MonoBehaviour
 	            pauseScale.BroadcastMessage( "useAdSpace", SendMessageOptions.DontRequireReceiver );
 
              // Tell all our transforms to re-adjust to the new camera setup. Otherwise they wont fill the screen and weird stuff happens
-            var transforms = GameObject.FindGameObjectsWithTag( "scoreWaypoint" );
-            foreach( var transform in transforms )
-				transform.BroadcastMessage( "useAdSpace", SendMessageOptions.DontRequireReceiver );
+            var waypoints = GameObject.FindGameObjectsWithTag( "scoreWaypoint" );
+            foreach( var waypoint in waypoints )
+				waypoint.BroadcastMessage( "useAdSpace", SendMessageOptions.DontRequireReceiver );
 
             // If the player has hit Challenge, try again to make space after the challenge is over.
             if(challengeInProcess)
